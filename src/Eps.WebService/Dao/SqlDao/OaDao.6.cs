@@ -1,0 +1,81 @@
+using Eps.WebService.BLL.Authority;
+using Eps.WebService.BLL.Mutual;
+using Eps.WebService.Helper;
+using Eps.WebService.MiddleStation.PO.Dto;
+using WonderFramework.Orm;
+using System.Data;
+using System.Data.SqlClient;
+using System.Linq;
+using System.Text;
+using Eps.WebService.Dao.Authority;
+using Eps.WebService.Dao.Mutual;
+using Eps.WebService.MiddleStation.PO.FModel.Base;
+using Eps.WebService.MiddleStation.PO.FModel.Online;
+using Eps.WebService.MiddleStation.PO.Util.OAPara;
+using Newtonsoft.Json;
+using WonderFramework.Common;
+using WonderFramework.Database;
+using WonderFramework.Orm.Linq;
+using Eps.WebService.Dao.Online;
+using Eps.WebService.Helper.OAHelper;
+
+
+namespace Eps.WebService.Dao.SqlDao
+{
+    public partial class OaDao : IOaDao
+    {
+
+        protected override object GetOnlineSupInvalidAuditObj(int supInvalidAdjustId,ref string oaUserName)
+        {
+            dynamic o = new DynamicModel();
+
+            #region 废标校正单信息
+
+            var table = SQLServerHelper.ExecuteDataTable(
+                @"select adjust_name,b.project_code,b.project_name,c.oa_user_name,d.employee_name,a.create_date,
+case when adjust_type=0 then '供应商取消废标' when adjust_type=1 then '供应商废标' end as adjust_type
+from buz_online_sup_invalid  a
+left join buz_online_pricing_project b on a.online_pricing_project_id=b.online_pricing_project_id
+left join base_user c on a.create_by=c.user_id
+left join base_employee d on d.employee_id=a.create_by
+where online_sup_invalid_id=@OnlineSupInvalidId",
+                SQLServerHelper.EPSConnString, new SqlParameter("@OnlineSupInvalidId", supInvalidAdjustId));
+
+            if (table.Rows.Count > 0)
+            {
+                var row = table.Rows[0];
+                o.ProjectCode = row.GetString("project_code");
+                o.ProjectName = row.GetString("project_name");
+                o.CreateDate = row.GetDateTime("create_date");
+                o.CreateBy = row.GetString("employee_name");
+                o.AdjustName = row.GetString("adjust_name");
+                o.AdjustType = row.GetString("adjust_type");
+                oaUserName = row.GetString("oa_user_name");
+            }
+
+            #endregion
+
+            #region 供应商信息
+
+            var supTable = SQLServerHelper.ExecuteDataTable(
+                @"select b.supplier_code,b.supplier_name,b.primary_contacter,b.contacter_mobile,a.detail_desc
+from buz_online_sup_invalid_detail a
+left join buz_online_pri_pro_sup b on a.online_pri_pro_sup_id=b.online_pri_pro_sup_id
+where online_sup_invalid_id=@OnlineSupInvalidId",
+                SQLServerHelper.EPSConnString, new SqlParameter("@OnlineSupInvalidId", supInvalidAdjustId));
+            var supInfos = supTable.AsEnumerable().Select(o1 => new
+            {
+                SupplierCode = o1.GetString("supplier_code"),
+                SupplierName = o1.GetString("supplier_name"),
+                PrimaryContacter = o1.GetString("primary_contacter"),
+                ContacterMobile = o1.GetString("contacter_mobile"),
+                DetailDesc = o1.GetString("detail_desc")
+            });
+
+            o.SupDetailList = supInfos;
+            #endregion
+
+            return o;
+        }
+    }
+}

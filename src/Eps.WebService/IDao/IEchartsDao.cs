@@ -1,0 +1,14 @@
+using System;
+using System.Collections.Generic;
+using Eps.Interface.Domain.EchartsDTO;
+
+namespace Eps.WebService.Dao
+{
+    public interface IEchartsDao
+    {
+        IList<EchartDTO> GetSupplierList();
+        IList<EchartDTO> GetPricingList(out Double purchaseAmount, out Double assignAmount);
+        IList<EchartDTO> GetContractList(out Double num1, out Double num2);
+        IList<EchartDTO> GetOrderList(out Double num1, out Double num2);
+    }
+}

@@ -1,0 +1,40 @@
+using Eps.Interface.Repository;
+using Eps.Interface.Domain;
+using Eps.WebService.Entity;
+using Eps.WebService.Helper;
+using Eps.Interface.Domain.SapDTO;
+using Eps.Interface.Domain.SapDOMAIN;
+using Eps.Interface.Domain.Request;
+using WonderFramework.Domain.DTO;
+using WonderFramework.Domain.Entity;
+
+namespace Eps.WebService.SapService.Service
+{
+    public partial class SapRfcService : ISapService
+    {
+        private SapRfcService()
+        {
+
+        }
+
+        private static SapRfcService mySingleton;
+
+        private static readonly object locker = new object();
+
+        public static SapRfcService GetInstance()
+        {
+            if (mySingleton == null)
+            {
+                lock (locker)
+                {
+                    if (mySingleton == null)
+                    {
+                        mySingleton = new SapRfcService();
+                    }
+                }
+            }
+
+            return mySingleton;
+        }
+    }
+}

@@ -1,0 +1,180 @@
+using Eps.Interface.Domain.EchartsDTO;
+using Eps.WebService.Entity;
+using Eps.WebService.Helper;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using StackExchange.Redis;
+
+namespace Eps.WebService.Dao.SqlDao
+{
+  public class EchartsDao : IEchartsDao
+  {
+    public IList<EchartDTO> GetSupplierList()
+    {
+      var resultlist = new List<EchartDTO>();
+      //获取近一年供应商数据
+
+      var dtmstime = DateTime.Now;
+      dtmstime = dtmstime.AddMonths(-12);
+      var mstime = dtmstime.ToString("yyyyMM");
+      var sql = "select sum(a.register_num)  from BUZ_SUPPLIER_REPORT a where a.report_date<=" + mstime;
+      int numtt = 0;
+      int.TryParse(SQLServerHelper.ExecuteScalar(SQLServerHelper.StatConnString, CommandType.Text, sql).ToString(),
+          out numtt);
+      sql = "select sum(a.qualified_num)  from BUZ_SUPPLIER_REPORT a where a.report_date<=" + mstime;
+      int numty = 0;
+      int.TryParse(SQLServerHelper.ExecuteScalar(SQLServerHelper.StatConnString, CommandType.Text, sql).ToString(),
+          out numty);
+
+
+
+      sql = "select *  from BUZ_SUPPLIER_REPORT a where a.report_date>" + mstime + " order by a.report_date";
+      var sdata = SQLServerHelper.ExecuteDataTable(sql, SQLServerHelper.StatConnString, null);
+      if (sdata.Rows.Count > 0)
+      {
+        for (int i = 0; i < sdata.Rows.Count; i++)
+        {
+          var dr = sdata.Rows[i];
+          var item = new EchartDTO();
+
+          var entity = new SupplierReport();
+
+          UtilityHelper.GetEntityObjectByDataRow(entity, dr);
+          item.Categories = entity.ReportDate.ToString().Substring(2);
+          numtt = entity.RegisterNum + numtt;
+          item.AxisValue = numtt.ToString();
+          item.aAxisValue = numtt;
+          numty = entity.QualifiedNum + numty;
+          item.AxisValue2 = numty.ToString();
+          item.aAxisValue2 = numty;
+          resultlist.Add(item);
+        }
+      }
+      return resultlist;
+    }
+
+    public IList<EchartDTO> GetPricingList(out double purchaseAmount, out double assignAmount)
+    {
+      List<EchartDTO> resultlist = new List<EchartDTO>();
+
+      var dtmstime = DateTime.Now;
+      purchaseAmount = 0;
+      assignAmount = 0;
+      var sqlPur = "select sum(final_exchange_price*award_count) from Buz_Award_Result_Book";
+      var sqlAss = "select sum(c.CONTRACT_AMOUNT)  from buz_contract c where c.contract_type=2 and c.contract_status>=5";
+      var totalPur = SQLServerHelper.ExecuteScalar(SQLServerHelper.EPSConnString, CommandType.Text, sqlPur).ToString();
+      var totalAss = SQLServerHelper.ExecuteScalar(SQLServerHelper.EPSConnString, CommandType.Text, sqlAss).ToString();
+      if (!string.IsNullOrEmpty(totalPur))
+      {
+        purchaseAmount = Convert.ToDouble(totalPur);
+      }
+      if (!string.IsNullOrEmpty(totalAss))
+      {
+        assignAmount = Convert.ToDouble(totalAss);
+      }
+      var listflag = new List<string>() { "全部", "进行中", "终止", "项目完成" };
+      var listwhere = new List<string>() { "", "where Buz_Status not in (110,6) ", "where Buz_Status=6", "where Buz_Status=110" };
+      string baseSql = "select count(*) from Buz_All_Pricing_Project ";
+      for (int i = 0; i < 4; i++)
+      {
+        var item = new EchartDTO();
+        item.Categories = listflag[i];
+        var value = SQLServerHelper.ExecuteScalar(SQLServerHelper.EPSConnString, CommandType.Text, baseSql + listwhere[i]).ToString();
+        item.AxisValue = value;
+        resultlist.Add(item);
+      }
+
+      return resultlist;
+    }
+
+    public IList<EchartDTO> GetContractList(out double num1, out double num2)
+    {
+      var resultlist = new List<EchartDTO>();
+      //获取近一年合同数据
+
+      var dtmstime = DateTime.Now;
+      dtmstime = dtmstime.AddMonths(-12);
+      var mstime = dtmstime.ToString("yyyyMM");
+      num1 = 0;
+      num2 = 0;
+      var sqlPur = "select sum(contract_num)  from BUZ_CONTRACT_REPORT";
+      var sqlAss = "select sum(total_price)  from BUZ_CONTRACT_REPORT";
+      var totalPur = SQLServerHelper.ExecuteScalar(SQLServerHelper.StatConnString, CommandType.Text, sqlPur).ToString();
+      var totalAss = SQLServerHelper.ExecuteScalar(SQLServerHelper.StatConnString, CommandType.Text, sqlAss).ToString();
+      if (!string.IsNullOrEmpty(totalPur))
+      {
+        num1 = Convert.ToDouble(totalPur);
+      }
+      if (!string.IsNullOrEmpty(totalAss))
+      {
+        num2 = Convert.ToDouble(totalAss);
+      }
+
+      //近12个月
+      var sql = "select *  from BUZ_CONTRACT_REPORT a where a.report_date>" + mstime + "  order by a.report_date";
+      var sdata = SQLServerHelper.ExecuteDataTable(sql, SQLServerHelper.StatConnString, null);
+      if (sdata.Rows.Count > 0)
+      {
+        for (int i = 0; i < sdata.Rows.Count; i++)
+        {
+          var dr = sdata.Rows[i];
+          var item = new EchartDTO();
+
+          var entity = new ContractReport();
+          UtilityHelper.GetEntityObjectByDataRow(entity, dr);
+          item.Categories = entity.ReportDate.ToString().Substring(2);
+          item.AxisValue = entity.ContractNum.ToString();
+          item.AxisValue2 = entity.TotalPrice.ToString();
+          resultlist.Add(item);
+        }
+      }
+      return resultlist;
+    }
+
+    public IList<EchartDTO> GetOrderList(out double num1, out double num2)
+    {
+      var resultlist = new List<EchartDTO>();
+      //获取近一年订单数据
+
+      var dtmstime = DateTime.Now;
+      dtmstime = dtmstime.AddMonths(-12);
+      var mstime = dtmstime.ToString("yyyyMM");
+      num1 = 0;
+      num2 = 0;
+      var sqlPur = "select sum(order_num)  from buz_order_report";
+      var sqlAss = "select sum(total_price)  from buz_order_report";
+      var totalPur = SQLServerHelper.ExecuteScalar(SQLServerHelper.StatConnString, CommandType.Text, sqlPur).ToString();
+      var totalAss = SQLServerHelper.ExecuteScalar(SQLServerHelper.StatConnString, CommandType.Text, sqlAss).ToString();
+      if (!string.IsNullOrEmpty(totalPur))
+      {
+        num1 = Convert.ToDouble(totalPur);
+      }
+      if (!string.IsNullOrEmpty(totalAss))
+      {
+        num2 = Convert.ToDouble(totalAss);
+      }
+
+      //近12个月
+      var sql = "select *  from buz_order_report a where a.report_date>" + mstime + "  order by a.report_date";
+      var sdata = SQLServerHelper.ExecuteDataTable(sql, SQLServerHelper.StatConnString, null);
+      if (sdata.Rows.Count > 0)
+      {
+        for (int i = 0; i < sdata.Rows.Count; i++)
+        {
+          var dr = sdata.Rows[i];
+          var item = new EchartDTO();
+
+          var entity = new OrderReport();
+          UtilityHelper.GetEntityObjectByDataRow(entity, dr);
+          item.Categories = entity.ReportDate.ToString().Substring(2);
+          item.AxisValue = entity.OrderNum.ToString();
+          item.AxisValue2 = entity.TotalPrice.ToString();
+          resultlist.Add(item);
+        }
+      }
+      return resultlist;
+    }
+  }
+}
