@@ -2,12 +2,8 @@ using System.Data.OracleClient;
 using System.Linq;
 using System.Web;
 using Eps.WebService.Helper;
-using WonderFramework.Extension;
 using WonderFramework.Common;
 using System.Data;
-using WonderFramework.Web.Result;
-using Eps.Interface.Domain;
-using WonderFramework;
 
 namespace Eps.WebService.Dao.OraDao
 {

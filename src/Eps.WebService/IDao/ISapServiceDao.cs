@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Eps.WebService.Dao.OraDao;
-using WonderFramework.Utility;
 using System.Data.OracleClient;
 using Eps.Interface.Domain.SapDTO;
 using Eps.WebService.Entity;

@@ -1,14 +1,6 @@
 using Eps.Interface.Domain.SapDTO;
 using Eps.WebService.Dao;
-using Eps.WebService.Dao.Impl;
-using Eps.WebService.DbMapper;
 using Eps.WebService.Entity;
-using Eps.WebService.Helper;
-using Eps.WebService.MyConfig;
-using Eps.WebService.PubService.MySqlBuilder;
-using Eps.WebService.Service;
-using StackExchange.Redis;
-using WonderFramework.Core.Tools;
 using WonderFramework.Domain.DTO;
 using System;
 using System.Collections.Generic;

@@ -1,12 +1,7 @@
-using Eps.Interface.Repository;
-using Eps.Interface.Domain;
 using Eps.WebService.Entity;
 using Eps.WebService.Helper;
 using Eps.Interface.Domain.SapDTO;
-using Eps.Interface.Domain.SapDOMAIN;
-using Eps.Interface.Domain.Request;
 using WonderFramework.Domain.DTO;
-using WonderFramework.Domain.Entity;
 using System.Linq;
 using System;
 using System.Collections.Generic;

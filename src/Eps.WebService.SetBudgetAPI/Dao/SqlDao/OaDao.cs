@@ -1,17 +1,10 @@
-using Eps.Interface.Domain;
 using Eps.WebService.Helper;
-using Eps.WebService.Json;
-using Eps.WebService.Models;
-using Eps.WebService.Resources;
 using Newtonsoft.Json;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Text;
 using WonderFramework.Common;
-using WonderFramework.Ef.OrderBy;
-using WonderFramework.Ef.Select;
-using WonderFramework.Utility;
 
 
 namespace Eps.WebService.Dao.SqlDao

@@ -1,15 +1,11 @@
-using Eps.WebService.Common.Constants;
 using Eps.WebService.Helper;
 using System;
 using System.Data;
 using System.Linq;
 using System.Collections.Generic;
-using WonderFramework.Common.CommonEnum.OperateLog;
 using Newtonsoft.Json.Linq;
 using WonderFramework.Common.Utility;
-using WonderFramework.Portal.Interface;
 using Eps.Interface.Domain.QctDTO;
-using GetuiServerApiSDK;
 using System.Data.OracleClient;
 
 namespace Eps.WebService.Dao.OraDao

@@ -4,9 +4,7 @@ using System.Data;
 using System.Data.OracleClient;
 using System.Linq;
 using System.Text;
-using WonderFramework.Base.Resources;
 using WonderFramework.Common;
-using WonderFramework.Database;
 
 namespace Eps.WebService.Dao.OraDao
 {

@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.OracleClient;
 using System.Linq;
 using WonderFramework.Common;
-using WonderFramework.Serialization;
 
 namespace Eps.WebService.Dao.OraDao
 {

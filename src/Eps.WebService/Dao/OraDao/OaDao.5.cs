@@ -1,9 +1,6 @@
-using Eps.WebService.Dto;
-using Eps.WebService.Dao.IDao;
 using System.Data;
 using System.Text;
 using System.Linq;
-using Eps.WebService.BLL;
 using Eps.WebService.Helper;
 using System.Data.OracleClient;
 using System.Collections.Generic;

@@ -5,11 +5,10 @@ using System.Linq;
 using System.Text;
 using System.Web;
 using WonderFramework.Common;
-using WonderFramework.Oracle;
 
 namespace Eps.WebService.Dao.OraDao
 {
-    public class OaDao : IOaDao
+    public partial class OaDao : IOaDao
     {
         protected override object GetContractAuditObj(int contractId, ref string oaUserName)
         {

@@ -1,9 +1,5 @@
 using System.Data.OracleClient;
-using Eps.WebService.Dao.IDao;
-using Eps.WebService.Enums;
-using Eps.WebService.Global;
 using Eps.WebService.Helper;
-using Eps.WebService.Model;
 using WonderFramework.Common;
 using System.Linq;
 using System.Data;

@@ -1,7 +1,6 @@
 using System.Data;
 using System.Data.OracleClient;
 using System.Text;
-using WonderFramework.DataBase.Entity;
 using WonderFramework.Common;
 using System.Linq;
 using Eps.WebService.Helper;

@@ -5,9 +5,7 @@ using System.Linq;
 using System;
 using Eps.Interface.Domain.QctDTO;
 using System.Data;
-using WonderFramework.ADO;
 using WonderFramework.Common.Utility;
-using WonderFramework.SqlTranslator;
 using System.Security.Cryptography;
 
 namespace Eps.WebService.Dao.SqlDao

@@ -1,5 +1,4 @@
 using Eps.WebService.Helper;
-using Library.Dao;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;

@@ -1,4 +1,3 @@
-using Eps.Interface.Domain;
 using Eps.WebService.Helper;
 using System.Data;
 using System.Data.SqlClient;

@@ -1,7 +1,6 @@
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
-using Eps.WebService.Dao.ServerDao;
 using Eps.WebService.Helper;
 using WonderFramework.Common;
 

@@ -1,6 +1,5 @@
 using System.Data;
 using WonderFramework.Common;
-using Eps.WebService.Dao.InterfaceDao;
 using System.Data.SqlClient;
 using System.Linq;
 using Eps.WebService.Helper;

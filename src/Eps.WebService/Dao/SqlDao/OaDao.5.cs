@@ -3,15 +3,9 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Text;
 using System.Web;
-using Eps.Interface.Domain.OracleModel;
-using WonderFramework.DBProcess.Vo;
 using Eps.WebService.Helper;
-using WonderFramework.DataConvert;
-using WonderFramework.DBProcess;
-using Eps.WebService.Dao.OrcaleDao;
 using WonderFramework.Common;
 using System.Data;
-using WonderFramework;
 
 namespace Eps.WebService.Dao.SqlDao
 {

@@ -1,23 +1,10 @@
-using Eps.WebService.BLL.Authority;
-using Eps.WebService.BLL.Mutual;
 using Eps.WebService.Helper;
-using Eps.WebService.MiddleStation.PO.Dto;
-using WonderFramework.Orm;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Text;
-using Eps.WebService.Dao.Authority;
-using Eps.WebService.Dao.Mutual;
-using Eps.WebService.MiddleStation.PO.FModel.Base;
-using Eps.WebService.MiddleStation.PO.FModel.Online;
-using Eps.WebService.MiddleStation.PO.Util.OAPara;
 using Newtonsoft.Json;
 using WonderFramework.Common;
-using WonderFramework.Database;
-using WonderFramework.Orm.Linq;
-using Eps.WebService.Dao.Online;
-using Eps.WebService.Helper.OAHelper;
 
 
 namespace Eps.WebService.Dao.SqlDao

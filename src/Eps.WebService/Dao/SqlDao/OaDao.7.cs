@@ -1,4 +1,3 @@
-using Eps.WebService.Dao.IDao;
 using Eps.WebService.Helper;
 using Newtonsoft.Json.Linq;
 using System.Data;

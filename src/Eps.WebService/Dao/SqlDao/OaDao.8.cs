@@ -1,14 +1,11 @@
 using System.Linq;
 using System.Text;
 using WonderFramework.Common;
-using Eps.WebService.Common;
 using System.Data.OracleClient;
 using System.Data;
 using System.Data.SqlClient;
 using System.Dynamic;
 using Eps.WebService.Helper;
-using Eps.WebService.Dto;
-using Wonder.BusinessMessage;
 
 namespace Eps.WebService.Dao.SqlDao
 {

@@ -7,12 +7,7 @@ namespace Eps.WebService.Dao.SqlDao
     using Newtonsoft.Json;
     using Eps.WebService.Helper;
     using WonderFramework.Common;
-    using Eps.WebService.Model;
-    using Eps.WebService.Comm;
-    using Eps.WebService.Dao.IDao;
     using Eps.WebService;
-    using Eps.WebService.Dao.DepreciationMethod;
-    using Quartz.Util;
     using System.Text;
     using Newtonsoft.Json.Linq;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
-using Eps.WebService.Config;
 using Eps.WebService.Helper;
 
 namespace Eps.WebService.Dao.SqlDao
@@ -9,7 +8,7 @@ namespace Eps.WebService.Dao.SqlDao
     /// <summary>
     /// OA相关Dao
     /// </summary>
-    public class OaDao : IOaDao
+    public partial class OaDao : IOaDao
     {
         /// <summary>
         /// 根据工作流ID获取工作流信息

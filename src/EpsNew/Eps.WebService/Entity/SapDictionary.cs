@@ -3,8 +3,6 @@ using System.Web;
 using System.Runtime.Serialization;
 using WonderFramework.Common;
 using WonderFramework.BaseSchema;
-using WonderFramework.Role;
-using WonderFramework.Log;
 
 namespace Eps.WebService.Entity
 {

@@ -2,7 +2,6 @@ using Eps.WebService.Helper;
 using System.Data;
 using System.Data.SqlClient;
 using WonderFramework.Common;
-using WonderFramework.Database.SqlServer;
 
 
 namespace Eps.WebService.Dao.SqlDao

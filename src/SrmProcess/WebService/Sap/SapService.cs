@@ -2,20 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Data.OracleClient;
 using System.Web;
-using WonderFramework.Dapper.SqlDb;
 using Eps.Interface.Domain.SapDTO;
-using Eps.WebService.Services;
-using WonderFramework.Config;
-using Eps.WebService.Constants;
-using WonderFramework.Extension;
 using System.ServiceModel;
 using Newtonsoft.Json;
-using WonderFramework.Extension.Log4Net;
 using Newtonsoft.Json.Converters;
-using Eps.WebService.Common;
 using Eps.WebService.Entity;
 using WonderFramework.Domain.DTO;
-using Eps.Interface.Domain.ConstCommon;
 
 
 namespace Eps.WebService.SapService

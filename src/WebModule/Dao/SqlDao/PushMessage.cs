@@ -1,7 +1,5 @@
 using com.igetui.api.openservice;
-using com.igetui.api.openservice.igetui;
 using com.igetui.api.openservice.igetui.template;
-using Zalvatia.WebService.Dao.Ora;//添加引用
 using System;
 using System.Collections.Generic;
 using System.Configuration;

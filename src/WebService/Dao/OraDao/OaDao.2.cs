@@ -2,13 +2,12 @@ using System.Data;
 using System.Data.OracleClient;
 using WonderFramework.Common;
 using Eps.WebService.Helper;
-using Eps.WebService.Dao.OracleDao;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace Eps.WebService.Dao.OraDao
 {
-    public class OaDao: IOaDao
+    public partial class OaDao: IOaDao
     {
         protected override object GetProcurementOrderChangeAuditObj(int orderChangeId,ref string oaUserName)
         {

@@ -2,7 +2,6 @@ using System.Data;
 using System.Data.OracleClient;
 using WonderFramework.Common;
 using Eps.WebService.Helper;
-using Eps.WebService.Dao.IDao;
 
 namespace Eps.WebService.Dao.OraDao
 {

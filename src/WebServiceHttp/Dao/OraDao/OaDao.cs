@@ -6,7 +6,6 @@ using System.Data.OracleClient;
 using System.Linq;
 using System.Text;
 using WonderFramework.Common;
-using WonderFramework.Json;
 
 namespace Eps.WebService.Dao.OraDao
 {

@@ -1,4 +1,3 @@
-using Eps.WebService.Helper;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;

@@ -3,7 +3,6 @@ using System.Text;
 using System.Data;
 using System.Data.OracleClient;
 using WonderFramework.Common;
-using Eps.Interface.Common;
 using Eps.WebService.Helper;
 
 namespace Eps.WebService.Dao.OraDao

@@ -1,15 +1,11 @@
 using Eps.WebService.Helper;
-using OracleClient;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.OracleClient;
 using System.Linq;
 using System.Text;
-using WonderFramework;
 using WonderFramework.Common;
-using WonderFramework.Repository;
-using WonderFramework.Web;
 
 namespace Eps.WebService.Dao.OraDao
 {

@@ -5,10 +5,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Text;
 using WonderFramework.Common;
-using WonderFramework.Common.BaseModel;
 
-using Common.ResponseModel;
-using Common.ResponseModel.Oa;
 using Eps.WebService.Entity;
 using System.Data.Common;
 

@@ -1,7 +1,5 @@
-using Eps.WebService.Dao.IDao;
 using Eps.WebService.Helper;
 using WonderFramework.Common;
-using WonderFramework.Helper;
 using System.Data;
 using System.Data.OracleClient;
 using System.Linq;

@@ -6,7 +6,6 @@ using System.Data.SqlClient;
 using System.Data.OleDb;
 using System.Data.OracleClient;
 using DrameVan.Common;
-using DrameVan.Interface;
 
 namespace Eps.WebService.Dao.SqlDao
 {

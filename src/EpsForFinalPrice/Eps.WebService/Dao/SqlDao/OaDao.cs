@@ -1,5 +1,3 @@
-using Eps.WebService.Domain.Common;
-using Eps.WebService.Domain.Entities;
 using Eps.WebService.Helper;
 using System;
 using System.Data;
@@ -7,7 +5,6 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Text;
 using WonderFramework.Common;
-using WonderFramework.Domain;
 
 namespace Eps.WebService.Dao.SqlDao
 {

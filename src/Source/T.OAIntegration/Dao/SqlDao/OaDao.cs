@@ -8,8 +8,6 @@ using System.Data;
 using static Eps.WebService.Helper.DapperHelper;
 using WonderFramework.Common;
 using System.Text;
-using Eps.WebService.Helper.Procurement;
-using Eps.WebService.Models.Common;
 
 namespace Eps.WebService.Dao.SqlDao
 {

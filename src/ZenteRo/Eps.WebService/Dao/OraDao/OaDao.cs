@@ -1,4 +1,3 @@
-using Eps.Interface.Domain.Eps.WebService.BpelInstance;
 using Eps.WebService.Helper;
 using System.Data;
 using System.Data.OracleClient;

@@ -1,4 +1,3 @@
-using Eps.WebService.Dao.IDao;
 using Eps.WebService.Helper;
 using System.Data;
 using System.Data.OracleClient;

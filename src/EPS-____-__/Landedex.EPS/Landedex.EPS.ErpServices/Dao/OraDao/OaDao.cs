@@ -2,9 +2,7 @@ using Eps.WebService.Helper;
 using System.Data;
 using System.Linq;
 using System.Text;
-using WonderFramework.ORM.Redis;
 using WonderFramework.Common;
-using WonderFramework.ORM.Pagination;
 using System.Data.OracleClient;
 using System.Data.Common;
 

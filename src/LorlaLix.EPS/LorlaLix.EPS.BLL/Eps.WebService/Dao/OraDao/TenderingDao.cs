@@ -1,4 +1,3 @@
-using Eps.Interface.Domain;
 using Eps.Interface.Domain.TenderingDTO;
 using Eps.WebService.Helper;
 using System;

@@ -1,10 +1,8 @@
 using System.Linq;
 using System.Text;
-using WonderFramework;
 using WonderFramework.Common;
 using System.Data;
 using System.Data.SqlClient;
-using Eps.WebService.Dao.Interface;
 using Eps.WebService.Helper;
 
 namespace Eps.WebService.Dao.SqlDao

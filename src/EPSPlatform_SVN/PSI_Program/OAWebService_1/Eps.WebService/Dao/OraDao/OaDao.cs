@@ -2,8 +2,6 @@ using System.Data;
 using System.Data.OracleClient;
 using System.Linq;
 using System.Text;
-using Quartz;
-using Quartz.Impl;
 using WonderFramework.Common;
 using Eps.WebService.Helper;
 using Newtonsoft.Json;

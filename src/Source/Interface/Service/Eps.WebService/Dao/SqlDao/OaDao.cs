@@ -5,7 +5,7 @@ using WonderFramework.Common;
 
 namespace Eps.WebService.Dao.SqlDao
 {
-    public class OaDao : IOaDao
+    public partial class OaDao : IOaDao
     {
         protected override object GetEvaluationResultAuditObj(int evaluationId, ref string oaUserName)
         {

@@ -3,10 +3,8 @@ using System.Text;
 using System.Data;
 using WonderFramework.Common;
 using System.Data.OracleClient;
-using WonderFramework.Helper;
 using Eps.WebService.Helper;
 using System.Web;
-using StackExchange.Redis;
 using Newtonsoft.Json;
 using System.Data.Common;
 
