@@ -562,7 +562,7 @@ namespace Eps.WebService
             {
                 DateTime newDate = begDate.AddDays(i);
                 int type = 1; //工作日
-                string url = "http://timor.tech/api/holiday/info/" + newDate.ToString("yyyy-MM-dd");
+                string url = System.Configuration.ConfigurationManager.AppSettings["HolidayApiUrl"] + newDate.ToString("yyyy-MM-dd");
 
                 string result = Eps.WebService.Helper.HttpWebRequestHelper.GetRequestByGet(url, "");
                 dynamic json = Newtonsoft.Json.JsonConvert.DeserializeObject<dynamic>(result);

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="ZENDENIXOrder.asmx.cs" Class="Stubs.Zendenix.ZENDENIXOrder" %>

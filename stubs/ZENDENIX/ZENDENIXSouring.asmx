@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="ZENDENIXSouring.asmx.cs" Class="Stubs.Zendenix.ZENDENIXSouring" %>
