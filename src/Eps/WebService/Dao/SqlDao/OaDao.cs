@@ -5,7 +5,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Data.OleDb;
 using System.Data.OracleClient;
-using DrameVan.Common;
+using WonderFramework.Common;
 
 namespace Eps.WebService.Dao.SqlDao
 {

@@ -3,7 +3,7 @@ using Eps.WebService.Helper;
 using System.Linq;
 using System.Text;
 using System.Data.SqlClient;
-using DrameVan.Common;
+using WonderFramework.Common;
 using System.Transactions;
 
 namespace Eps.WebService.Dao.SqlDao
