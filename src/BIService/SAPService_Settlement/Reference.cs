@@ -31,6 +31,21 @@ namespace Eps.WebService.SAPService_Settlement {
 
         [System.Runtime.Serialization.OptionalFieldAttribute()]
         private string GJAHR_BZField;
+
+        [System.Runtime.Serialization.OptionalFieldAttribute()]
+        private string WERKSField;
+
+        [System.Runtime.Serialization.OptionalFieldAttribute()]
+        private string MBLNRField;
+
+        [System.Runtime.Serialization.OptionalFieldAttribute()]
+        private string MJAHRField;
+
+        [System.Runtime.Serialization.OptionalFieldAttribute()]
+        private string ZEILEField;
+
+        [System.Runtime.Serialization.OptionalFieldAttribute()]
+        private string FLAGField;
         
         [global::System.ComponentModel.BrowsableAttribute(false)]
         public System.Runtime.Serialization.ExtensionDataObject ExtensionData {
@@ -129,6 +144,71 @@ namespace Eps.WebService.SAPService_Settlement {
                 if ((object.ReferenceEquals(this.GJAHR_BZField, value) != true)) {
                     this.GJAHR_BZField = value;
                     this.RaisePropertyChanged("GJAHR_BZ");
+                }
+            }
+        }
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false)]
+        public string WERKS {
+            get {
+                return this.WERKSField;
+            }
+            set {
+                if ((object.ReferenceEquals(this.WERKSField, value) != true)) {
+                    this.WERKSField = value;
+                    this.RaisePropertyChanged("WERKS");
+                }
+            }
+        }
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false)]
+        public string MBLNR {
+            get {
+                return this.MBLNRField;
+            }
+            set {
+                if ((object.ReferenceEquals(this.MBLNRField, value) != true)) {
+                    this.MBLNRField = value;
+                    this.RaisePropertyChanged("MBLNR");
+                }
+            }
+        }
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false)]
+        public string MJAHR {
+            get {
+                return this.MJAHRField;
+            }
+            set {
+                if ((object.ReferenceEquals(this.MJAHRField, value) != true)) {
+                    this.MJAHRField = value;
+                    this.RaisePropertyChanged("MJAHR");
+                }
+            }
+        }
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false)]
+        public string ZEILE {
+            get {
+                return this.ZEILEField;
+            }
+            set {
+                if ((object.ReferenceEquals(this.ZEILEField, value) != true)) {
+                    this.ZEILEField = value;
+                    this.RaisePropertyChanged("ZEILE");
+                }
+            }
+        }
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false)]
+        public string FLAG {
+            get {
+                return this.FLAGField;
+            }
+            set {
+                if ((object.ReferenceEquals(this.FLAGField, value) != true)) {
+                    this.FLAGField = value;
+                    this.RaisePropertyChanged("FLAG");
                 }
             }
         }

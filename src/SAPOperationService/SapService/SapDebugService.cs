@@ -126,5 +126,34 @@ namespace Eps.WebService.SapService.Service
             webRes.result = supplierDTO.SupplierCode + "_1";
             return webRes;
         }
+
+        public IList<SapCurrencyRate> GetCurrencyRateInfo(string date)
+        {
+            var userId = SecurityUtils.GetEmployeeId();
+            var list = RedisHelper.Get<List<SapCurrencyRate>>($"SapCurrencyRate.{userId}");
+            return list ?? new List<SapCurrencyRate>();
+        }
+
+        public IList<SapDictionary> GetDictionaryInfo()
+        {
+            var userId = SecurityUtils.GetEmployeeId();
+            var list = RedisHelper.Get<List<SapDictionary>>($"SapDictionary.{userId}");
+            return list ?? new List<SapDictionary>();
+        }
+
+        public WebServiceResult<string> EpsToSAP_SupExtend(SupplierSapInfoDTO supplierDTO)
+        {
+            return new WebServiceResult<string>() { code = "200", message = "调用成功", result = supplierDTO.SupplierCode };
+        }
+
+        public string SyncSupplierStautsForSap(SapSupplierStatusDTO supplierStatusDTO)
+        {
+            return "S";
+        }
+
+        public IList<string> SyncInStorageLockForSap(IList<InStorage> instorageList)
+        {
+            return new List<string>();
+        }
     }
 }

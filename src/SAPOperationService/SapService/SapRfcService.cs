@@ -2,7 +2,7 @@ using Eps.WebService.Entity;
 
 namespace Eps.WebService.SapService.Service
 {
-    public partial class SapRfcService : ISapService
+    public partial class SapRfcService
     {
         private SapRfcService()
         {
