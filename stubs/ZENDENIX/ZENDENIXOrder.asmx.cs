@@ -13,7 +13,7 @@ namespace Stubs.Zendenix
     {
         /// <summary>
         /// 提交订单：echoes the order with the mall's order number (orderNo) and, on each goods line (objects in the
-        /// request's arrays), the sub-order number orderId (EPS: JD_SUB_ORDER_NUMBER) and orderDetailId (QCT_ORDER_DETAIL_ID).
+        /// request's arrays), the sub-order number subOrderNumber (EPS: JD_SUB_ORDER_NUMBER) and orderDetailId (QCT_ORDER_DETAIL_ID).
         /// </summary>
         [WebMethod]
         public string SubmitOrder(string strJsonData)
@@ -27,7 +27,7 @@ namespace Stubs.Zendenix
             int orderNo = StandIn.Id(strJsonData);
             for (int i = 0; i < lines.Length; i++)
             {
-                lines[i]["orderId"] = orderNo + (i + 1).ToString("00");
+                lines[i]["subOrderNumber"] = orderNo + (i + 1).ToString("00");
                 lines[i]["orderDetailId"] = StandIn.Id(orderNo + "/" + i);
             }
             order["orderNo"] = orderNo.ToString();
