@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" Class="Eps.WebService.WebHandler.TestWebService" %>
