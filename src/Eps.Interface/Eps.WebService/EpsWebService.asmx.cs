@@ -449,6 +449,7 @@ namespace Eps.WebService
         /// <param name="json"></param>
         /// <returns></returns>
         [WebMethod(Description = "外部系统调用订单接口写入EPS")]
+        [SoapHeader("MyHeader")]
         public string SyncSapOrderInfo(string json)
         {
             WebServiceResult<List<data>> webServiceResult = new WonderFramework.Domain.DTO.WebServiceResult<List<data>>();
@@ -670,6 +671,7 @@ namespace Eps.WebService
         /// <param name="json"></param>
         /// <returns></returns>
         [WebMethod(Description = "外部系统调用收货入库接口")]
+        [SoapHeader("MyHeader")]
         public string SAP2EPS_ReadInStorage(string json)
         {
             WebServiceResult<List<data>> webServiceResult = new WonderFramework.Domain.DTO.WebServiceResult<List<data>>();
@@ -870,6 +872,7 @@ namespace Eps.WebService
         /// <param name="json"></param>
         /// <returns></returns>
         [WebMethod(Description = "SAP将已推送到EPS的采购申请撤回")]
+        [SoapHeader("MyHeader")]
         public string SAP2EPS_RevokePurchasePlan(string json)
         {
             WebServiceResult<List<data>> webServiceResult = new WonderFramework.Domain.DTO.WebServiceResult<List<data>>();
@@ -1100,6 +1103,7 @@ namespace Eps.WebService
         /// <param name="json"></param>
         /// <returns></returns>
         [WebMethod(Description = "将SAP付款信息对应的发票付款情况传给EPS")]
+        [SoapHeader("MyHeader")]
         public string SAP2EPS_Payment(string json)
         {
             WebServiceResult<IList<PaymentMessage>> webServiceResult = new WebServiceResult<IList<PaymentMessage>>();
@@ -1205,6 +1209,7 @@ namespace Eps.WebService
         /// <param name="json"></param>
         /// <returns></returns>
         [WebMethod(Description = "定时获取SAP系统付款凭证，供定时任务调用")]
+        [SoapHeader("MyHeader")]
         public string SyncSapPaymentRecord(string json)
         {
             WebServiceResult<List<data>> webServiceResult = new WonderFramework.Domain.DTO.WebServiceResult<List<data>>();

@@ -33,7 +33,7 @@ namespace Eps.WebService.OaService
                 return string.Format("审核流ID【{0}】在EPS库里找不到匹配的审核流！", workflowId);
             }
 
-            WonderFramework.Domain.DTO.WebServiceResult<bool> result = oaService.SendWorkflowToOaAudit(baseCode, orderObj, epsCode, operaType);
+            WonderFramework.Domain.DTO.WebServiceResult<int> result = oaService.SendWorkflowToOaAudit(baseCode, orderObj, epsCode, operaType);
             return result.message;
         }
 

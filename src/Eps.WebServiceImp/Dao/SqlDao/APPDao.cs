@@ -108,6 +108,16 @@ namespace Eps.WebService.Dao.SqlDao
             return int.Parse(dt.Rows[0]["i"].ToString());
         }
         /// <summary>
+        /// 根据用户名获取用户待处理消息的总数，用户不存在返回-1
+        /// </summary>
+        public int GetWorkFlowCount4UserName(string userName, string protype, string title)
+        {
+            DataTable dt = SQLServerHelper.ExecuteDataTable("SELECT a.user_id FROM base_user a WHERE a.user_name=@userName", SQLServerHelper.EPSConnString, new SqlParameter("@userName", userName));
+            if (dt.Rows.Count == 0)
+                return -1;
+            return GetWorkFlowCount(Convert.ToInt32(dt.Rows[0]["user_id"]), protype, title);
+        }
+        /// <summary>
         /// 获取员工待办任务的sql语句
         /// </summary>
         /// <param name="emplid"></param>

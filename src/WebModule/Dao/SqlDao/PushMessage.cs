@@ -6,7 +6,7 @@ using System.Configuration;
 using System.Web;
 using System.Web.Services;
 
-namespace Zalvatia.WebService.Dao.SqlDao
+namespace Eps.WebService.Dao.SqlDao
 {
     public class PushMessage : IPushMessage
     {
@@ -373,4 +373,10 @@ namespace Zalvatia.WebService.Dao.SqlDao
 
         }
     }
+}
+
+// 推送不访问数据库：DBType为Oracle时DaoFactory取OraDao.PushMessage，用同一实现
+namespace Eps.WebService.Dao.OraDao
+{
+    public class PushMessage : SqlDao.PushMessage { }
 }

@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="StartProcess.ashx.cs" Class="Stubs.Seeyon.StartProcess" %>
