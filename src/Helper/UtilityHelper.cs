@@ -13,6 +13,7 @@ using System.Text;
 using System.Web;
 using System.Web.Services;
 using System.Xml;
+using WonderFramework.Common.Utility;
 
 namespace Eps.WebService.Helper
 {
@@ -160,18 +161,11 @@ namespace Eps.WebService.Helper
         }
 
         /// <summary>
-        /// 当前登录用户（base_user.user_name）的员工ID，未登录返回0
+        /// 当前登录人的员工ID，未登录返回0
         /// </summary>
         public static int GetEmployeeId()
         {
-            HttpRequest request = HttpContext.Current?.Request;
-            if (request == null || !request.IsAuthenticated)
-            {
-                return 0;
-            }
-            DBHelper dbHelper = new DBHelper();
-            object obj = dbHelper.GetSingle("select employee_id from base_user where user_name='" + HttpContext.Current.User.Identity.Name.Replace("'", "''") + "'", dbHelper.EpsConnstr);
-            return obj == null ? 0 : Convert.ToInt32(obj);
+            return SecurityUtils.GetEmployeeId();
         }
     }
 }

@@ -61,12 +61,13 @@ namespace WonderFramework.Common.Utility
         }
 
         /// <summary>
-        /// 当前登录人的员工ID（Session["EmployeeId"]），未登录为 0
+        /// 当前登录人的员工ID（登录票据 UserData），未登录为 0
         /// </summary>
         public static int GetEmployeeId()
         {
-            object id = HttpContext.Current?.Session?["EmployeeId"];
-            return id == null ? 0 : Convert.ToInt32(id);
+            var identity = HttpContext.Current?.User?.Identity as System.Web.Security.FormsIdentity;
+            int id;
+            return identity != null && int.TryParse(identity.Ticket.UserData, out id) ? id : 0;
         }
 
         /// <summary>
