@@ -1,0 +1,54 @@
+#!/usr/bin/env bash
+# Stand-in for the Oracle databases (EPS, statistics, AZT seal): Debian's MariaDB in Oracle mode on 127.0.0.1:3306,
+# data folder .run/mariadb. The first start creates user eps/eps and the databases eps, epsstat and azt, each loaded
+# with db/schema.sql and stubs/Data/mariadb-compat.sql. Usage: db/mariadb.sh start|stop|status
+set -euo pipefail
+root="$(cd "$(dirname "$0")/.." && pwd)"
+run="$root/.run"; data="$run/mariadb"; sock="$run/mariadb.sock"; pidf="$run/mariadb.pid"
+server=$(command -v mariadbd || command -v mysqld || ls /usr/sbin/mariadbd /usr/sbin/mysqld 2>/dev/null | head -1)
+running() { [ -f "$pidf" ] && kill -0 "$(cat "$pidf")" 2>/dev/null; }
+sql() { mariadb --no-defaults -S "$sock" -u root "$@"; }
+
+case "${1:-}" in
+start)
+  if running; then echo "mariadb: already running (pid $(cat "$pidf"))"; exit 0; fi
+  mkdir -p "$run"
+  if [ ! -d "$data/mysql" ]; then
+    mariadb-install-db --no-defaults --user="$(id -un)" --datadir="$data" --auth-root-authentication-method=normal \
+      --skip-test-db --lower-case-table-names=1 >"$run/mariadb-install.log" 2>&1
+  fi
+  setsid "$server" --no-defaults --user="$(id -un)" --datadir="$data" --socket="$sock" --pid-file="$pidf" \
+    --bind-address=127.0.0.1 --port=3306 --skip-name-resolve --log-error="$run/mariadb.log" \
+    --sql-mode=ORACLE,NO_BACKSLASH_ESCAPES --lower-case-table-names=1 --explicit-defaults-for-timestamp=1 \
+    --character-set-server=utf8mb4 --collation-server=utf8mb4_general_ci >/dev/null 2>&1 &
+  for _ in $(seq 60); do sql -e 'select 1' >/dev/null 2>&1 && break; sleep 0.5; done
+  sql -e 'select 1' >/dev/null || { echo "mariadb: did not start, see $run/mariadb.log" >&2; exit 1; }
+  if [ ! -f "$data/eps-loaded" ]; then
+    sql -e "CREATE USER IF NOT EXISTS 'eps'@'127.0.0.1' IDENTIFIED BY 'eps';
+      CREATE USER IF NOT EXISTS 'eps'@'localhost' IDENTIFIED BY 'eps';"
+    for db in eps epsstat azt; do
+      sql -e "DROP DATABASE IF EXISTS $db; CREATE DATABASE $db; GRANT ALL ON $db.* TO 'eps'@'127.0.0.1'; GRANT ALL ON $db.* TO 'eps'@'localhost';"
+      sql "$db" <"$root/db/schema.sql"
+      sql "$db" <"$root/stubs/Data/mariadb-compat.sql"
+    done
+    sql -e "GRANT EXECUTE ON wmsys.* TO 'eps'@'127.0.0.1'; GRANT EXECUTE ON wmsys.* TO 'eps'@'localhost';"
+    touch "$data/eps-loaded"
+  fi
+  echo "mariadb: running on 127.0.0.1:3306 (pid $(cat "$pidf"))"
+  ;;
+stop)
+  if running; then
+    pid=$(cat "$pidf"); kill "$pid"
+    for _ in $(seq 60); do kill -0 "$pid" 2>/dev/null || break; sleep 0.5; done
+    echo "mariadb: stopped"
+  else
+    echo "mariadb: not running"
+  fi
+  ;;
+status)
+  if running; then echo "mariadb: running (pid $(cat "$pidf"))"; else echo "mariadb: not running"; exit 1; fi
+  ;;
+*)
+  echo "usage: $0 start|stop|status" >&2; exit 2
+  ;;
+esac
