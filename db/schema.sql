@@ -126,7 +126,7 @@ CREATE TABLE base_sysconfig (
   sysconfig_name VARCHAR(200), sysconfig_value TEXT
 );
 CREATE TABLE base_tax_rate (
-  tax_id INTEGER, tax_show_value VARCHAR(100)
+  tax_id INTEGER, tax_show_value VARCHAR(100), tax_value INTEGER
 );
 CREATE TABLE base_template (
   is_active INTEGER, template_attachment VARCHAR(64), template_name VARCHAR(200), template_type INTEGER
@@ -189,9 +189,10 @@ CREATE TABLE buz_contract_detail (
   contract_count DOUBLE PRECISION, contract_id INTEGER, contract_price DOUBLE PRECISION, currency_id INTEGER,
   delivery_address_name VARCHAR(200), delivery_date TIMESTAMP, exchange_notax_unit_price DOUBLE PRECISION,
   exchange_tax_unit_price DOUBLE PRECISION, jd_sub_order_number VARCHAR(100), material_code VARCHAR(100),
-  material_desc TEXT, material_name VARCHAR(200), material_specification VARCHAR(200), material_units_id INTEGER,
-  price_category INTEGER, qct_order_detail_id VARCHAR(64), sub_material_count DOUBLE PRECISION,
-  sub_material_units_id INTEGER, tax_rate INTEGER, qct_order_detail_status INTEGER
+  material_desc TEXT, material_name VARCHAR(200), material_specification VARCHAR(200),
+  material_units_id INTEGER, price_category INTEGER, qct_order_detail_id VARCHAR(64),
+  sub_material_count DOUBLE PRECISION, sub_material_units_id INTEGER, tax_rate INTEGER,
+  qct_order_detail_status INTEGER, contract_detail_id INTEGER
 );
 CREATE TABLE buz_eva_again_score_adjust (
   evaluation_id INTEGER
@@ -240,7 +241,8 @@ CREATE TABLE buz_invoice_declare (
   declare_no VARCHAR(100), exchange_rate DOUBLE PRECISION, invoice_account_date TIMESTAMP,
   invoice_amount DOUBLE PRECISION, invoice_date TIMESTAMP, invoice_duration INTEGER,
   invoice_tax_amount DOUBLE PRECISION, invoice_total_amount DOUBLE PRECISION, invoice_type INTEGER,
-  organization_id INTEGER, payment_provision_id INTEGER, supplier_id INTEGER
+  organization_id INTEGER, payment_provision_id INTEGER, supplier_id INTEGER, sap_invoice_no VARCHAR(20),
+  reversal_voucher_no VARCHAR(20), reversal_date TIMESTAMP
 );
 CREATE TABLE buz_invoice_declare_material (
   deduction_amount DOUBLE PRECISION, discount_deduction_amount DOUBLE PRECISION,
@@ -325,27 +327,49 @@ CREATE TABLE buz_online_pri_pro_bid (
   inquiry_goods_id INTEGER
 );
 CREATE TABLE buz_online_pri_pro_s_bid_quote (
-  quotation_goods_id VARCHAR(64), is_pricing_cali INTEGER
+  quotation_goods_id VARCHAR(64), is_pricing_cali INTEGER, online_pri_pro_s_bid_quote_id INTEGER,
+  online_pricing_project_id INTEGER, online_sup_quote_id INTEGER, online_sup_bid_tenders_id INTEGER,
+  online_pri_pro_tenders_id INTEGER, online_pri_pro_bid_id INTEGER, online_pri_pro_sup_id INTEGER,
+  quote_count DOUBLE PRECISION, tax_rate INTEGER, quote_price DOUBLE PRECISION,
+  quote_price_encrypt VARCHAR(100), exchange_quote_price DOUBLE PRECISION, tax_unit_price DOUBLE PRECISION,
+  tax_unit_price_en VARCHAR(100), notax_unit_price DOUBLE PRECISION, exchange_tax_unit_price DOUBLE PRECISION,
+  exchange_notax_unit_price DOUBLE PRECISION, tax_total_price DOUBLE PRECISION,
+  tax_total_price_en VARCHAR(100), notax_total_price DOUBLE PRECISION,
+  exchange_tax_total_price DOUBLE PRECISION, exchange_notax_total_price DOUBLE PRECISION,
+  delivery_date TIMESTAMP, quote_status INTEGER, consult_flag INTEGER, quote_price_sort INTEGER,
+  tax_total_price_sort INTEGER, notax_total_price_sort INTEGER, award_price DOUBLE PRECISION,
+  award_amount DOUBLE PRECISION, award_percent DOUBLE PRECISION, award_price_sum DOUBLE PRECISION,
+  saving_price_sum DOUBLE PRECISION, is_award INTEGER, quote_date TIMESTAMP, quote_form INTEGER,
+  is_quote_form INTEGER
 );
 CREATE TABLE buz_online_pri_pro_sup (
   online_pri_pro_sup_id INTEGER, contacter_mobile VARCHAR(100), is_use INTEGER,
   online_pricing_project_id INTEGER, primary_contacter VARCHAR(100), supplier_code VARCHAR(100),
-  supplier_id INTEGER, supplier_name VARCHAR(200)
+  supplier_id INTEGER, supplier_name VARCHAR(200), is_temporary INTEGER, primary_employeeid INTEGER,
+  contacter_email VARCHAR(200), supply_relation_id INTEGER, organization_id INTEGER,
+  material_category_id INTEGER, supply_relation_rate INTEGER, sup_buz_status INTEGER, referrer_by INTEGER,
+  referrer_business_role INTEGER, supplier_source INTEGER, attend_type INTEGER,
+  bid_weights_num DOUBLE PRECISION, default_currency_id INTEGER, bid_default_rate DOUBLE PRECISION,
+  bid_warn_step DOUBLE PRECISION, bid_warn_step_units INTEGER, delay_quote_num INTEGER, is_allow_award INTEGER
 );
 CREATE TABLE buz_online_pri_pro_sup_attend (
   attend_status INTEGER, online_pri_pro_sup_id INTEGER, online_pricing_project_id INTEGER,
-  qualify_audit_desc TEXT, qualify_audit_result INTEGER
+  qualify_audit_desc TEXT, qualify_audit_result INTEGER, online_pri_pro_sup_attend_id INTEGER,
+  attend_type INTEGER, invite_times INTEGER, can_view_bid INTEGER, can_quote_bid INTEGER, bid_file_fee INTEGER,
+  margin_fee INTEGER, is_enter_detail INTEGER, is_sign_in INTEGER, sign_in_date TIMESTAMP, invial_by INTEGER,
+  invial_date TIMESTAMP, client_response_msec DOUBLE PRECISION, client_response_time TIMESTAMP,
+  client_online_status INTEGER, sign_up_date TIMESTAMP, quote_date TIMESTAMP, is_allow_quote INTEGER
 );
 CREATE TABLE buz_online_pricing_project (
   online_pricing_project_id INTEGER, apply_end_date TIMESTAMP, award_tactics INTEGER, bid_end_date TIMESTAMP,
   bid_file_fee DOUBLE PRECISION, bid_open_date TIMESTAMP, bid_open_final_date TIMESTAMP,
   bidding_requirement TEXT, budget_price_sum DOUBLE PRECISION, buz_status INTEGER, create_by INTEGER,
   create_date TIMESTAMP, is_bid_evaluation INTEGER, is_online_evaluation INTEGER, margin_fee DOUBLE PRECISION,
-  material_category_id INTEGER, operation_mode INTEGER, organization_id VARCHAR(500), parent_project_id INTEGER,
-  project_code VARCHAR(100), project_complete_date TIMESTAMP, project_currency INTEGER, project_desc TEXT,
-  project_name VARCHAR(200), project_type INTEGER, quote_is_tax INTEGER, quote_type INTEGER,
-  supplier_select_type INTEGER, top_material_category_id INTEGER, client_inquiry_id VARCHAR(64),
-  inquiry_id INTEGER
+  material_category_id INTEGER, operation_mode INTEGER, organization_id VARCHAR(500),
+  parent_project_id INTEGER, project_code VARCHAR(100), project_complete_date TIMESTAMP,
+  project_currency INTEGER, project_desc TEXT, project_name VARCHAR(200), project_type INTEGER,
+  quote_is_tax INTEGER, quote_type INTEGER, supplier_select_type INTEGER, top_material_category_id INTEGER,
+  client_inquiry_id VARCHAR(64), inquiry_id INTEGER, part_quote_allow INTEGER
 );
 CREATE TABLE buz_online_pro_a_pgm_bid (
   award_amount DOUBLE PRECISION, award_price_sum DOUBLE PRECISION, budget_price_sum DOUBLE PRECISION,
@@ -404,7 +428,10 @@ CREATE TABLE buz_online_sup_invalid_detail (
   detail_desc TEXT, online_pri_pro_sup_id INTEGER, online_sup_invalid_id INTEGER
 );
 CREATE TABLE buz_online_sup_quote (
-  online_pricing_project_id INTEGER
+  online_pricing_project_id INTEGER, online_sup_quote_id INTEGER, online_pri_pro_sup_id INTEGER,
+  quote_type INTEGER, quote_currency_id INTEGER, quote_price_sum DOUBLE PRECISION,
+  quote_price_sum_encrypt VARCHAR(100), quote_date TIMESTAMP, quote_state_desc VARCHAR(200),
+  buz_status INTEGER, create_date TIMESTAMP
 );
 CREATE TABLE buz_order (
   order_id INTEGER, audit_date TIMESTAMP, confirm_type INTEGER, create_business_role INTEGER, create_by INTEGER,
@@ -664,4 +691,53 @@ CREATE TABLE tbl_seal (
   seal_make_time TIMESTAMP, seal_state INTEGER, seal_type INTEGER
 );
 
--- ==== Room for the SAP (SapServiceDao) and Cydedor (CydedorServiceDao) tables ====
+-- ==== SAP (SapServiceDao) and Cydedor (CydedorServiceDao) tables and sequences (EPS database) ====
+CREATE TABLE base_material (
+  material_id INTEGER, material_code VARCHAR(50), material_name VARCHAR(200),
+  material_specification VARCHAR(500), material_units_name VARCHAR(50), material_category_code VARCHAR(50),
+  material_desc VARCHAR(1000)
+);
+CREATE TABLE base_currency_rate (
+  currency_rate_id INTEGER, from_currency VARCHAR(10), to_currency VARCHAR(10), valid_date TIMESTAMP,
+  exchange_rate DOUBLE PRECISION
+);
+CREATE TABLE base_sap_dictionary (
+  sap_dictionary_id INTEGER, dict_type VARCHAR(50), dict_code VARCHAR(50), dict_name VARCHAR(200),
+  dict_value VARCHAR(200), dict_desc VARCHAR(500)
+);
+CREATE TABLE buz_purchase_request_material (
+  purchase_request_material_id INTEGER, pr_no VARCHAR(20), pr_line_no VARCHAR(10), factory_code VARCHAR(10),
+  material_code VARCHAR(50), material_name VARCHAR(200), material_count DOUBLE PRECISION,
+  material_units_name VARCHAR(50), delivery_date TIMESTAMP, request_type VARCHAR(10),
+  purchase_group_code VARCHAR(10), request_employee VARCHAR(50), request_date TIMESTAMP, active_status INTEGER
+);
+CREATE TABLE buz_sap_order (
+  sap_order_id INTEGER, order_code VARCHAR(20), order_line_no INTEGER, eps_order_code VARCHAR(50),
+  supplier_code VARCHAR(20), material_code VARCHAR(50), material_name VARCHAR(200),
+  order_number DOUBLE PRECISION, material_units_name VARCHAR(50), order_price DOUBLE PRECISION,
+  currency_code VARCHAR(10), factory_code VARCHAR(10), delivery_date TIMESTAMP, order_date TIMESTAMP,
+  receive_status INTEGER
+);
+CREATE TABLE buz_in_storage (
+  in_storage_id INTEGER, storage_code VARCHAR(20), storage_linenum INTEGER, in_storage_type INTEGER,
+  business_type INTEGER, storage_move_type INTEGER, factory_code VARCHAR(10), supplier_code VARCHAR(20),
+  material_code VARCHAR(50), order_code VARCHAR(20), order_linenum INTEGER, in_storage_number DOUBLE PRECISION,
+  material_units_name VARCHAR(50), post_date TIMESTAMP, price DOUBLE PRECISION, currency_code VARCHAR(10),
+  reference_code VARCHAR(20), reference_linenum INTEGER
+);
+CREATE TABLE buz_sap_payment_record (
+  sap_payment_record_id INTEGER, payment_voucher_no VARCHAR(20), fiscal_year VARCHAR(4),
+  company_code VARCHAR(10), supplier_code VARCHAR(20), invoice_no VARCHAR(50), pay_amount DOUBLE PRECISION,
+  currency_code VARCHAR(10), pay_date TIMESTAMP
+);
+CREATE SEQUENCE sq_online_pri_pro_sup START WITH 1 INCREMENT BY 1;
+CREATE SEQUENCE sq_online_pri_pro_sup_attend START WITH 1 INCREMENT BY 1;
+CREATE SEQUENCE sq_online_sup_quote START WITH 1 INCREMENT BY 1;
+CREATE SEQUENCE sq_online_pri_pro_s_bid_quote START WITH 1 INCREMENT BY 1;
+CREATE SEQUENCE sq_material START WITH 1 INCREMENT BY 1;
+CREATE SEQUENCE sq_currency_rate START WITH 1 INCREMENT BY 1;
+CREATE SEQUENCE sq_sap_dictionary START WITH 1 INCREMENT BY 1;
+CREATE SEQUENCE sq_purchase_request_material START WITH 1 INCREMENT BY 1;
+CREATE SEQUENCE sq_sap_order START WITH 1 INCREMENT BY 1;
+CREATE SEQUENCE sq_in_storage START WITH 1 INCREMENT BY 1;
+CREATE SEQUENCE sq_sap_payment_record START WITH 1 INCREMENT BY 1;
