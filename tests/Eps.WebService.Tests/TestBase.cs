@@ -1,0 +1,65 @@
+using System;
+using System.Collections.Specialized;
+using System.Configuration;
+using System.Data;
+using System.Globalization;
+using System.Reflection;
+using System.Threading;
+using WonderFramework.Common.Utility;
+
+namespace Eps.WebService.Tests
+{
+    /// <summary>
+    /// Common ground of the tests: the production culture (zh-CN), the stand-in database and the token header.
+    /// The program and its services run first (bash start.sh).
+    /// </summary>
+    public abstract class TestBase
+    {
+        protected TestBase()
+        {
+            CultureInfo zh = new CultureInfo("zh-CN");
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = zh;
+            Thread.CurrentThread.CurrentCulture = Thread.CurrentThread.CurrentUICulture = zh;
+        }
+
+        /// <summary>A header as a caller of EpsWebService makes it.</summary>
+        protected static SecurityUtils.MySoapHeader Token(string method)
+        {
+            return SecurityUtils.GeEpsTokenHeader("EPS", method, DateTime.Now.ToString());
+        }
+
+        protected static int Exec(string sql, string connString = null)
+        {
+            return OraHelper.ExecuteNonQuery(connString ?? OraHelper.EPSConnString, CommandType.Text, sql);
+        }
+
+        protected static DataTable Query(string sql, string connString = null)
+        {
+            return OraHelper.ExecuteDataTable(sql, connString ?? OraHelper.EPSConnString);
+        }
+
+        protected static object Scalar(string sql, string connString = null)
+        {
+            return OraHelper.ExecuteScalar(connString ?? OraHelper.EPSConnString, CommandType.Text, sql);
+        }
+
+        /// <summary>Runs action with an appSetting changed (e.g. DBType), then puts it back.</summary>
+        protected static void WithSetting(string key, string value, Action action)
+        {
+            NameValueCollection settings = ConfigurationManager.AppSettings;
+            PropertyInfo readOnly = typeof(NameObjectCollectionBase).GetProperty("IsReadOnly", BindingFlags.NonPublic | BindingFlags.Instance);
+            string old = settings[key];
+            readOnly.SetValue(settings, false);
+            settings[key] = value;
+            try
+            {
+                action();
+            }
+            finally
+            {
+                settings[key] = old;
+                readOnly.SetValue(settings, true);
+            }
+        }
+    }
+}
