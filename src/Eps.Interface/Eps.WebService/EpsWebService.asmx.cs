@@ -661,7 +661,7 @@ namespace Eps.WebService
             {
                 outJson = Formatter.ObjectToJson(webServiceResult);
                 //增加服务调用记录
-                serviceRecordDao.AddServiceSyncRecord("SAP2EPS_OrderDetailReceive", "SAP", "EPS", SynceResult, json, outJson, "");
+                serviceRecordDao.AddServiceSyncRecord("EPS2SAP_OrderDetailReceive", "EPS", "SAP", SynceResult, json, outJson, "");
             }
             return outJson;
         }
@@ -875,7 +875,7 @@ namespace Eps.WebService
         [SoapHeader("MyHeader")]
         public string SAP2EPS_RevokePurchasePlan(string json)
         {
-            WebServiceResult<List<data>> webServiceResult = new WonderFramework.Domain.DTO.WebServiceResult<List<data>>();
+            WebServiceResult<IList<PRMessage>> webServiceResult = new WonderFramework.Domain.DTO.WebServiceResult<IList<PRMessage>>();
             string SynceResult = "执行成功";
             string outJson = "";
             try
@@ -888,6 +888,7 @@ namespace Eps.WebService
                     IList<PRMessage> result = sapServiceDao.RevokeSapPurchasePlan(entity);
                     webServiceResult.code = "200";
                     webServiceResult.message = "成功";
+                    webServiceResult.result = result;
 
                 }
                 else
@@ -900,7 +901,7 @@ namespace Eps.WebService
             {
                 webServiceResult.code = "500";
                 webServiceResult.message = ex.Message;
-                webServiceResult.result = new List<data>();
+                webServiceResult.result = new List<PRMessage>();
                 SynceResult = "执行失败";
 
             }
@@ -1031,6 +1032,7 @@ namespace Eps.WebService
                     IList<InStorage> entity = WonderFramework.Common.Utility.Formatter.JsonToObject<IList<InStorage>>(json);
                     IList<string> result = sapService.SyncInStorageLockForSap(entity);
                     webServiceResult.message = syncResult;
+                    webServiceResult.code = "200";
                     webServiceResult.result = result;
                 }
 
