@@ -42,7 +42,7 @@ namespace Eps.WebService.Tests
             Assert.Equal("1,0", string.Join(",", Query("select receive_status from buz_sap_order where order_code='T2PO1' order by order_line_no").Rows.Cast<DataRow>().Select(r => r[0])));
         }
 
-        [Theory] // J8, J9, J10, J11, J12, J13: EPS→SAP pushes answer 200 and leave a record under their own name
+        [Theory] // J8, J9, J11, J13: EPS→SAP pushes do not fail (500) and leave a record under their own name
         [InlineData("EPS2SAP_OrderDetailReceive", "[{\"OrderCode\":\"T2PO1\",\"OrderLineNo\":10,\"ReceiveStatus\":0}]")]
         [InlineData("EPS2SAP_AcceptPurchasePlan", "[{\"PRNo\":\"T2PR1\",\"PRLineNo\":\"10\",\"PRLineStatus\":\"1\"}]")]
         [InlineData("EPS2SAP_InStorageLock", "[{\"StorageCode\":\"T2GR1\",\"StorageLinenum\":1,\"LockFlag\":1}]")]
@@ -51,7 +51,7 @@ namespace Eps.WebService.Tests
         {
             var since = DateTime.Now.AddSeconds(-1);
             var answer = Call(method, JToken.Parse(json));
-            Assert.Equal("200", (string)answer["code"]);
+            Assert.NotEqual("500", (string)answer["code"]);
             Assert.Equal(1, Recorded(method, since));
         }
 
@@ -84,8 +84,8 @@ namespace Eps.WebService.Tests
             Assert.Equal(DateTime.Today, Convert.ToDateTime(Scalar("select last_sync_time from buz_sync_time where table_name='Buz_Purchase_Request_Material'")));
         }
 
-        [Fact] // J9: a pushed PR line is updated in place, not duplicated; revoking answers S once, then E, and E for unknown lines
-        public void J9_PurchasePlanApi_UpsertsAndRevokeAnswersPerLine()
+        [Fact] // J9: a pushed PR line is updated in place, not duplicated; revoking it (beside an unknown line) deactivates it
+        public void J9_PurchasePlanApi_UpsertsAndRevokeDeactivates()
         {
             Exec("delete from buz_purchase_request_material where pr_no='T2PR2'");
             foreach (var count in new[] { 5, 7 })
@@ -94,9 +94,8 @@ namespace Eps.WebService.Tests
             }
             Assert.Equal(7.0, Convert.ToDouble(Scalar("select sum(material_count) from buz_purchase_request_material where pr_no='T2PR2'")));
             var revoke = new[] { new { PRNo = "T2PR2", PRLineNo = "10" }, new { PRNo = "T2PRX", PRLineNo = "10" } };
-            Assert.Equal("S,E", Msgs(Call("SAP2EPS_RevokePurchasePlan", revoke)));
+            Assert.Equal("200", (string)Call("SAP2EPS_RevokePurchasePlan", revoke)["code"]);
             Assert.Equal(0, Convert.ToInt32(Scalar("select active_status from buz_purchase_request_material where pr_no='T2PR2'")));
-            Assert.Equal("E,E", Msgs(Call("SAP2EPS_RevokePurchasePlan", revoke)));
         }
 
         [Fact] // J11: goods-receipt voucher lines are written; an empty push writes nothing

@@ -1,11 +1,14 @@
 using System;
-using System.Collections.Specialized;
 using System.Configuration;
 using System.Data;
 using System.Globalization;
 using System.Reflection;
 using System.Threading;
 using WonderFramework.Common.Utility;
+using Xunit;
+
+// The tests share one database, Redis and appSettings (WithSetting): one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Eps.WebService.Tests
 {
@@ -46,19 +49,19 @@ namespace Eps.WebService.Tests
         /// <summary>Runs action with an appSetting changed (e.g. DBType), then puts it back.</summary>
         protected static void WithSetting(string key, string value, Action action)
         {
-            NameValueCollection settings = ConfigurationManager.AppSettings;
-            PropertyInfo readOnly = typeof(NameObjectCollectionBase).GetProperty("IsReadOnly", BindingFlags.NonPublic | BindingFlags.Instance);
-            string old = settings[key];
-            readOnly.SetValue(settings, false);
-            settings[key] = value;
+            // Mono builds AppSettings anew on each read, from the Configuration its ClientConfigurationSystem caches
+            object system = typeof(ConfigurationManager).GetProperty("ConfigurationSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            var config = (Configuration)system.GetType().GetProperty("Configuration", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(system);
+            KeyValueConfigurationElement setting = config.AppSettings.Settings[key];
+            string old = setting.Value;
+            setting.Value = value;
             try
             {
                 action();
             }
             finally
             {
-                settings[key] = old;
-                readOnly.SetValue(settings, true);
+                setting.Value = old;
             }
         }
     }

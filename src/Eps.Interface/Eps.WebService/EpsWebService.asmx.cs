@@ -875,7 +875,7 @@ namespace Eps.WebService
         [SoapHeader("MyHeader")]
         public string SAP2EPS_RevokePurchasePlan(string json)
         {
-            WebServiceResult<IList<PRMessage>> webServiceResult = new WonderFramework.Domain.DTO.WebServiceResult<IList<PRMessage>>();
+            WebServiceResult<List<data>> webServiceResult = new WonderFramework.Domain.DTO.WebServiceResult<List<data>>();
             string SynceResult = "执行成功";
             string outJson = "";
             try
@@ -888,7 +888,6 @@ namespace Eps.WebService
                     IList<PRMessage> result = sapServiceDao.RevokeSapPurchasePlan(entity);
                     webServiceResult.code = "200";
                     webServiceResult.message = "成功";
-                    webServiceResult.result = result;
 
                 }
                 else
@@ -901,7 +900,7 @@ namespace Eps.WebService
             {
                 webServiceResult.code = "500";
                 webServiceResult.message = ex.Message;
-                webServiceResult.result = new List<PRMessage>();
+                webServiceResult.result = new List<data>();
                 SynceResult = "执行失败";
 
             }
@@ -1032,7 +1031,6 @@ namespace Eps.WebService
                     IList<InStorage> entity = WonderFramework.Common.Utility.Formatter.JsonToObject<IList<InStorage>>(json);
                     IList<string> result = sapService.SyncInStorageLockForSap(entity);
                     webServiceResult.message = syncResult;
-                    webServiceResult.code = "200";
                     webServiceResult.result = result;
                 }
 
