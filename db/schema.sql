@@ -54,7 +54,7 @@ CREATE TABLE base_r_user_business_role (
   business_role_id INTEGER, user_id INTEGER
 );
 CREATE TABLE base_schema_task (
-  schema_task_id INTEGER, task_name VARCHAR(200), task_desc TEXT, task_spring_id INTEGER,
+  schema_task_id INTEGER, task_name VARCHAR(200), task_desc TEXT, task_spring_id VARCHAR(200),
   task_method_name VARCHAR(200), task_wish_time TIMESTAMP, task_last_time TIMESTAMP, recycle_type INTEGER,
   task_type INTEGER, source_id INTEGER, invoke_type INTEGER, recycle INTEGER, run_status INTEGER,
   run_result INTEGER, run_error_remark TEXT, display_order INTEGER, active_status INTEGER, create_by INTEGER,
@@ -63,7 +63,7 @@ CREATE TABLE base_schema_task (
 );
 CREATE TABLE base_schema_task_history (
   schema_task_history_id INTEGER, schema_task_processid_id INTEGER, schema_task_id INTEGER,
-  task_name VARCHAR(200), task_desc TEXT, task_spring_id INTEGER, task_type INTEGER, source_id INTEGER,
+  task_name VARCHAR(200), task_desc TEXT, task_spring_id VARCHAR(200), task_type INTEGER, source_id INTEGER,
   invoke_type INTEGER, task_method_name VARCHAR(200), task_wish_time TIMESTAMP, task_last_time TIMESTAMP,
   recycle_type INTEGER, recycle INTEGER, run_status INTEGER, run_result INTEGER, run_error_remark TEXT,
   display_order INTEGER, active_status INTEGER, create_by INTEGER, create_business_role INTEGER,
@@ -71,7 +71,7 @@ CREATE TABLE base_schema_task_history (
 );
 CREATE TABLE base_schema_task_process (
   schema_task_processid_id INTEGER, schema_task_id INTEGER, task_name VARCHAR(200), task_desc TEXT,
-  invoke_type INTEGER, task_spring_id INTEGER, task_method_name VARCHAR(200), task_type INTEGER,
+  invoke_type INTEGER, task_spring_id VARCHAR(200), task_method_name VARCHAR(200), task_type INTEGER,
   source_id INTEGER, task_wish_time TIMESTAMP, task_last_time TIMESTAMP, recycle_type INTEGER, recycle INTEGER,
   run_status INTEGER, run_result INTEGER, run_error_remark TEXT, display_order INTEGER, active_status INTEGER,
   create_by INTEGER, create_business_role INTEGER, create_date TIMESTAMP, update_by INTEGER,
