@@ -2,7 +2,6 @@ using System;
 using System.Configuration;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -133,28 +132,12 @@ namespace Eps.WebService.Tests
         {
             Exec("delete from inviteawardresult where inviteid=500009", Stat);
             Exec("insert into inviteawardresult(inviteid,inviteno,invitetypeid,isdelete) values(500009,'T5-INV9',1,0)", Stat);
-            WithAppSetting("DBType", "1", () =>
+            WithSetting("DBType", "1", () =>
             {
                 Assert.Contains("port", Assert.Throws<ArgumentException>(() => new EPSStatService().WriteReportStatData()).Message, StringComparison.OrdinalIgnoreCase);
                 new EPSStatService().DeleteInvite("T5-INV9", "T5");
             });
             Assert.Equal("1", Str("select isdelete from inviteawardresult where inviteid=500009", Stat));
-        }
-
-        /// <summary>TestBase.WithSetting changes a copy under Mono, whose AppSettings is rebuilt from the cached section on each read: change the section there.</summary>
-        static void WithAppSetting(string key, string value, Action action)
-        {
-            object sys = typeof(ConfigurationManager).GetProperty("ConfigurationSystem", BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(null);
-            var config = (Configuration)sys?.GetType().GetProperty("Configuration", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(sys);
-            if (config == null)
-            {
-                WithSetting(key, value, action);
-                return;
-            }
-            KeyValueConfigurationElement setting = config.AppSettings.Settings[key];
-            string old = setting.Value;
-            setting.Value = value;
-            try { action(); } finally { setting.Value = old; }
         }
 
         static void Run(IJob job) => job.Execute(null).Wait();
