@@ -9,7 +9,6 @@ using System.Text.RegularExpressions;
 using System.Web.Security;
 using Eps.WebService.Dao;
 using Eps.WebService.Helper;
-using StackExchange.Redis;
 using WonderFramework.Common.Utility;
 using Xunit;
 
@@ -120,10 +119,7 @@ namespace Eps.WebService.Tests
         [Fact]
         public void J32_HarnessListsMethodsInvokesHelloWorldAndCountsRedisMockData()
         {
-            using (var redis = ConnectionMultiplexer.Connect(ConfigurationManager.AppSettings["RedisConnection"]))
-            {
-                redis.GetDatabase().StringSet("SapMaterial.600002", "[{},{}]");
-            }
+            Redis.StringSet("SapMaterial.600002", "[{},{}]");
             var jar = new CookieContainer();
             Http("/SignIn.ashx?ReturnUrl=/TestWebService.aspx", jar, "user=T6dev&employeeId=600002", 302);
 

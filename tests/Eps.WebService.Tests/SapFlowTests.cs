@@ -3,7 +3,6 @@ using System.Data;
 using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using StackExchange.Redis;
 using Xunit;
 
 namespace Eps.WebService.Tests
@@ -11,8 +10,6 @@ namespace Eps.WebService.Tests
     /// <summary>J8–J14: SAP order lines, purchase requests, delivery, goods receipt, stock, invoices and payments.</summary>
     public class SapFlowTests : TestBase
     {
-        static readonly Lazy<ConnectionMultiplexer> redis = new Lazy<ConnectionMultiplexer>(() => ConnectionMultiplexer.Connect("127.0.0.1:6379"));
-
         static JObject Call(string method, object input)
         {
             var service = new EpsWebService { MyHeader = Token(method) };
@@ -77,7 +74,7 @@ namespace Eps.WebService.Tests
         {
             Exec("delete from buz_purchase_request_material where pr_no='T2PR1'");
             Exec("delete from buz_sync_time where table_name='Buz_Purchase_Request_Material'");
-            redis.Value.GetDatabase().StringSet("SapPurchase.0", JsonConvert.SerializeObject(new[] { new { PRNo = "T2PR1", PRLineNo = "10", MaterialCode = "T2M1", MaterialCount = 4 } }));
+            Redis.StringSet("SapPurchase.0", JsonConvert.SerializeObject(new[] { new { PRNo = "T2PR1", PRLineNo = "10", MaterialCode = "T2M1", MaterialCount = 4 } }));
             var answer = JObject.Parse(new EpsWebService().SAP2EPS_ReadPurchasePlan(0));
             Assert.Equal("200", (string)answer["code"]);
             Assert.Equal(4.0, Convert.ToDouble(Scalar("select material_count from buz_purchase_request_material where pr_no='T2PR1' and active_status=1")));

@@ -7,7 +7,6 @@ using Eps.Interface.Domain.SapDTO;
 using Eps.WebService.Entity;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using StackExchange.Redis;
 using WonderFramework.Common.Utility;
 using Xunit;
 
@@ -19,7 +18,6 @@ namespace Eps.WebService.Tests
     /// </summary>
     public class SapSyncTests : TestBase
     {
-        static readonly IDatabase Redis = ConnectionMultiplexer.Connect("127.0.0.1:6379").GetDatabase();
 
         static void Seed(string key, object list)
         {

@@ -1,5 +1,4 @@
 using System;
-using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -7,7 +6,6 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using Eps.WebService.SchemaTaskService;
 using Quartz;
-using StackExchange.Redis;
 using Xunit;
 
 namespace Eps.WebService.Tests
@@ -19,7 +17,6 @@ namespace Eps.WebService.Tests
     public class StatScheduleTests : TestBase
     {
         static readonly string Stat = OraHelper.StatConnString;
-        static readonly IDatabase Redis = ConnectionMultiplexer.Connect(ConfigurationManager.AppSettings["RedisConnection"]).GetDatabase();
 
         static string D(DateTime d) => "to_date('" + d.ToString("yyyy-MM-dd HH:mm:ss") + "','YYYY-MM-DD HH24:MI:SS')";
 

@@ -4,6 +4,7 @@ using System.Data;
 using System.Globalization;
 using System.Reflection;
 using System.Threading;
+using StackExchange.Redis;
 using WonderFramework.Common.Utility;
 using Xunit;
 
@@ -18,6 +19,9 @@ namespace Eps.WebService.Tests
     /// </summary>
     public abstract class TestBase
     {
+        /// <summary>The Redis the program uses (appSettings RedisConnection).</summary>
+        protected static readonly IDatabase Redis = ConnectionMultiplexer.Connect(ConfigurationManager.AppSettings["RedisConnection"]).GetDatabase();
+
         protected TestBase()
         {
             CultureInfo zh = new CultureInfo("zh-CN");
