@@ -6,8 +6,6 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
 using System.Linq;
-using System.Security.Cryptography;
-using System.Text;
 using com.igetui.api.openservice.igetui;
 using Newtonsoft.Json;
 
@@ -33,7 +31,7 @@ namespace com.igetui.api.openservice
 
         public string getContentId(ListMessage message, string taskGroupName)
         {
-            string contentId = Hash(JsonConvert.SerializeObject(message) + taskGroupName);
+            string contentId = Stubs.StandIn.Md5(JsonConvert.SerializeObject(message) + taskGroupName);
             contents[contentId] = message;
             return contentId;
         }
@@ -68,7 +66,7 @@ namespace com.igetui.api.openservice
                 : message == null || message.Data == null ? "NullMsg"
                 : targets != null && (targets.Count == 0 || targets.Any(t => t == null || string.IsNullOrEmpty(t.appId) || string.IsNullOrEmpty(t.clientId))) ? "TargetError"
                 : "ok";
-            string taskId = Hash(action + body);
+            string taskId = Stubs.StandIn.Md5(action + body);
             string dir = Path.Combine(ConfigurationManager.AppSettings["LogPath"] ?? AppDomain.CurrentDomain.BaseDirectory, "getui");
             lock (lockObj)
             {
@@ -77,14 +75,6 @@ namespace com.igetui.api.openservice
                     JsonConvert.SerializeObject(new { time = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), action, host, result, taskId, contentId, group, message, targets }) + Environment.NewLine);
             }
             return JsonConvert.SerializeObject(new { result, taskId });
-        }
-
-        private static string Hash(string text)
-        {
-            using (var md5 = MD5.Create())
-            {
-                return BitConverter.ToString(md5.ComputeHash(Encoding.UTF8.GetBytes(text))).Replace("-", "");
-            }
         }
     }
 }

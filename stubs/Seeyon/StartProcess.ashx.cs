@@ -7,7 +7,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Security.Cryptography;
 using System.Text;
 using System.Web;
 using System.Xml;
@@ -27,7 +26,7 @@ namespace Stubs.Seeyon
         {
             string body = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
             string error = Check(body, Path.Combine(HttpRuntime.AppDomainAppPath, "../src/Config/SeeyonOaConfig.xml"));
-            int processId = error == null ? BitConverter.ToInt32(MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(body)), 0) & 0x7FFFFFFF : 0;
+            int processId = error == null ? StandIn.Id(body) : 0;
             context.Response.ContentType = "application/json; charset=utf-8";
             context.Response.Write(JsonConvert.SerializeObject(new { success = error == null, message = error ?? "流程已发起", processId }));
         }
