@@ -13,11 +13,6 @@ namespace Eps.WebService.Tests
     /// <summary>J15/J16 Cydedor (ZENDENIX stand-in), J17-J19 Seeyon OA. Ids 300000-300299, strings T3.</summary>
     public class CydedorOaTests : TestBase
     {
-        private static EpsWebService Ws(string method)
-        {
-            return new EpsWebService { MyHeader = Token(method) };
-        }
-
         /// <summary>The Cydedor key as the mall computes it: MD5(fn + PurchaseCustomerId + PurchaseInterfaceKey + ShopInterfaceToken + yyyyMMdd).</summary>
         private static string Key(string fn)
         {
@@ -65,7 +60,7 @@ namespace Eps.WebService.Tests
             Exec("delete from base_tax_rate where tax_id=300001");
             Exec("insert into base_tax_rate (tax_id,tax_show_value,tax_value) values (300001,'31%',31)");
             string inquiry = "{ProjectId:300001,projectinfo:{clientInquiryId:'T3-INQ-1',inquiryGoods:[{sku:300011,clientInquiryGoodsId:'T3-G300021'},{sku:300012,clientInquiryGoodsId:'T3-G300022'}]}}";
-            JObject created = JObject.Parse(Ws("CreateInquiryToCydedor").CreateInquiryToCydedor(inquiry));
+            JObject created = JObject.Parse(Service("CreateInquiryToCydedor").CreateInquiryToCydedor(inquiry));
             Assert.Equal("200", (string)created["code"]);
             int inquiryId = (int)created["result"]["data"]["inquiryId"];
             Assert.Equal(inquiryId, Convert.ToInt32(Scalar("select inquiry_id from buz_online_pricing_project where client_inquiry_id='T3-INQ-1' and online_pricing_project_id=300001")));
@@ -79,9 +74,9 @@ namespace Eps.WebService.Tests
             Assert.Equal("2/2", Scalar("select quote_state_desc from buz_online_sup_quote where online_pricing_project_id=300001 and buz_status=1"));
             Assert.Equal("-300031", Convert.ToString(Scalar("select supplier_id from buz_online_pri_pro_sup where online_pricing_project_id=300001 and supplier_source=10")));
 
-            Assert.Equal("200", (string)JObject.Parse(Ws("PricingCalibrationToCydedor").PricingCalibrationToCydedor("{quotationGoodsId:'300021'}"))["code"]);
+            Assert.Equal("200", (string)JObject.Parse(Service("PricingCalibrationToCydedor").PricingCalibrationToCydedor("{quotationGoodsId:'300021'}"))["code"]);
             Assert.Equal("1", Convert.ToString(Scalar("select sum(nvl(is_pricing_cali,0)) from buz_online_pri_pro_s_bid_quote where online_pricing_project_id=300001 and quotation_goods_id='300021'")));
-            Assert.Equal("200", (string)JObject.Parse(Ws("EarlyStopInquiryToCydedor").EarlyStopInquiryToCydedor("{ids:'" + goods[0] + "'}"))["code"]);
+            Assert.Equal("200", (string)JObject.Parse(Service("EarlyStopInquiryToCydedor").EarlyStopInquiryToCydedor("{ids:'" + goods[0] + "'}"))["code"]);
         }
 
         private static void Contract()
@@ -96,14 +91,14 @@ namespace Eps.WebService.Tests
         {
             Contract();
             string order = "{orderId:300101,CydedorOrderInfo:{clientOrderId:'T3-ORD',orderDetails:[{clientOrderDetailId:300111,num:1},{clientOrderDetailId:300112,num:2}]}}";
-            JObject submitted = JObject.Parse(Ws("SubmitOrderToCydedor").SubmitOrderToCydedor(order));
+            JObject submitted = JObject.Parse(Service("SubmitOrderToCydedor").SubmitOrderToCydedor(order));
             Assert.Equal("200", (string)submitted["code"]);
             var lines = JObject.Parse((string)submitted["result"])["data"]["orderDetails"];
             Assert.Equal(string.Join(" ", lines.Select(l => l["orderDetailId"] + "/" + l["subOrderNumber"])),
                 Col("select qct_order_detail_id || '/' || jd_sub_order_number from buz_contract_detail where contract_id=300101 order by contract_detail_id"));
 
             string sub = (string)lines[0]["subOrderNumber"], detail = (string)lines[1]["orderDetailId"];
-            Assert.Equal("200", (string)JObject.Parse(Ws("CancelOrderToCydedor").CancelOrderToCydedor("{orderIds:'" + sub + "'}"))["code"]);
+            Assert.Equal("200", (string)JObject.Parse(Service("CancelOrderToCydedor").CancelOrderToCydedor("{orderIds:'" + sub + "'}"))["code"]);
             Assert.True((bool)JObject.Parse(new EpsWebService().CydedorToAgreeCancelOrder(Key("CydedorToAgreeCancelOrder"), detail))["success"]);
             Assert.Equal("106 7", Col("select qct_order_detail_status from buz_contract_detail where contract_id=300101 order by contract_detail_id"));
         }
@@ -139,10 +134,10 @@ namespace Eps.WebService.Tests
         public void Cydedor_MallRefusalIsAnErrorAndWritesNothing()
         {
             Contract();
-            JObject order = JObject.Parse(Ws("SubmitOrderToCydedor").SubmitOrderToCydedor("{orderId:300101,CydedorOrderInfo:{clientOrderId:'T3-ORD'}}"));
+            JObject order = JObject.Parse(Service("SubmitOrderToCydedor").SubmitOrderToCydedor("{orderId:300101,CydedorOrderInfo:{clientOrderId:'T3-ORD'}}"));
             Assert.Equal("500", (string)order["code"]);
             Project(300003, 30, 1, 300014);
-            JObject inquiry = JObject.Parse(Ws("CreateInquiryToCydedor").CreateInquiryToCydedor("{ProjectId:300003,projectinfo:{clientInquiryId:'T3-INQ-3',inquiryGoods:[{sku:'x'}]}}"));
+            JObject inquiry = JObject.Parse(Service("CreateInquiryToCydedor").CreateInquiryToCydedor("{ProjectId:300003,projectinfo:{clientInquiryId:'T3-INQ-3',inquiryGoods:[{sku:'x'}]}}"));
             Assert.Equal("500", (string)inquiry["code"]);
             Assert.Equal(0, Convert.ToInt32(Scalar("select count(qct_order_detail_id) from buz_contract_detail where contract_id=300101")));
             Assert.Equal(0, Convert.ToInt32(Scalar("select count(inquiry_id) from buz_online_pricing_project where online_pricing_project_id=300003")));
@@ -197,7 +192,7 @@ namespace Eps.WebService.Tests
             Assert.True("200" == (string)adjust["code"], adjust.ToString());
             Assert.NotEqual((int)JObject.Parse(Soap("SendToOaAudit", "<workflowId>300201</workflowId>"))["result"], (int)adjust["result"]);
             Exec("delete from base_workflow where workflow_id=300299");
-            JObject unknown = JObject.Parse(Ws("SendToOaAudit").SendToOaAudit(300299));
+            JObject unknown = JObject.Parse(Service("SendToOaAudit").SendToOaAudit(300299));
             Assert.Equal("500", (string)unknown["code"]);
             Assert.Equal("审核流ID【300299】在EPS库里找不到匹配的审核流！", (string)unknown["message"]);
         }
@@ -205,7 +200,7 @@ namespace Eps.WebService.Tests
         [Fact]
         public void J18_OaFinishIsPassedToTheEpsWebApp()
         {
-            JObject done = JObject.Parse(Ws("WirteEpsWorkflowForOA").WirteEpsWorkflowForOA("{OaWorkflowId:300201}"));
+            JObject done = JObject.Parse(Service("WirteEpsWorkflowForOA").WirteEpsWorkflowForOA("{OaWorkflowId:300201}"));
             Assert.Equal("200", (string)done["code"]);
             Assert.Equal("WorkFlowServiceBLO_Tran.OaWorkflowAuditFinish_Tran(300201)", (string)done["result"]);
         }

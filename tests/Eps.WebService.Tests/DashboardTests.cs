@@ -12,8 +12,7 @@ namespace Eps.WebService.Tests
 
         static JObject Call(string method)
         {
-            var svc = new EpsWebService { MyHeader = Token(method) };
-            return JObject.Parse((string)typeof(EpsWebService).GetMethod(method).Invoke(svc, null));
+            return JObject.Parse((string)typeof(EpsWebService).GetMethod(method).Invoke(Service(method), null));
         }
 
         static JToken Point(JObject r, string category)

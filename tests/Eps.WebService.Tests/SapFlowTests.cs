@@ -12,8 +12,7 @@ namespace Eps.WebService.Tests
     {
         static JObject Call(string method, object input)
         {
-            var service = new EpsWebService { MyHeader = Token(method) };
-            return JObject.Parse((string)typeof(EpsWebService).GetMethod(method).Invoke(service, new object[] { JsonConvert.SerializeObject(input) }));
+            return JObject.Parse((string)typeof(EpsWebService).GetMethod(method).Invoke(Service(method), new object[] { JsonConvert.SerializeObject(input) }));
         }
 
         /// <summary>Service records of the method written since the given time (statistics database).</summary>

@@ -24,11 +24,6 @@ namespace Eps.WebService.Tests
             Redis.StringSet(key + ".0", list as string ?? JsonConvert.SerializeObject(list));
         }
 
-        static EpsWebService Svc(string method)
-        {
-            return new EpsWebService { MyHeader = Token(method) };
-        }
-
         static string Material(string code, string name)
         {
             return JsonConvert.SerializeObject(new[] { new SapMaterialDTO { MaterialCode = code, MaterialName = name, MaterialUnits = "EA" } });
@@ -50,9 +45,9 @@ namespace Eps.WebService.Tests
         public void J1_EpsMaterialAPI_UpsertsMaterial_AndRecordsTheCall()
         {
             Exec("delete from base_material where material_code='T1M1'");
-            JObject r = JObject.Parse(Svc("EpsMaterialAPI").EpsMaterialAPI(Material("T1M1", "T1旧名")));
+            JObject r = JObject.Parse(Service("EpsMaterialAPI").EpsMaterialAPI(Material("T1M1", "T1旧名")));
             Assert.Equal("200", (string)r["code"]);
-            Svc("EpsMaterialAPI").EpsMaterialAPI(Material("T1M1", "T1新名"));
+            Service("EpsMaterialAPI").EpsMaterialAPI(Material("T1M1", "T1新名"));
 
             var rows = Query("select material_name,material_units_name from base_material where material_code='T1M1'").Rows;
             Assert.Single(rows);
@@ -117,12 +112,12 @@ namespace Eps.WebService.Tests
         [Fact]
         public void J4_SupplierToSap_CreateExtendStatus()
         {
-            JObject r = JObject.Parse(Svc("SyncSAPSupplier").SyncSAPSupplier("{\"SupplierCode\":\"T1S1\"}"));
+            JObject r = JObject.Parse(Service("SyncSAPSupplier").SyncSAPSupplier("{\"SupplierCode\":\"T1S1\"}"));
             Assert.Equal("200", (string)r["code"]);
             Assert.Equal("T1S1_1", (string)r["result"]);
-            r = JObject.Parse(Svc("EpsToSAP_SupExtend").EpsToSAP_SupExtend("{\"SupplierCode\":\"T1S1\"}"));
+            r = JObject.Parse(Service("EpsToSAP_SupExtend").EpsToSAP_SupExtend("{\"SupplierCode\":\"T1S1\"}"));
             Assert.Equal("T1S1", (string)r["result"]);
-            r = JObject.Parse(Svc("EpsSupplierStatusToSap").EpsSupplierStatusToSap("[{\"DetailId\":100001},{\"DetailId\":100002}]"));
+            r = JObject.Parse(Service("EpsSupplierStatusToSap").EpsSupplierStatusToSap("[{\"DetailId\":100001},{\"DetailId\":100002}]"));
             Assert.Equal("200", (string)r["code"]);
             Assert.Equal(new[] { 100001, 100002 }, r["result"].ToObject<int[]>());
         }
@@ -131,7 +126,7 @@ namespace Eps.WebService.Tests
         [Fact]
         public void J5_EpsAwardPriceToSap_AnswersAcceptedIds()
         {
-            JObject r = JObject.Parse(Svc("EpsAwardPriceToSap").EpsAwardPriceToSap("[{\"SapPriceAdjustDetailId\":100003}]"));
+            JObject r = JObject.Parse(Service("EpsAwardPriceToSap").EpsAwardPriceToSap("[{\"SapPriceAdjustDetailId\":100003}]"));
             Assert.Equal("200", (string)r["code"]);
             Assert.Equal(new[] { 100003 }, r["result"].ToObject<int[]>());
         }
@@ -141,8 +136,8 @@ namespace Eps.WebService.Tests
         public void J6_PurchaseOrderToSap_AndAcceptOrRefuse()
         {
             var po = new SapOrderDTO { OrderCode = "T1PO1", OrderLines = new List<OrderLine> { new OrderLine { OrderLineNo = 10, MaterialCode = "T1M1", OrderNumber = 2 } } };
-            Assert.Equal("200", (string)JObject.Parse(Svc("EpsToSAP_PO").EpsToSAP_PO(JsonConvert.SerializeObject(po)))["code"]);
-            JObject r = JObject.Parse(Svc("EPS2SAP_AcceptOrRefusePurchaseOrder").EPS2SAP_AcceptOrRefusePurchaseOrder("{}"));
+            Assert.Equal("200", (string)JObject.Parse(Service("EpsToSAP_PO").EpsToSAP_PO(JsonConvert.SerializeObject(po)))["code"]);
+            JObject r = JObject.Parse(Service("EPS2SAP_AcceptOrRefusePurchaseOrder").EPS2SAP_AcceptOrRefusePurchaseOrder("{}"));
             Assert.Equal("执行成功", (string)r["result"]);
         }
 
@@ -152,7 +147,7 @@ namespace Eps.WebService.Tests
         {
             Exec("delete from buz_sap_order where order_code='T1O1'");
             var lines = new[] { 10, 20 }.Select(n => new GetSapOrderDTO { OrderCode = "T1O1", OrderLineNo = n, MaterialCode = "T1M1", OrderNumber = n, Price = 1.5, DeliveryDate = DateTime.Today, OrderDate = DateTime.Today });
-            JObject r = JObject.Parse(Svc("SyncSapOrderInfo").SyncSapOrderInfo(JsonConvert.SerializeObject(lines)));
+            JObject r = JObject.Parse(Service("SyncSapOrderInfo").SyncSapOrderInfo(JsonConvert.SerializeObject(lines)));
             Assert.Equal("200", (string)r["code"]);
             Assert.Equal(30, Convert.ToInt32(Scalar("select sum(order_number) from buz_sap_order where order_code='T1O1'")));
         }
@@ -175,7 +170,7 @@ namespace Eps.WebService.Tests
         [InlineData("EpsToSAP_PO", "x")]
         public void BadJson_AnswersCode500(string method, string json)
         {
-            JObject r = JObject.Parse((string)typeof(EpsWebService).GetMethod(method).Invoke(Svc(method), new object[] { json }));
+            JObject r = JObject.Parse((string)typeof(EpsWebService).GetMethod(method).Invoke(Service(method), new object[] { json }));
             Assert.Equal("500", (string)r["code"]);
             Assert.False(string.IsNullOrEmpty((string)r["message"]));
         }

@@ -12,11 +12,6 @@ namespace Eps.WebService.Tests
     {
         const string Log = "/tmp/eps-run/log/";
 
-        static EpsWebService Svc(string method)
-        {
-            return new EpsWebService { MyHeader = Token(method) };
-        }
-
         static void Seed()
         {
             Exec("delete from base_user where user_id between 400000 and 400099");
@@ -49,21 +44,21 @@ namespace Eps.WebService.Tests
         {
             Seed();
             DateTime start = DateTime.Now.AddSeconds(-1);
-            JObject login = JObject.Parse(Svc("GetUserLogin").GetUserLogin("T4user", "T4pw"));
+            JObject login = JObject.Parse(Service("GetUserLogin").GetUserLogin("T4user", "T4pw"));
             Assert.Equal("200", (string)login["code"]);
             Assert.Equal(400001, (int)login["result"]["UserId"]);
             Assert.Equal("T4张三", (string)login["result"]["EmployeeName"]);
 
-            JObject list = JObject.Parse(Svc("GetTenderProjectList").GetTenderProjectList("400001"));
+            JObject list = JObject.Parse(Service("GetTenderProjectList").GetTenderProjectList("400001"));
             Assert.Equal(new[] { "T4P-001", "T4P-002" }, list["result"].Select(p => (string)p["ProjectCode"]).OrderBy(c => c));
             Assert.Equal("评标决标", (string)list["result"].First(p => (string)p["ProjectCode"] == "T4P-001")["EvaluationType"]);
 
-            JObject info = JObject.Parse(Svc("GetTenderProjectInfo").GetTenderProjectInfo("400001"));
+            JObject info = JObject.Parse(Service("GetTenderProjectInfo").GetTenderProjectInfo("400001"));
             Assert.Equal("T4公司", (string)info["result"]["OrgNameDesc"]);
             Assert.Equal("公开", (string)info["result"]["TenderStyle"]);
             Assert.Equal("http://127.0.0.1:8080/stubs/Tendering/TlEvaluation/EvaluationTemplateView?key=" + SecurityUtils.EncryptString("400009", "YOUR_ENCRYPT_KEY"), (string)info["result"]["ImgUrl"]);
 
-            JObject ca = JObject.Parse(Svc("UpdateSupplierAttendCaText").UpdateSupplierAttendCaText(400001, "T4P-001", "T4-CA-密文"));
+            JObject ca = JObject.Parse(Service("UpdateSupplierAttendCaText").UpdateSupplierAttendCaText(400001, "T4P-001", "T4-CA-密文"));
             Assert.Equal("200", (string)ca["code"]);
             Assert.Equal("T4-CA-密文", Scalar("select tender_ca_text from buz_tl_pri_pro_sup where tl_pri_pro_sup_id=400001"));
             Assert.True(Convert.ToInt32(Scalar("select count(*) from buz_service_sync_record_" + start.Year + " where method_name='UpdateSupplierAttendCaText' and excute_result='执行成功' and create_date>='"
@@ -77,21 +72,21 @@ namespace Eps.WebService.Tests
             Exec("delete from base_document where document_group_id like 'T4%'");
             Exec("insert into base_template (template_name, template_type, is_active, template_attachment) values ('T4模板甲', 2, 1, 'T4g1'), ('T4模板乙', 2, 0, 'T4g2'), ('T4模板丙', 1, 1, 'T4g3')");
             Exec("insert into base_document (document_group_id, document_guid, document_name, document_path) values ('T4g1', 'T4guid1', '甲.doc', 'T4tpl'), ('T4g2', 'T4guid2', '乙.doc', 'T4tpl'), ('T4g3', 'T4guid3', '丙.doc', 'T4tpl')");
-            JObject list = JObject.Parse(Svc("GetTenderTemplateList").GetTenderTemplateList("T4模板"));
+            JObject list = JObject.Parse(Service("GetTenderTemplateList").GetTenderTemplateList("T4模板"));
             JToken only = Assert.Single(list["result"]);
             Assert.Equal("T4tpl\\T4guid1", (string)only["TemplateUrl"]);
             File.WriteAllBytes(Log + "T4tpl\\T4guid1", new byte[] { 1, 2, 3 });
-            Assert.Equal(new byte[] { 1, 2, 3 }, Svc("DownloadTemplateFile").DownloadTemplateFile((string)only["TemplateUrl"]));
-            Assert.Equal("103", (string)JObject.Parse(Svc("GetTenderTemplateList").GetTenderTemplateList("T4无此模板"))["code"]);
+            Assert.Equal(new byte[] { 1, 2, 3 }, Service("DownloadTemplateFile").DownloadTemplateFile((string)only["TemplateUrl"]));
+            Assert.Equal("103", (string)JObject.Parse(Service("GetTenderTemplateList").GetTenderTemplateList("T4无此模板"))["code"]);
         }
 
         [Fact]
         public void J20_LoginRefusals()
         {
             Seed();
-            Assert.Equal("103", (string)JObject.Parse(Svc("GetUserLogin").GetUserLogin("T4user", "wrong"))["code"]);
-            Assert.Equal("103", (string)JObject.Parse(Svc("GetUserLogin").GetUserLogin("T4user", "T4pw", 1))["code"]);
-            Assert.Equal("101", (string)JObject.Parse(Svc("GetUserLogin").GetUserLogin("T4user", ""))["code"]);
+            Assert.Equal("103", (string)JObject.Parse(Service("GetUserLogin").GetUserLogin("T4user", "wrong"))["code"]);
+            Assert.Equal("103", (string)JObject.Parse(Service("GetUserLogin").GetUserLogin("T4user", "T4pw", 1))["code"]);
+            Assert.Equal("101", (string)JObject.Parse(Service("GetUserLogin").GetUserLogin("T4user", ""))["code"]);
             Assert.Equal("500", (string)JObject.Parse(new EpsWebService().GetUserLogin("T4user", "T4pw"))["code"]);
         }
 
@@ -99,23 +94,23 @@ namespace Eps.WebService.Tests
         public void J20_ProjectListFiltersAndInfoWithoutEvaluation()
         {
             Seed();
-            JObject byCode = JObject.Parse(Svc("GetTenderProjectList").GetTenderProjectList("400001", "P-002"));
+            JObject byCode = JObject.Parse(Service("GetTenderProjectList").GetTenderProjectList("400001", "P-002"));
             Assert.Equal("T4乙", (string)Assert.Single(byCode["result"])["ProjectName"]);
-            JObject byName = JObject.Parse(Svc("GetTenderProjectList").GetTenderProjectList("400001", "", "T4甲"));
+            JObject byName = JObject.Parse(Service("GetTenderProjectList").GetTenderProjectList("400001", "", "T4甲"));
             Assert.Equal("T4P-001", (string)Assert.Single(byName["result"])["ProjectCode"]);
-            Assert.Equal("103", (string)JObject.Parse(Svc("GetTenderProjectList").GetTenderProjectList("400002"))["code"]);
+            Assert.Equal("103", (string)JObject.Parse(Service("GetTenderProjectList").GetTenderProjectList("400002"))["code"]);
             // an inactive project is not shown; a project without evaluation gets an empty key
-            Assert.Equal("103", (string)JObject.Parse(Svc("GetTenderProjectInfo").GetTenderProjectInfo("400003"))["code"]);
-            Assert.EndsWith("?key=", (string)JObject.Parse(Svc("GetTenderProjectInfo").GetTenderProjectInfo("400002"))["result"]["ImgUrl"]);
+            Assert.Equal("103", (string)JObject.Parse(Service("GetTenderProjectInfo").GetTenderProjectInfo("400003"))["code"]);
+            Assert.EndsWith("?key=", (string)JObject.Parse(Service("GetTenderProjectInfo").GetTenderProjectInfo("400002"))["result"]["ImgUrl"]);
         }
 
         [Fact]
         public void J20_CaTextForProjectTheSupplierDoesNotAttendIsRefused()
         {
             Seed();
-            JObject ca = JObject.Parse(Svc("UpdateSupplierAttendCaText").UpdateSupplierAttendCaText(400001, "T4P-002", "x"));
+            JObject ca = JObject.Parse(Service("UpdateSupplierAttendCaText").UpdateSupplierAttendCaText(400001, "T4P-002", "x"));
             Assert.Equal("103", (string)ca["code"]);
-            Assert.Equal("102", (string)JObject.Parse(Svc("UpdateSupplierAttendCaText").UpdateSupplierAttendCaText(0, "T4P-001", "x"))["code"]);
+            Assert.Equal("102", (string)JObject.Parse(Service("UpdateSupplierAttendCaText").UpdateSupplierAttendCaText(0, "T4P-001", "x"))["code"]);
             Assert.Equal(DBNull.Value, Scalar("select tender_ca_text from buz_tl_pri_pro_sup where tl_pri_pro_sup_id=400001"));
         }
 

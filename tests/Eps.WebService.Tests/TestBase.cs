@@ -35,6 +35,12 @@ namespace Eps.WebService.Tests
             return SecurityUtils.GeEpsTokenHeader("EPS", method, DateTime.Now.ToString());
         }
 
+        /// <summary>EpsWebService with a valid header for the method, as a caller holds it.</summary>
+        protected static EpsWebService Service(string method)
+        {
+            return new EpsWebService { MyHeader = Token(method) };
+        }
+
         protected static int Exec(string sql, string connString = null)
         {
             return OraHelper.ExecuteNonQuery(connString ?? OraHelper.EPSConnString, CommandType.Text, sql);
