@@ -1,8 +1,9 @@
-// Stands in for the Oracle client (OracleCommand): runs the Oracle-path SQL through MySqlConnector, turning Oracle
-// ":name" placeholders (outside quotes, not "::") and ":name" parameter names into MySqlConnector's "@name".
+// 替身：Oracle 客户端的 OracleCommand。经 MySqlConnector 执行 Oracle 路径的 SQL，把 Oracle 的 ":name" 占位符（引号外，
+// 非 "::"）和参数名 ":name" 改为 MySqlConnector 的 "@name"，并把 MariaDB 不支持的几种 Oracle 写法改为等价写法（ToMariaDb）。
 using System.Data;
 using System.Data.Common;
 using System.Text;
+using System.Text.RegularExpressions;
 using MySqlConnector;
 
 namespace Stubs.Data
@@ -69,11 +70,32 @@ namespace Stubs.Data
                     p.ParameterName = "@" + p.ParameterName.Substring(1);
                 }
             }
-            inner.CommandText = ToAtNames(CommandText);
+            inner.CommandText = ToMariaDb(ToAtNames(CommandText));
             return inner;
         }
 
-        // ':name' -> '@name' outside '...' and "..." and not after ':' or a word character.
+        /// <summary>
+        /// 代码用到而 MariaDB 不支持的 Oracle 写法：DELETE t a WHERE、LISTAGG … WITHIN GROUP、TO_CHAR(文本列)、TO_CHAR(数值,'fm9999990.00')
+        /// </summary>
+        private static readonly Regex DeleteAlias = new Regex(@"^\s*delete\s+(?:from\s+)?(?!from\s)([\w.]+)\s+(?!where\b)(\w+)\s+where\b", RegexOptions.IgnoreCase);
+        private static readonly Regex ListAgg = new Regex(@"listagg\s*\(\s*(.+?)\s*,\s*('[^']*')\s*\)\s*within\s+group\s*\(\s*order\s+by\s+([^)]+?)\s*\)", RegexOptions.IgnoreCase);
+        private static readonly Regex TextToChar = new Regex(@"to_char\(\s*([a-z_][\w.]*)\s*\)", RegexOptions.IgnoreCase);
+        private static readonly Regex NumberToChar = new Regex(@"to_char\(((?>[^()]+|\((?<d>)|\)(?<-d>))*?(?(d)(?!)))\s*,\s*'fm9999990\.00'\s*\)", RegexOptions.IgnoreCase);
+
+        internal static string ToMariaDb(string sql)
+        {
+            if (sql == null)
+            {
+                return null;
+            }
+            sql = DeleteAlias.Replace(sql, "delete $2 from $1 $2 where");
+            sql = TextToChar.Replace(sql, "$1");
+            sql = ListAgg.Replace(sql, "group_concat($1 order by $3 separator $2)");
+            return NumberToChar.Replace(sql, "cast($1 as decimal(38,2))");
+        }
+
+        // 引号 '...' 与 "..." 之外、不在 ':' 或字母数字之后的 ':name' 改为 '@name'
+
         internal static string ToAtNames(string sql)
         {
             if (sql == null)
