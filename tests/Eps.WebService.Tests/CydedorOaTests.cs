@@ -200,7 +200,7 @@ namespace Eps.WebService.Tests
         [Fact]
         public void J18_OaFinishIsPassedToTheEpsWebApp()
         {
-            JObject done = JObject.Parse(Service("WirteEpsWorkflowForOA").WirteEpsWorkflowForOA("{OaWorkflowId:300201}"));
+            JObject done = JObject.Parse(Soap("WirteEpsWorkflowForOA", "<json>{OaWorkflowId:300201,Opinion:'同意&amp;备注+1'}</json>"));
             Assert.Equal("200", (string)done["code"]);
             Assert.Equal("WorkFlowServiceBLO_Tran.OaWorkflowAuditFinish_Tran(300201)", (string)done["result"]);
         }

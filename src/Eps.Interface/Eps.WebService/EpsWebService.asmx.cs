@@ -1714,7 +1714,7 @@ namespace Eps.WebService
 
                         var webCLinet = new WebClientEx();
                         webCLinet.Timeout = 60000;
-                        string postData = "guid=" + guid + "&springId=WorkFlowServiceBLO_Tran&methodName=OaWorkflowAuditFinish_Tran&sourceId=" + oaSendBackEntity.OaWorkflowId.ToString() + "&resultType=string&args2=" + json;
+                        string postData = "guid=" + guid + "&springId=WorkFlowServiceBLO_Tran&methodName=OaWorkflowAuditFinish_Tran&sourceId=" + oaSendBackEntity.OaWorkflowId.ToString() + "&resultType=string&args2=" + System.Web.HttpUtility.UrlEncode(json);
                         byte[] byteArray = System.Text.Encoding.UTF8.GetBytes(postData);
                         webCLinet.Encoding = System.Text.Encoding.UTF8;
                         webCLinet.UseDefaultCredentials = true;

@@ -25,9 +25,9 @@ namespace Eps.WebService.Dao.OraDao
             decode(o1.SCORE_SUM_TYPE,0,'加权平均',1,'去掉最高分最低分后加权平均')as SCORE_SUM_TYPE, decode(o1.IS_SOME_SCORE,0,'否',1,'是') as IsSomeScore,
             decode(o1.IS_EXPERT_SIGN,0,'否',1,'是') as IsExpertSign,o1.ADJUST_DESC,wmsys.wm_concat(to_char(o5.organization_name)) as organization_name,
             wmsys.wm_concat(to_char(o6.material_category_name)) as material_category_name,
-            (select count（*） from Buz_Evaluation_Object where evaluation_id=:EvaluationId ) as  EvaluationObjectCount,
-            (select count（*） from Buz_Evaluation_Expert where evaluation_id=:EvaluationId ) as  EvaluationExpertCount,
-            (select count（*） from Buz_Eva_Again_Score_Adjust where evaluation_id=:EvaluationId ) as  EvaAgainScoreAdjust,
+            (select count(*) from Buz_Evaluation_Object where evaluation_id=:EvaluationId ) as  EvaluationObjectCount,
+            (select count(*) from Buz_Evaluation_Expert where evaluation_id=:EvaluationId ) as  EvaluationExpertCount,
+            (select count(*) from Buz_Eva_Again_Score_Adjust where evaluation_id=:EvaluationId ) as  EvaAgainScoreAdjust,
             o1.RESPOND_END_TIME,o1.EVA_START_TIME,o1.EVA_END_TIME
              from buz_evaluation o1 
             left join base_user o2 on o1.create_by = o2.user_id
