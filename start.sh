@@ -2,7 +2,6 @@
 # Builds and starts the program on this machine: MariaDB (stand-in for Oracle, db/mariadb.sh), Redis,
 # fastcgi-mono-server4 (applications / = src/, /stubs = stubs/) and nginx on 127.0.0.1:8080.
 #   bash start.sh           build, start everything, wait for EpsWebService.asmx, print the URLs
-#   bash start.sh services  start only MariaDB and Redis (for the tests)
 #   bash start.sh stop      stop what start.sh started, by process id
 # Everything it writes lives in .run/ (ignored); /tmp/eps-run links to it (Web.config's LogPath and mail folder).
 set -euo pipefail
@@ -144,7 +143,6 @@ stop() {
 
 case "${1:-start}" in
     start) start ;;
-    services) services ;;
     stop) stop ;;
-    *) echo "usage: bash start.sh [start|services|stop]" >&2; exit 2 ;;
+    *) echo "usage: bash start.sh [start|stop]" >&2; exit 2 ;;
 esac

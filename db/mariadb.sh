@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # Stand-in for the Oracle databases (EPS, statistics, AZT seal): Debian's MariaDB in Oracle mode on 127.0.0.1:3306,
 # data folder .run/mariadb. The first start creates user eps/eps and the databases eps, epsstat and azt, each loaded
-# with db/schema.sql and stubs/Data/mariadb-compat.sql. Usage: db/mariadb.sh start|stop|status
+# with db/schema.sql and stubs/Data/mariadb-compat.sql. Usage: db/mariadb.sh start|stop
 set -euo pipefail
 root="$(cd "$(dirname "$0")/.." && pwd)"
 run="$root/.run"; data="$run/mariadb"; sock="$run/mariadb.sock"; pidf="$run/mariadb.pid"
@@ -19,7 +19,8 @@ start)
   fi
   setsid "$server" --no-defaults --user="$(id -un)" --datadir="$data" --socket="$sock" --pid-file="$pidf" \
     --bind-address=127.0.0.1 --port=3306 --skip-name-resolve --log-error="$run/mariadb.log" \
-    --sql-mode=ORACLE,NO_BACKSLASH_ESCAPES --lower-case-table-names=1 --explicit-defaults-for-timestamp=1 \
+    --sql-mode=ORACLE,NO_BACKSLASH_ESCAPES --transaction-isolation=READ-COMMITTED --lower-case-table-names=1 \
+    --explicit-defaults-for-timestamp=1 \
     --character-set-server=utf8mb4 --collation-server=utf8mb4_general_ci >/dev/null 2>&1 &
   for _ in $(seq 60); do sql -e 'select 1' >/dev/null 2>&1 && break; sleep 0.5; done
   sql -e 'select 1' >/dev/null || { echo "mariadb: did not start, see $run/mariadb.log" >&2; exit 1; }
@@ -45,10 +46,7 @@ stop)
     echo "mariadb: not running"
   fi
   ;;
-status)
-  if running; then echo "mariadb: running (pid $(cat "$pidf"))"; else echo "mariadb: not running"; exit 1; fi
-  ;;
 *)
-  echo "usage: $0 start|stop|status" >&2; exit 2
+  echo "usage: $0 start|stop" >&2; exit 2
   ;;
 esac
