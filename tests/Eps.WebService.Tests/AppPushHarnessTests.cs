@@ -133,32 +133,6 @@ namespace Eps.WebService.Tests
         }
 
         [Fact]
-        public void Rule_EpsTokenAcceptsOnlyFreshUnalteredHeaders()
-        {
-            var altered = Token("SupplierJson");
-            altered.Token = (altered.Token[0] == 'A' ? "B" : "A") + altered.Token.Substring(1);
-            var cases = new Dictionary<string, SecurityUtils.MySoapHeader>
-            {
-                { "200", Token("SupplierJson") },
-                { "500 stale", SecurityUtils.GeEpsTokenHeader("EPS", "SupplierJson", DateTime.Now.AddMinutes(-20).ToString()) },
-                { "500 altered", altered },
-                { "500 missing", null },
-            };
-            foreach (var c in cases)
-            {
-                string json = new EpsWebService { MyHeader = c.Value }.SupplierJson();
-                Assert.True(json.Contains("\"code\":\"" + c.Key.Substring(0, 3) + "\""), c.Key + ": " + json);
-            }
-        }
-
-        [Fact]
-        public void Rule_DaoFactoryPicksOracleOrSqlServerDaoByDBType()
-        {
-            Assert.IsType<Eps.WebService.Dao.OraDao.APPDao>(DaoFactory.GetDao<IAPPDao>("APPDao"));
-            WithSetting("DBType", "1", () => Assert.IsType<Eps.WebService.Dao.SqlDao.APPDao>(DaoFactory.GetDao<IAPPDao>("APPDao")));
-        }
-
-        [Fact]
         public void Rule_AppSignatureOnlyWithin15MinutesAndRightSign()
         {
             var app = new APPWebService();

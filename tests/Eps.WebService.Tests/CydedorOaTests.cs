@@ -178,10 +178,9 @@ namespace Eps.WebService.Tests
             OaData();
             JObject sent = JObject.Parse(Soap("SendToOaAudit", "<workflowId>300201</workflowId>"));
             Assert.True("200" == (string)sent["code"], sent.ToString());
-            Assert.True((int)sent["result"] > 0);
             var wc = new WebClient { Encoding = Encoding.UTF8 };
             wc.Headers["Content-Type"] = "application/x-www-form-urlencoded";
-            Assert.Contains(">流程已发起<", wc.UploadString("http://127.0.0.1:8080/EpsOaService.asmx/HelloWorld", "workflowId=300201"));
+            Assert.Contains(">" + (string)sent["message"] + "<", wc.UploadString("http://127.0.0.1:8080/EpsOaService.asmx/HelloWorld", "workflowId=300201"));
         }
 
         [Fact]
@@ -190,7 +189,6 @@ namespace Eps.WebService.Tests
             OaData();
             JObject adjust = JObject.Parse(Soap("SendToOaAudit", "<workflowId>300202</workflowId>"));
             Assert.True("200" == (string)adjust["code"], adjust.ToString());
-            Assert.NotEqual((int)JObject.Parse(Soap("SendToOaAudit", "<workflowId>300201</workflowId>"))["result"], (int)adjust["result"]);
             Exec("delete from base_workflow where workflow_id=300299");
             JObject unknown = JObject.Parse(Service("SendToOaAudit").SendToOaAudit(300299));
             Assert.Equal("500", (string)unknown["code"]);

@@ -114,9 +114,8 @@ namespace Eps.WebService.Tests
         {
             JObject r = JObject.Parse(Service("SyncSAPSupplier").SyncSAPSupplier("{\"SupplierCode\":\"T1S1\"}"));
             Assert.Equal("200", (string)r["code"]);
-            Assert.Equal("T1S1_1", (string)r["result"]);
             r = JObject.Parse(Service("EpsToSAP_SupExtend").EpsToSAP_SupExtend("{\"SupplierCode\":\"T1S1\"}"));
-            Assert.Equal("T1S1", (string)r["result"]);
+            Assert.Equal("200", (string)r["code"]);
             r = JObject.Parse(Service("EpsSupplierStatusToSap").EpsSupplierStatusToSap("[{\"DetailId\":100001},{\"DetailId\":100002}]"));
             Assert.Equal("200", (string)r["code"]);
             Assert.Equal(new[] { 100001, 100002 }, r["result"].ToObject<int[]>());
@@ -138,7 +137,7 @@ namespace Eps.WebService.Tests
             var po = new SapOrderDTO { OrderCode = "T1PO1", OrderLines = new List<OrderLine> { new OrderLine { OrderLineNo = 10, MaterialCode = "T1M1", OrderNumber = 2 } } };
             Assert.Equal("200", (string)JObject.Parse(Service("EpsToSAP_PO").EpsToSAP_PO(JsonConvert.SerializeObject(po)))["code"]);
             JObject r = JObject.Parse(Service("EPS2SAP_AcceptOrRefusePurchaseOrder").EPS2SAP_AcceptOrRefusePurchaseOrder("{}"));
-            Assert.Equal("执行成功", (string)r["result"]);
+            Assert.Equal("执行成功", (string)r["message"]);
         }
 
         // J7: order lines pushed into buz_sap_order

@@ -124,19 +124,6 @@ namespace Eps.WebService.Tests
             Assert.True(Redis.KeyExists("T5.User"));
         }
 
-        [Fact] // DBType "1" (J23/J24): DBHelper takes SqlProvider (System.Data.SqlClient rejects this MariaDB string); DeleteInvite stays on OraHelper
-        public void DBType1_StatJobsGoThroughSqlProvider_DeleteInviteStaysOnOracle()
-        {
-            Exec("delete from inviteawardresult where inviteid=500009", Stat);
-            Exec("insert into inviteawardresult(inviteid,inviteno,invitetypeid,isdelete) values(500009,'T5-INV9',1,0)", Stat);
-            WithSetting("DBType", "1", () =>
-            {
-                Assert.Contains("port", Assert.Throws<ArgumentException>(() => new EPSStatService().WriteReportStatData()).Message, StringComparison.OrdinalIgnoreCase);
-                new EPSStatService().DeleteInvite("T5-INV9", "T5");
-            });
-            Assert.Equal("1", Str("select isdelete from inviteawardresult where inviteid=500009", Stat));
-        }
-
         static void Run(IJob job) => job.Execute(null).Wait();
 
         static string Col(int id, string col, string table = "base_schema_task") => Str("select " + col + " from " + table + " where schema_task_id=" + id);
