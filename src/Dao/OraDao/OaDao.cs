@@ -4,6 +4,8 @@ using System.Web;
 using Eps.WebService.Helper;
 using WonderFramework.Common;
 using System.Data;
+using Eps.Interface.Domain;
+using WonderFramework;
 
 namespace Eps.WebService.Dao.OraDao
 {

@@ -1,5 +1,7 @@
 namespace Eps.WebService.TenderingService
 {
+    using Eps.Interface.Domain.TenderingDTO;
+    using Helper;
 
     public class TenderingService
     {

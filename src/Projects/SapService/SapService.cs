@@ -1,6 +1,8 @@
 using Eps.Interface.Domain.SapDTO;
 using Eps.WebService.Dao;
 using Eps.WebService.Entity;
+using Eps.WebService.Helper;
+using StackExchange.Redis;
 using WonderFramework.Domain.DTO;
 using System;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using Eps.Interface.Domain;
 using Eps.WebService.Entity;
 using Eps.WebService.Helper;
 using Eps.Interface.Domain.SapDTO;

@@ -1,4 +1,8 @@
+using Eps.Interface.Domain;
 using Eps.WebService.Entity;
+using Eps.WebService.Helper;
+using Eps.Interface.Domain.SapDTO;
+using WonderFramework.Domain.DTO;
 
 namespace Eps.WebService.SapService.Service
 {

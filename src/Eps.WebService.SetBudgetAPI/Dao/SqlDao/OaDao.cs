@@ -1,4 +1,6 @@
+using Eps.Interface.Domain;
 using Eps.WebService.Helper;
+using Eps.WebService.Models;
 using Newtonsoft.Json;
 using System.Data;
 using System.Data.SqlClient;

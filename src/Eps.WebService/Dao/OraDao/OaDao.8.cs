@@ -1,5 +1,6 @@
 using System.Data.OracleClient;
 using Eps.WebService.Helper;
+using Eps.WebService.Model;
 using WonderFramework.Common;
 using System.Linq;
 using System.Data;

@@ -1,3 +1,4 @@
+using Eps.Interface.Domain;
 using Eps.WebService.Helper;
 using System.Data;
 using System.Data.SqlClient;

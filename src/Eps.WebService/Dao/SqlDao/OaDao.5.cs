@@ -6,6 +6,7 @@ using System.Web;
 using Eps.WebService.Helper;
 using WonderFramework.Common;
 using System.Data;
+using WonderFramework;
 
 namespace Eps.WebService.Dao.SqlDao
 {

@@ -7,7 +7,9 @@ namespace Eps.WebService.Dao.SqlDao
     using Newtonsoft.Json;
     using Eps.WebService.Helper;
     using WonderFramework.Common;
+    using Eps.WebService.Model;
     using Eps.WebService;
+    using Quartz.Util;
     using System.Text;
     using Newtonsoft.Json.Linq;
 

@@ -1,4 +1,5 @@
 using com.igetui.api.openservice;
+using com.igetui.api.openservice.igetui;
 using com.igetui.api.openservice.igetui.template;
 using System;
 using System.Collections.Generic;
@@ -373,10 +374,4 @@ namespace Eps.WebService.Dao.SqlDao
 
         }
     }
-}
-
-// 推送不访问数据库：DBType为Oracle时DaoFactory取OraDao.PushMessage，用同一实现
-namespace Eps.WebService.Dao.OraDao
-{
-    public class PushMessage : SqlDao.PushMessage { }
 }

@@ -1,3 +1,4 @@
+using Eps.WebService.Helper;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;

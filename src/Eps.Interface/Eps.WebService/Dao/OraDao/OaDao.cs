@@ -5,6 +5,7 @@ using System.Data;
 using System.Data.OracleClient;
 using System.Linq;
 using System.Text;
+using WonderFramework;
 using WonderFramework.Common;
 
 namespace Eps.WebService.Dao.OraDao

@@ -3,6 +3,7 @@ using System.Data;
 using System.Data.OracleClient;
 using System.ServiceModel;
 using System.Web;
+using Eps.Interface.Domain;
 using Eps.WebService.Helper;
 using WonderFramework.Common;
 

@@ -5,6 +5,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Text;
 using WonderFramework.Common;
+using WonderFramework.Domain;
 
 namespace Eps.WebService.Dao.SqlDao
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using System.Web.Configuration;
+using WonderFramework.Common;
 using WonderFramework.Common.Utility;
 using Eps.WebService.Helper;
 using Eps.WebService.Dao;

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using StackExchange.Redis;
 
 namespace Eps.WebService.Dao.SqlDao
 {

@@ -1,3 +1,4 @@
+using Eps.Interface.Domain;
 using Eps.Interface.Domain.TenderingDTO;
 using Eps.WebService.Helper;
 using System;

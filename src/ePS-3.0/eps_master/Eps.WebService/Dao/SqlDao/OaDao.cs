@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Text;
+using WonderFramework;
 using WonderFramework.Common;
 using System.Data;
 using System.Data.SqlClient;

@@ -2,6 +2,8 @@ using System.Data;
 using System.Data.OracleClient;
 using System.Linq;
 using System.Text;
+using Quartz;
+using Quartz.Impl;
 using WonderFramework.Common;
 using Eps.WebService.Helper;
 using Newtonsoft.Json;

@@ -5,6 +5,7 @@ using WonderFramework.Common;
 using System.Data.OracleClient;
 using Eps.WebService.Helper;
 using System.Web;
+using StackExchange.Redis;
 using Newtonsoft.Json;
 using System.Data.Common;
 
