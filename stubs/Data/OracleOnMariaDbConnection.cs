@@ -1,5 +1,5 @@
-// Stands in for the Oracle client (OracleConnection): a connection to the MariaDB stand-in through MySqlConnector.
-// The server runs with NO_BACKSLASH_ESCAPES, so the driver is told to leave backslashes alone.
+// 代替 Oracle 客户端（OracleConnection）的替身：经 MySqlConnector 连接 MariaDB 替身。
+// 服务器以 NO_BACKSLASH_ESCAPES 运行，所以让驱动不处理反斜杠
 using System.Data;
 using System.Data.Common;
 using MySqlConnector;

@@ -1,5 +1,5 @@
-// Stands in for the Oracle client (System.Data.OracleClient): an ADO.NET provider, invariant name
-// "Stubs.OracleOnMariaDb", that hands the Oracle-path SQL on to MariaDB (sql_mode=ORACLE) through MySqlConnector.
+// 代替 Oracle 客户端（System.Data.OracleClient）的替身：ADO.NET 提供程序，固定名 "Stubs.OracleOnMariaDb"，
+// 经 MySqlConnector 把 Oracle 分支的 SQL 交给 MariaDB（sql_mode=ORACLE）
 using System.Data.Common;
 using MySqlConnector;
 
@@ -14,24 +14,9 @@ namespace Stubs.Data
             return new OracleOnMariaDbConnection();
         }
 
-        public override DbCommand CreateCommand()
-        {
-            return new OracleOnMariaDbCommand();
-        }
-
         public override DbParameter CreateParameter()
         {
             return new MySqlParameter();
         }
-
-        public override DbDataAdapter CreateDataAdapter()
-        {
-            return new OracleOnMariaDbDataAdapter();
-        }
-    }
-
-    // Fills from any DbCommand, so from OracleOnMariaDbCommand too.
-    public sealed class OracleOnMariaDbDataAdapter : DbDataAdapter
-    {
     }
 }

@@ -1,10 +1,9 @@
--- Stands in for the Oracle built-ins the Oracle-path SQL uses and MariaDB (sql_mode=ORACLE) lacks: TO_DATE with the
--- format masks of the code, WMSYS.WM_CONCAT, the USER_TABLES dictionary view, and the yearly
--- BUZ_SERVICE_SYNC_RECORD_<yyyy> tables whose Oracle DDL (NVARCHAR2, COMMENT ON) MariaDB cannot run.
--- Loaded by db/mariadb.sh with the mariadb client into each database, after db/schema.sql.
+-- 替身：Oracle 路径的 SQL 用到而 MariaDB（sql_mode=ORACLE）没有的 Oracle 内置对象：代码所用格式的 TO_DATE、
+-- WMSYS.WM_CONCAT、USER_TABLES 字典视图，以及 MariaDB 执行不了其 Oracle DDL（NVARCHAR2、COMMENT ON）的
+-- 年表 BUZ_SERVICE_SYNC_RECORD_<yyyy>。由 db/mariadb.sh 在 db/schema.sql 之后用 mariadb 客户端载入每个库
 
--- TO_DATE(s, mask): masks YYYY MM DD HH24 MI SS (any case); like Oracle, '/' and '-' both separate, a short input
--- leaves the rest zero and '' is NULL.
+-- TO_DATE(s, mask)：格式 YYYY MM DD HH24 MI SS（不分大小写）；同 Oracle，'/' 与 '-' 都可作分隔，输入短则其余为零，
+-- '' 为 NULL
 DELIMITER //
 CREATE OR REPLACE FUNCTION to_date(s VARCHAR2, f VARCHAR2) RETURN DATE AS
 BEGIN
@@ -15,13 +14,13 @@ BEGIN
     REPLACE(UPPER(f), '/', '-'), 'YYYY', '%Y'), 'MM', '%m'), 'DD', '%d'), 'HH24', '%H'), 'MI', '%i'), 'SS', '%s'));
 END //
 
--- USER_TABLES: the tables of the current database, names in upper case as Oracle's dictionary has them.
+-- USER_TABLES：当前库的表，表名大写，同 Oracle 字典
 CREATE OR REPLACE VIEW user_tables AS
   SELECT UPPER(table_name) AS table_name FROM information_schema.tables
   WHERE table_schema = DATABASE() AND table_type = 'BASE TABLE' //
 
--- BUZ_SERVICE_SYNC_RECORD_<yyyy> and SQ_SERVICE_SYNC_RECORD_<yyyy> as ServiceSyncRecordDao makes them, for last year
--- to ten years ahead: its USER_TABLES check then finds the table and skips the DDL.
+-- 按 ServiceSyncRecordDao 的建法预建去年至十年后的 BUZ_SERVICE_SYNC_RECORD_<yyyy> 和 SQ_SERVICE_SYNC_RECORD_<yyyy>：
+-- 其 USER_TABLES 检查查到表即跳过 DDL
 CREATE OR REPLACE PROCEDURE make_sync_record_tables AS
 BEGIN
   FOR y IN YEAR(SYSDATE) - 1 .. YEAR(SYSDATE) + 10 LOOP
@@ -36,7 +35,7 @@ DELIMITER ;
 CALL make_sync_record_tables();
 DROP PROCEDURE make_sync_record_tables;
 
--- WMSYS.WM_CONCAT(x): the non-NULL values of the group joined by ','.
+-- WMSYS.WM_CONCAT(x)：组内非 NULL 值以 ',' 连接
 CREATE DATABASE IF NOT EXISTS wmsys;
 DELIMITER //
 CREATE OR REPLACE AGGREGATE FUNCTION wmsys.wm_concat(x VARCHAR2) RETURN CLOB AS

@@ -1,6 +1,6 @@
-// Stand-in for IGtPush of the Getui push SDK (com.igetui.api.openservice, GetuiServerApiSDK; not served here), written
-// from its caller PushMessage.cs. No network: it answers from its input and records each push it was asked for as a
-// JSON line in appSettings["LogPath"]/getui/push-yyyyMMdd.txt.
+// 替身：个推推送 SDK（com.igetui.api.openservice，GetuiServerApiSDK；这里没有）的 IGtPush，按其调用方
+// PushMessage.cs 编写。不联网：按输入作答，并把每次推送请求作为一行 JSON 记入
+// appSettings["LogPath"]/getui/push-yyyyMMdd.txt
 using System;
 using System.Collections.Generic;
 using System.Configuration;

@@ -1,5 +1,5 @@
-// Stand-in for the message, target and template classes of the Getui push SDK (com.igetui.api.openservice.igetui[.template];
-// not served here), written from their callers PushMessage.cs and IPushMessage.cs: plain data, recorded by IGtPush.
+// 替身：个推推送 SDK 的消息、目标和模板类（com.igetui.api.openservice.igetui[.template]；这里没有），
+// 按调用方 PushMessage.cs 和 IPushMessage.cs 编写：纯数据，由 IGtPush 记录
 using System.Collections.Generic;
 using com.igetui.api.openservice.igetui.template;
 

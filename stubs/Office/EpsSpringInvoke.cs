@@ -1,7 +1,7 @@
-// Stand-in for the EPS web application's /Office/EpsSpringInvoke (EpsWebUrl + "/Office/EpsSpringInvoke"), which runs
-// a method of a Spring bean: posted (form guid, springId, methodName, sourceId[, resultType, args2]) by
-// EpsWebService.WirteEpsWorkflowForOA (resultType=string → WebServiceResult<string> JSON) and by
-// SchemaTaskRunning.InvokeTask (scheduled tasks → plain "success" or the error text).
+// 替身：EPS 网站的 /Office/EpsSpringInvoke（EpsWebUrl + "/Office/EpsSpringInvoke"），执行 Spring bean 的
+// 一个方法：表单（guid, springId, methodName, sourceId[, resultType, args2]）由
+// EpsWebService.WirteEpsWorkflowForOA（resultType=string → WebServiceResult<string> JSON）和
+// SchemaTaskRunning.InvokeTask（定时任务 → 纯文本 "success" 或错误信息）提交
 using System.Configuration;
 using System.Web;
 using Newtonsoft.Json;

@@ -1,7 +1,7 @@
-// Stand-in for the QuanShi (全视通) meeting service GetMeetingMovie (BASE_SYSCONFIG QCTBindMeetingUrl + "/GetMeetingMovie"),
-// posted to by MeetingDao.UpdateQuanShiMeetingStatus (OraDao and SqlDao) with JSON {token, customerId, email, dateTime}:
-// checks token = MD5("GetMeetingMovie" + PurchaseCustomerId + PurchaseInterfaceKey + ShopInterfaceToken + yyyyMMdd) and
-// answers like an ASMX JSON method, {"d": MeetingResult{success, resultMessage: recordings of that room's meeting that day}}.
+// 替身：全视通（QuanShi）会议服务 GetMeetingMovie（BASE_SYSCONFIG QCTBindMeetingUrl + "/GetMeetingMovie"），
+// 由 MeetingDao.UpdateQuanShiMeetingStatus（OraDao 和 SqlDao）以 JSON {token, customerId, email, dateTime} 提交：
+// 校验 token = MD5("GetMeetingMovie" + PurchaseCustomerId + PurchaseInterfaceKey + ShopInterfaceToken + yyyyMMdd)，
+// 按 ASMX JSON 方法的格式返回 {"d": MeetingResult{success, resultMessage: 该会议室当天会议的录像}}
 using System;
 using System.Configuration;
 using System.Globalization;

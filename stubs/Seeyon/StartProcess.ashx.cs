@@ -1,9 +1,8 @@
-// Stand-in for the Seeyon (致远) OA server's "start process" (发起流程) service at appSettings SeeyonOaUrl, posted to by
-// OASeeyonService.SendWorkflowToOaAudit with JSON {templateCode, senderLoginName, subject, data: {oaCode: value,
-// formson_n: [{oaCode: value}]}}. The OA templates it knows are the oaTemplateCode entries of the EPS site's
-// Config/SeeyonOaConfig.xml (src/, the EPS-side copy of the OA form definitions). It checks that the template exists, that
-// sender and subject are given and that every form field of the template is present (sub-table rows with every column),
-// and answers {success, message, processId} with a process id derived from the request.
+// 替身：致远（Seeyon）OA 服务器的"发起流程"服务，地址为 appSettings SeeyonOaUrl，由
+// OASeeyonService.SendWorkflowToOaAudit 以 JSON {templateCode, senderLoginName, subject, data: {oaCode: value,
+// formson_n: [{oaCode: value}]}} 提交。已知的 OA 模板即 EPS 站点 Config/SeeyonOaConfig.xml（src/ 下，EPS 端的
+// OA 表单定义副本）中的 oaTemplateCode。检查模板存在、发起人和标题不为空、模板的每个表单字段都有（从表每行含所有列），
+// 返回 {success, message, processId}，流程 id 由请求派生
 using System;
 using System.IO;
 using System.Linq;
@@ -31,7 +30,7 @@ namespace Stubs.Seeyon
             context.Response.Write(JsonConvert.SerializeObject(new { success = error == null, message = error ?? "流程已发起", processId }));
         }
 
-        /// <summary>The reason the OA would refuse the request, or null.</summary>
+        /// <summary>OA 拒绝该请求的原因，无则为 null</summary>
         private static string Check(string body, string configPath)
         {
             JObject request;
@@ -59,7 +58,7 @@ namespace Stubs.Seeyon
             return Missing(template.SelectSingleNode("field"), request["data"] as JObject);
         }
 
-        /// <summary>First mapped form field absent from the form data (sub-tables: from any row), or null.</summary>
+        /// <summary>表单数据中首个缺失的映射字段（含从表任一行），无则为 null</summary>
         private static string Missing(XmlNode node, JObject data)
         {
             foreach (XmlNode mapping in node.SelectNodes("mapping"))

@@ -1,6 +1,6 @@
-// Stand-in for the EPS sign-in (the framework's login of the EPS web site, not in this tree): a plain form that signs in
-// an employee with forms authentication, the employee id travelling in the ticket (read by SecurityUtils.GetEmployeeId).
-// It checks no password: it only lets the project's pages that require a signed-in user (WonderUIPage) run here.
+// 替身：EPS 登录（EPS 网站框架的登录，不在本库中）：一个简单表单，用 Forms 身份验证登录员工，
+// 员工ID 放在票据中（由 SecurityUtils.GetEmployeeId 读取）。
+// 不校验密码：只为让本项目中需要登录的页面（WonderUIPage）能在这里运行
 using System;
 using System.Web;
 using System.Web.Security;

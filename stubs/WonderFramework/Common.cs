@@ -1,5 +1,5 @@
-// Stand-in for WonderFramework's Formatter, WebServiceResult<T>, DynamicModel, SpecialCache and BaseEntity (the maker's
-// framework, not served here), written from their callers; JSON goes through Newtonsoft.Json.
+// 替身：WonderFramework（开发商的框架，这里没有）的 Formatter、WebServiceResult<T>、DynamicModel、SpecialCache
+// 和 BaseEntity，按调用方编写；JSON 由 Newtonsoft.Json 处理
 using System.Collections.Generic;
 using System.Dynamic;
 using System.Runtime.Serialization;

@@ -1,6 +1,6 @@
-// Stand-in for WonderFramework.Common.Utility.SecurityUtils (the maker's framework, not served here).
-// Written from its callers: EpsWebService.asmx.cs (MySoapHeader, CheckTokenHeader, EncryptString), TestWebService.aspx.cs
-// (GeEpsTokenHeader), SapDebugService.cs (GetEmployeeId), the APP/Tendering DAOs (WonderMD5), MeetingDao.cs (GetGUID).
+// 替身：WonderFramework.Common.Utility.SecurityUtils（开发商框架，这里没有）。
+// 按调用方编写：EpsWebService.asmx.cs（MySoapHeader, CheckTokenHeader, EncryptString）, TestWebService.aspx.cs
+// （GeEpsTokenHeader）, SapDebugService.cs（GetEmployeeId）, APP/Tendering DAO（WonderMD5）, MeetingDao.cs（GetGUID）
 using System;
 using System.Configuration;
 using System.Security.Cryptography;

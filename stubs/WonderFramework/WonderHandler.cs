@@ -1,5 +1,5 @@
-// Stand-in for WonderHandler, the maker's IHttpHandler base class (WonderFramework, not served here), written from its
-// caller TestWebService.ashx.cs. Namespace System.Web, like the project's sibling System.Web.UI.WonderUIPage.
+// 替身：WonderHandler，开发商的 IHttpHandler 基类（WonderFramework，这里没有），按调用方 TestWebService.ashx.cs
+// 编写。命名空间 System.Web，与本项目的同类 System.Web.UI.WonderUIPage 一致
 namespace System.Web
 {
     public abstract class WonderHandler : IHttpHandler

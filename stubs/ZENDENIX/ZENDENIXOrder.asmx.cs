@@ -1,7 +1,7 @@
-// Stand-in for the Cydedor (固买) mall's order service ZENDENIX/ZENDENIXOrder.asmx (BASE_SYSCONFIG ShopInterfaceUrl),
-// called by CydedorService through ZENDENIXOrderSoapClient: SubmitOrder, OrderGoodsReceive, RefundOrder.
-// SOAP 1.1, namespace/actions http://tempuri.org/<Op>, no SOAP header; each answer is the JSON text CydedorService
-// parses (ReOrderMsg with a string code / RePcMsg / ReCOMsg), computed from strJsonData.
+// 替身：固买（Cydedor）订单服务 ZENDENIX/ZENDENIXOrder.asmx（BASE_SYSCONFIG ShopInterfaceUrl），
+// 由 CydedorService 经 ZENDENIXOrderSoapClient 调用：SubmitOrder、OrderGoodsReceive、RefundOrder。
+// SOAP 1.1，命名空间/action：http://tempuri.org/<Op>，无 SOAP 头；应答为 CydedorService 解析的 JSON 文本
+// （code 为字符串的 ReOrderMsg / RePcMsg / ReCOMsg），据 strJsonData 算出
 using System.Linq;
 using System.Web.Services;
 using Newtonsoft.Json.Linq;
@@ -12,8 +12,8 @@ namespace Stubs.Zendenix
     public class ZENDENIXOrder : WebService
     {
         /// <summary>
-        /// 提交订单：echoes the order with the mall's order number (orderNo) and, on each goods line (objects in the
-        /// request's arrays), the sub-order number subOrderNumber (EPS: JD_SUB_ORDER_NUMBER) and orderDetailId (QCT_ORDER_DETAIL_ID).
+        /// 提交订单：原样返回订单，加上商城订单号 orderNo，并在每行商品（请求中各数组里的对象）上加
+        /// 子订单号 subOrderNumber（EPS：JD_SUB_ORDER_NUMBER）和 orderDetailId（QCT_ORDER_DETAIL_ID）
         /// </summary>
         [WebMethod]
         public string SubmitOrder(string strJsonData)
@@ -35,7 +35,7 @@ namespace Stubs.Zendenix
         }
 
         /// <summary>
-        /// 备货完成通知：{OrderDetailId:"1,2"} → RePcMsg whose data lists the received order detail ids.
+        /// 备货完成通知：{OrderDetailId:"1,2"} → RePcMsg，data 为已收货的订单明细 id
         /// </summary>
         [WebMethod]
         public string OrderGoodsReceive(string strJsonData)
@@ -45,7 +45,7 @@ namespace Stubs.Zendenix
         }
 
         /// <summary>
-        /// 取消订单（退款）：{orderIds:"sub order numbers"} → ReCOMsg.
+        /// 取消订单（退款）：{orderIds:"子订单号"} → ReCOMsg
         /// </summary>
         [WebMethod]
         public string RefundOrder(string strJsonData)

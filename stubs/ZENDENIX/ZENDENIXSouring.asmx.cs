@@ -1,7 +1,7 @@
-// Stand-in for the Cydedor (固买) mall's inquiry service ZENDENIX/ZENDENIXSouring.asmx (BASE_SYSCONFIG ShopInterfaceUrl),
-// called by CydedorService through ZENDENIXSouringSoapClient: CreateInquiry, PricingCalibration, EarlyStopInquiry.
-// SOAP 1.1, namespace/actions http://tempuri.org/<Op>, SOAP header MySoapHeader; each answer is the JSON text
-// CydedorService parses (ReMsg / RePcMsg), computed from strJsonData.
+// 替身：固买（Cydedor）询价服务 ZENDENIX/ZENDENIXSouring.asmx（BASE_SYSCONFIG ShopInterfaceUrl），
+// 由 CydedorService 经 ZENDENIXSouringSoapClient 调用：CreateInquiry、PricingCalibration、EarlyStopInquiry。
+// SOAP 1.1，命名空间/action：http://tempuri.org/<Op>，SOAP 头 MySoapHeader；应答为 CydedorService 解析的
+// JSON 文本（ReMsg / RePcMsg），据 strJsonData 算出
 using System.Linq;
 using System.Web.Services;
 using System.Web.Services.Protocols;
@@ -11,7 +11,7 @@ using Newtonsoft.Json.Linq;
 namespace Stubs.Zendenix
 {
     /// <summary>
-    /// SOAP header of the souring service (CydedorService sends it without fields).
+    /// 询价服务的 SOAP 头（CydedorService 发送时不带字段）
     /// </summary>
     public class MySoapHeader : SoapHeader
     {
@@ -23,7 +23,7 @@ namespace Stubs.Zendenix
         public MySoapHeader MySoapHeader;
 
         /// <summary>
-        /// 创建询价单：{clientInquiryId, inquiryGoods:[{sku, clientInquiryGoodsId}]} → ReMsg with one inquiryGoodsId per line.
+        /// 创建询价单：{clientInquiryId, inquiryGoods:[{sku, clientInquiryGoodsId}]} → ReMsg，每行一个 inquiryGoodsId
         /// </summary>
         [WebMethod]
         [SoapHeader("MySoapHeader")]
@@ -50,7 +50,7 @@ namespace Stubs.Zendenix
         }
 
         /// <summary>
-        /// 修正市场最低价：{quotationGoodsId:"1,2"} → RePcMsg whose data lists the calibrated quotation goods ids.
+        /// 修正市场最低价：{quotationGoodsId:"1,2"} → RePcMsg，data 为已修正的报价商品 id
         /// </summary>
         [WebMethod]
         [SoapHeader("MySoapHeader")]
@@ -60,7 +60,7 @@ namespace Stubs.Zendenix
         }
 
         /// <summary>
-        /// 提前截标：{ids:"1,2"} → RePcMsg whose data lists the stopped inquiry goods ids.
+        /// 提前截标：{ids:"1,2"} → RePcMsg，data 为已截标的询价商品 id
         /// </summary>
         [WebMethod]
         [SoapHeader("MySoapHeader")]

@@ -1,7 +1,7 @@
-// Stand-in for the holiday calendar API http://timor.tech/api/holiday/info/{yyyy-MM-dd} (appSetting HolidayApiUrl), called
-// by EPSStatService.AddWorkDay (WriteWorkDayData) for every day of the year: answers {code, type:{type, name, week}, holiday}
-// for the date in the path, type 0 workday, 1 weekend, 2 public holiday (the fixed-date statutory holidays below; the
-// lunar-calendar ones change every year and are not in this list).
+// 替身：节假日接口 http://timor.tech/api/holiday/info/{yyyy-MM-dd}（appSetting HolidayApiUrl），
+// 由 EPSStatService.AddWorkDay（WriteWorkDayData）对全年每天各调用一次：按路径中的日期返回
+// {code, type:{type, name, week}, holiday}，type 0 工作日、1 周末、2 法定节假日（即下面日期固定的法定假日；
+// 农历节日每年不同，不在此列）
 using System;
 using System.Collections.Generic;
 using System.Globalization;
