@@ -198,6 +198,7 @@ namespace Eps.WebService.Tests
         [Fact]
         public void J18_OaFinishIsPassedToTheEpsWebApp()
         {
+            // through the site: outside ASP.NET, Mono's HttpUtility.UrlEncode swaps this process's settings for the web ones
             JObject done = JObject.Parse(Soap("WirteEpsWorkflowForOA", "<json>{OaWorkflowId:300201,Opinion:'同意&amp;备注+1'}</json>"));
             Assert.Equal("200", (string)done["code"]);
             Assert.Equal("WorkFlowServiceBLO_Tran.OaWorkflowAuditFinish_Tran(300201)", (string)done["result"]);
