@@ -74,14 +74,14 @@ namespace Stubs.Data
             return inner;
         }
 
-        /// <summary>
-        /// 代码用到而 MariaDB 不支持的 Oracle 写法：DELETE t a WHERE、LISTAGG … WITHIN GROUP、TO_CHAR(文本列)、TO_CHAR(数值,'fm9999990.00')
-        /// </summary>
         private static readonly Regex DeleteAlias = new Regex(@"^\s*delete\s+(?:from\s+)?(?!from\s)([\w.]+)\s+(?!where\b)(\w+)\s+where\b", RegexOptions.IgnoreCase);
         private static readonly Regex ListAgg = new Regex(@"listagg\s*\(\s*(.+?)\s*,\s*('[^']*')\s*\)\s*within\s+group\s*\(\s*order\s+by\s+([^)]+?)\s*\)", RegexOptions.IgnoreCase);
         private static readonly Regex TextToChar = new Regex(@"to_char\(\s*([a-z_][\w.]*)\s*\)", RegexOptions.IgnoreCase);
         private static readonly Regex NumberToChar = new Regex(@"to_char\(((?>[^()]+|\((?<d>)|\)(?<-d>))*?(?(d)(?!)))\s*,\s*'fm9999990\.00'\s*\)", RegexOptions.IgnoreCase);
 
+        /// <summary>
+        /// 代码用到而 MariaDB 不支持的 Oracle 写法：DELETE t a WHERE、LISTAGG … WITHIN GROUP、TO_CHAR(文本列)、TO_CHAR(数值,'fm9999990.00')
+        /// </summary>
         internal static string ToMariaDb(string sql)
         {
             if (sql == null)
@@ -95,7 +95,6 @@ namespace Stubs.Data
         }
 
         // 引号 '...' 与 "..." 之外、不在 ':' 或字母数字之后的 ':name' 改为 '@name'
-
         internal static string ToAtNames(string sql)
         {
             if (sql == null)
