@@ -1,9 +1,9 @@
 #!/usr/bin/env bash
-# Builds and starts the program on this machine: MariaDB (stand-in for Oracle, db/mariadb.sh), Redis,
-# fastcgi-mono-server4 (applications / = src/, /stubs = stubs/) and nginx on 127.0.0.1:8080.
-#   bash start.sh           build, start everything, wait for EpsWebService.asmx, print the URLs
-#   bash start.sh stop      stop what start.sh started, by process id
-# Everything it writes lives in .run/ (ignored); /tmp/eps-run links to it (Web.config's LogPath and mail folder).
+# 在本机编译并启动程序：MariaDB（Oracle 的替身，db/mariadb.sh）、Redis、
+# fastcgi-mono-server4（应用 / = src/，/stubs = stubs/）以及 127.0.0.1:8080 上的 nginx。
+#   bash start.sh           编译，启动全部，等待 EpsWebService.asmx 可用，打印各网址
+#   bash start.sh stop      按进程号停止 start.sh 启动的进程
+# 写出的一切都在 .run/（已忽略）；/tmp/eps-run 链接到它（Web.config 的 LogPath 和邮件目录）。
 set -euo pipefail
 cd "$(dirname "$0")"
 root=$PWD
@@ -38,8 +38,8 @@ services() {
     sysconfig
 }
 
-# BASE_SYSCONFIG rows the stand-ins need (ShopInterfaceUrl, QCTBindMeetingUrl, ...): db/sysconfig.sql, written so
-# that loading it twice gives the same rows.
+# 替身所需的 BASE_SYSCONFIG 行（ShopInterfaceUrl、QCTBindMeetingUrl 等）：db/sysconfig.sql，
+# 载入两次结果相同。
 sysconfig() {
     if [ -f db/sysconfig.sql ]; then
         mariadb -h 127.0.0.1 -P 3306 -u eps -peps eps < db/sysconfig.sql
@@ -84,7 +84,7 @@ http {
     server {
         listen 127.0.0.1:$port;
         server_name 127.0.0.1;
-        # Short names at the root for the markup files of src/ (e.g. /EpsWebService.asmx).
+        # src/ 中各标记文件在根下的短名（如 /EpsWebService.asmx）。
 $rewrites
         location /stubs {
             root $root;

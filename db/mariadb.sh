@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
-# Stand-in for the Oracle databases (EPS, statistics, AZT seal): Debian's MariaDB in Oracle mode on 127.0.0.1:3306,
-# data folder .run/mariadb. The first start creates user eps/eps and the databases eps, epsstat and azt, each loaded
-# with db/schema.sql and stubs/Data/mariadb-compat.sql. Usage: db/mariadb.sh start|stop
+# 替身：Oracle 数据库（EPS、统计、AZT 签章）的替身，即 Debian 的 MariaDB，以 Oracle 模式运行于 127.0.0.1:3306，
+# 数据目录 .run/mariadb。首次启动时创建用户 eps/eps 和 eps、epsstat、azt 三个库，每个库都载入
+# db/schema.sql 和 stubs/Data/mariadb-compat.sql。用法：db/mariadb.sh start|stop
 set -euo pipefail
 root="$(cd "$(dirname "$0")/.." && pwd)"
 run="$root/.run"; data="$run/mariadb"; sock="$run/mariadb.sock"; pidf="$run/mariadb.pid"

@@ -1,13 +1,14 @@
--- Stand-in schema for the EPS, statistics and AZT seal databases (production: Oracle or SQL Server).
--- The tables, columns and sequences the code reads and writes (from the project notes' table list, checked against
--- the code); no rows: the data comes from the caller. Plain DDL in types MariaDB and PostgreSQL both accept.
--- Types: ids, codes of state/type and whole counts INTEGER; money, quantities and rates DOUBLE PRECISION (Oracle NUMBER
--- comes back without trailing zeros, as a double does); dates DATE (sql_mode=ORACLE keeps the time); text VARCHAR/TEXT. Comma lists of
--- organisation ids (ORGANIZATION_ID of some projects, ORGANIZATION_SCOPE) are VARCHAR.
--- db/mariadb.sh loads the whole file into each of the databases eps, epsstat and azt (harmless, and it keeps calls
--- that use another connection than the usual one working); the sections say where each table lives in production.
+-- 替身：EPS、统计与 AZT 签章数据库的表结构（生产环境为 Oracle 或 SQL Server）。
+-- 只含代码读写的表、列和序列（取自项目笔记的表清单，并已对照代码）；不含数据：数据由调用方写入。
+-- 只用 MariaDB 与 PostgreSQL 都接受的普通 DDL 类型。
+-- 类型：ID、状态/类型代码和整数计数用 INTEGER；金额、数量和比率用 DOUBLE PRECISION（Oracle NUMBER 取回时不带
+-- 尾随零，与 double 相同）；日期用 DATE（sql_mode=ORACLE 下保留时间）；文本用 VARCHAR/TEXT。组织 ID 的逗号列表
+-- （部分项目的 ORGANIZATION_ID、ORGANIZATION_SCOPE）用 VARCHAR。
+-- 调度任务的两张表（BASE_SCHEMA_TASK、BASE_SCHEMA_TASK_PROCESS）同 Oracle 一样以其 ID 为主键，按 ID 更新/删除时只锁该行。
+-- db/mariadb.sh 把整个文件载入 eps、epsstat 和 azt 每个库（无害，且使用非常用连接的调用也能工作）；
+-- 各段注明每张表在生产环境中所在的库。
 
--- ==== EPS database (EPSConnString; stand-in database eps) ====
+-- ==== EPS 数据库（EPSConnString；替身库 eps） ====
 
 CREATE TABLE base_area (
   area_id INTEGER, area_name VARCHAR(200)
@@ -54,7 +55,7 @@ CREATE TABLE base_r_user_business_role (
   business_role_id INTEGER, user_id INTEGER
 );
 CREATE TABLE base_schema_task (
-  schema_task_id INTEGER, task_name VARCHAR(200), task_desc TEXT, task_spring_id VARCHAR(200),
+  schema_task_id INTEGER PRIMARY KEY, task_name VARCHAR(200), task_desc TEXT, task_spring_id VARCHAR(200),
   task_method_name VARCHAR(200), task_wish_time DATE, task_last_time DATE, recycle_type INTEGER,
   task_type INTEGER, source_id INTEGER, invoke_type INTEGER, recycle INTEGER, run_status INTEGER,
   run_result INTEGER, run_error_remark TEXT, display_order INTEGER, active_status INTEGER, create_by INTEGER,
@@ -70,7 +71,7 @@ CREATE TABLE base_schema_task_history (
   create_date DATE, update_by INTEGER, update_business_role INTEGER, update_date DATE
 );
 CREATE TABLE base_schema_task_process (
-  schema_task_processid_id INTEGER, schema_task_id INTEGER, task_name VARCHAR(200), task_desc TEXT,
+  schema_task_processid_id INTEGER PRIMARY KEY, schema_task_id INTEGER, task_name VARCHAR(200), task_desc TEXT,
   invoke_type INTEGER, task_spring_id VARCHAR(200), task_method_name VARCHAR(200), task_type INTEGER,
   source_id INTEGER, task_wish_time DATE, task_last_time DATE, recycle_type INTEGER, recycle INTEGER,
   run_status INTEGER, run_result INTEGER, run_error_remark TEXT, display_order INTEGER, active_status INTEGER,
@@ -659,9 +660,9 @@ CREATE SEQUENCE sq_meeting_video_list START WITH 1 INCREMENT BY 1;
 CREATE SEQUENCE sq_seal START WITH 1 INCREMENT BY 1;
 
 
--- ==== Statistics database (StatConnString; stand-in database epsstat) ====
--- The yearly BUZ_SERVICE_SYNC_RECORD_<yyyy> table and its sequence are made by ServiceSyncRecordDao at run time
--- (Oracle DDL, see stubs/Data/mariadb-compat.sql, which makes them ahead on the stand-in).
+-- ==== 统计数据库（StatConnString；替身库 epsstat） ====
+-- 年表 BUZ_SERVICE_SYNC_RECORD_<yyyy> 及其序列由 ServiceSyncRecordDao 在运行时创建
+-- （Oracle DDL；替身上由 stubs/Data/mariadb-compat.sql 预先创建）。
 CREATE TABLE buz_contract_report (
   contract_num INTEGER, report_date INTEGER, report_month INTEGER, report_year INTEGER,
   total_price DOUBLE PRECISION
@@ -685,13 +686,13 @@ CREATE TABLE inviteawardresult (
   topgroupcode VARCHAR(100), topgroupname VARCHAR(200)
 );
 
--- ==== AZT seal database (AZTConnstr; stand-in database azt) ====
+-- ==== AZT 签章数据库（AZTConnstr；替身库 azt） ====
 CREATE TABLE tbl_seal (
   id INTEGER, associater_id_number VARCHAR(100), associater_name VARCHAR(200), seal_code VARCHAR(100),
   seal_make_time DATE, seal_state INTEGER, seal_type INTEGER
 );
 
--- ==== SAP (SapServiceDao) and Cydedor (CydedorServiceDao) tables and sequences (EPS database) ====
+-- ==== SAP（SapServiceDao）与 Cydedor（CydedorServiceDao）的表和序列（EPS 数据库） ====
 CREATE TABLE base_material (
   material_id INTEGER, material_code VARCHAR(50), material_name VARCHAR(200),
   material_specification VARCHAR(500), material_units_name VARCHAR(50), material_category_code VARCHAR(50),

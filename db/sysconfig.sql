@@ -1,5 +1,5 @@
--- BASE_SYSCONFIG rows that point the jobs at this machine's stand-ins (start.sh loads it; loading it twice gives the
--- same rows). Production: the customer's own values.
+-- 让各任务指向本机替身的 BASE_SYSCONFIG 行（由 start.sh 载入；载入两次结果相同）。
+-- 生产环境：客户自己的取值。
 DELETE FROM base_sysconfig WHERE sysconfig_name IN ('ShopInterfaceUrl', 'QCTBindMeetingUrl', 'PurchaseCustomerId',
   'PurchaseInterfaceKey', 'ShopInterfaceToken', 'WebServiceExceptionMailbox', 'Purchase_Platform_Name');
 INSERT INTO base_sysconfig (sysconfig_name, sysconfig_value) VALUES
