@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# 替身：Oracle 数据库（EPS、统计、AZT 签章）的替身，即 Debian 的 MariaDB，以 Oracle 模式运行于 127.0.0.1:3306，
+# 替身：Oracle 数据库（EPS、统计、AZT 签章），即 Debian 的 MariaDB，以 Oracle 模式运行于 127.0.0.1:3306，
 # 数据目录 .run/mariadb。首次启动时创建用户 eps/eps 和 eps、epsstat、azt 三个库，每个库都载入
 # db/schema.sql 和 stubs/Data/mariadb-compat.sql。用法：db/mariadb.sh start|stop
 set -euo pipefail
