@@ -40,7 +40,7 @@ namespace Eps.WebService.Dao.SqlDao
                     {
                         case "start":
                             //将会议状态变为进行中
-                            string sqlUpdateM1 = "update buz_meeting a set a.meeting_status=1 where a.meeting_id=" + meet.MeetingId;
+                            string sqlUpdateM1 = "update a set a.meeting_status=1 from buz_meeting a where a.meeting_id=" + meet.MeetingId;
                             SQLServerHelper.ExecuteScalar(SQLServerHelper.EPSConnString, CommandType.Text, sqlUpdateM1);
                             break;
                         case "recordComplete"://当录制完成的时候，进行录像接口的调用
@@ -58,13 +58,13 @@ namespace Eps.WebService.Dao.SqlDao
                                 }
                             }
                             //录像接口调用
-                            string key = configs.Where(x => x.SysconfigName == "ShopInterfaceToken").FirstOrDefault().SysconfigValue ?? "";
-                            string chainCustomerId = configs.Where(x => x.SysconfigName == "PurchaseCustomerId").FirstOrDefault().SysconfigValue ?? "";
-                            string PurchaseInterfaceKey = configs.Where(x => x.SysconfigName == "PurchaseInterfaceKey").FirstOrDefault().SysconfigValue ?? "";
-                            string meetingUrl = configs.Where(x => x.SysconfigName == "QCTBindMeetingUrl").FirstOrDefault().SysconfigValue ?? "";
+                            string key = configs.Where(x => x.SysconfigName == "ShopInterfaceToken").FirstOrDefault()?.SysconfigValue ?? "";
+                            string chainCustomerId = configs.Where(x => x.SysconfigName == "PurchaseCustomerId").FirstOrDefault()?.SysconfigValue ?? "";
+                            string PurchaseInterfaceKey = configs.Where(x => x.SysconfigName == "PurchaseInterfaceKey").FirstOrDefault()?.SysconfigValue ?? "";
+                            string meetingUrl = configs.Where(x => x.SysconfigName == "QCTBindMeetingUrl").FirstOrDefault()?.SysconfigValue ?? "";
                             //查询关联的email
                             string sqlr = "select a.user_email  from Base_Metting_Room a where a.metting_room_id=" + meet.MettingRoomId;
-                            string email = SQLServerHelper.ExecuteScalar(SQLServerHelper.EPSConnString, CommandType.Text, sqlr).ToString();
+                            string email = Convert.ToString(SQLServerHelper.ExecuteScalar(SQLServerHelper.EPSConnString, CommandType.Text, sqlr));
                             MeetingMovieRequest movieRequest = new MeetingMovieRequest();
                             movieRequest.token = GetKey("GetMeetingMovie", chainCustomerId, PurchaseInterfaceKey, key).ToUpper();
                             movieRequest.customerId = chainCustomerId;
@@ -93,8 +93,9 @@ namespace Eps.WebService.Dao.SqlDao
                                 foreach (var item in movies)
                                 {
                                     //1、删除之前的信息，确保实时性，不出现重复
-                                    string delsql = "delete Buz_Meeting_Video_List a where a.temp_conference_id=" + item.TempConferenceId;
-                                    SQLServerHelper.ExecuteScalar(SQLServerHelper.EPSConnString, CommandType.Text, delsql);
+                                    string delsql = "delete a from Buz_Meeting_Video_List a where a.temp_conference_id=@tempId";
+                                    insertSqls.Insert(0, delsql);//与录入在同一事务中，且先于全部录入执行
+                                    valueList.Insert(0, new SqlParameter[] { new SqlParameter("@tempId", item.TempConferenceId) });
                                     string realName = SecurityUtils.GetGUID;
                                     //2、录入新数据
                                     string URLInsertString = "insert into Buz_Meeting_Video_List (VIDEO_ID,USER_ID,TEMP_CONFERENCE_ID,MEETING_ROOM_ID,REAL_START_TIME,REAL_END_TIME,\r\n                               RECORD_URL,RECORD_DOWN_URL,CREATE_DATE,CONFERENCE_ID,VIDEO_ATTACHMENT)\r\n                               values (next value for SQ_MEETING_VIDEO_LIST,@userId,@tempId,@roomId,@stimr,@etime,@url,@durl,@cdate,@conId,@atta)";
@@ -112,7 +113,7 @@ namespace Eps.WebService.Dao.SqlDao
                                 //3、更新会议状态
                                 insertSqls.Clear();
                                 valueList.Clear();
-                                string sqlUpdateM2 = "update buz_meeting a set a.meeting_status=2 where a.meeting_id=" + meet.MeetingId;
+                                string sqlUpdateM2 = "update a set a.meeting_status=2 from buz_meeting a where a.meeting_id=" + meet.MeetingId;
                                 SQLServerHelper.ExecuteScalar(SQLServerHelper.EPSConnString, CommandType.Text, sqlUpdateM2);
                             }
                             break;
