@@ -14,11 +14,11 @@ namespace Eps.WebService.Dao.SqlDao
 
     public void SynceAZTSealCode(DateTime beginDate, DateTime endDate)
     {
-      string sql = @"SELECT a.ID,a.SEAL_CODE,a.ASSOCIATER_NAME,a.ASSOCIATER_ID_NUMBER,a.SEAL_TYPE,a.SEAL_STATE from tbl_seal a WHERE     a.SEAL_MAKE_TIME >=:beginDate and a.SEAL_MAKE_TIME <:endDate";
+      string sql = @"SELECT a.ID,a.SEAL_CODE,a.ASSOCIATER_NAME,a.ASSOCIATER_ID_NUMBER,a.SEAL_TYPE,a.SEAL_STATE from tbl_seal a WHERE     a.SEAL_MAKE_TIME >=@beginDate and a.SEAL_MAKE_TIME <@endDate";
       SqlParameter[] paramters = new[]
       {
-        new SqlParameter(":beginDate", beginDate),
-        new SqlParameter(":endDate", endDate)
+        new SqlParameter("@beginDate", beginDate),
+        new SqlParameter("@endDate", endDate)
 
       };
       try
@@ -31,13 +31,14 @@ namespace Eps.WebService.Dao.SqlDao
         List<SqlParameter[]> sqlParameters = new List<SqlParameter[]>();
         for (int i = 0; i < dtb.Rows.Count; i++)
         {
-          string sqlDel = "delete buz_seal a where a.AZT_ID=@aztId";
-          SQLServerHelper.ExecuteScalar(SQLServerHelper.EPSConnString, CommandType.Text, sqlDel, new SqlParameter("@aztId", rows[i]["ID"].ToString()));
+          string sqlDel = "delete a from buz_seal a where a.AZT_ID=@aztId";
+          sqls.Add(sqlDel);
+          sqlParameters.Add(new[] { new SqlParameter("@aztId", rows[i]["ID"].ToString()) });
           int state = Convert.ToInt32(rows[i]["SEAL_STATE"]);
           if (state == 1)
           {
             string sqlInsert = @"insert into buz_seal (SEAL_ID,AZT_ID,SEAL_CODE,SEAL_TYPE,MAKE_CODE,MAKE_NAME)
-                               values (SQ_SEAL.NEXTVAL,@aztId,@sealcode,@sealtype,@makecode,@makename)";
+                               values (next value for SQ_SEAL,@aztId,@sealcode,@sealtype,@makecode,@makename)";
             sqlParameters.Add(new[]
               {
                 new SqlParameter("@aztId",rows[i]["ID"].ToString()),
