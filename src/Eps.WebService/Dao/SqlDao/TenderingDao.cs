@@ -159,8 +159,8 @@ namespace Eps.WebService.Dao.SqlDao
                 object resultForSupplier= SQLServerHelper.ExecuteScalar(SQLServerHelper.EPSConnString, CommandType.Text, sqlforsupplier);
                 string sqlforProject = "select b.tl_pricing_project_id from buz_tl_pricing_project b where b.project_code=@projectCode";
                 object resultProject = SQLServerHelper.ExecuteScalar(SQLServerHelper.EPSConnString, CommandType.Text, sqlforProject, new SqlParameter("@projectCode", projectCode ?? ""));
-                string sqlforTlProSup = string.Format("select a.tl_pri_pro_sup_id from  Buz_Tl_Pri_Pro_Sup a where a.supplier_id={0} and a.tl_pricing_project_id={1}", resultForSupplier, resultProject);
-                object resultForTlProSup = SQLServerHelper.ExecuteScalar(SQLServerHelper.EPSConnString, CommandType.Text, sqlforTlProSup);
+                string sqlforTlProSup = "select a.tl_pri_pro_sup_id from  Buz_Tl_Pri_Pro_Sup a where a.supplier_id=@supplierId and a.tl_pricing_project_id=@projectId";
+                object resultForTlProSup = SQLServerHelper.ExecuteScalar(SQLServerHelper.EPSConnString, CommandType.Text, sqlforTlProSup, new SqlParameter("@supplierId", resultForSupplier), new SqlParameter("@projectId", resultProject));
                 if (resultForTlProSup==null)
                 {
                     resultMsg = "未找到相关项目";
@@ -168,7 +168,7 @@ namespace Eps.WebService.Dao.SqlDao
                 }
                 if (resultProject != null)
                 {
-                    string sqlUpdateText = string.Format("update Buz_Tl_Pri_Pro_Sup a set a.tender_ca_text=@text where a.supplier_id={0} and a.tl_pricing_project_id={1}", resultForSupplier, resultProject);
+                    string sqlUpdateText = string.Format("update a set a.tender_ca_text=@text from Buz_Tl_Pri_Pro_Sup a where a.supplier_id={0} and a.tl_pricing_project_id={1}", resultForSupplier, resultProject);
                     SQLServerHelper.ExecuteScalar(SQLServerHelper.EPSConnString, CommandType.Text, sqlUpdateText, new SqlParameter("@text", text ?? ""));
                 }
                 else
