@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using System.Globalization;
 using System.Linq;
 using Eps.WebService.Dao.SqlDao;
 using Eps.WebService.Helper;
@@ -78,7 +79,7 @@ namespace Eps.WebService.Dao.SqlDao
             string sql = GetAuditSql(emplid, protype, title, rows);
             if (loadtype == "1" && protime != "")//加载旧数据
             {
-                sql += " and o1.create_date <'" + DateTime.Parse(protime).ToString() + "'";
+                sql += " and o1.create_date <'" + DateTime.Parse(protime).ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture) + "'";
             }
             sql += " order by o1.create_date desc";
             SqlParameter[] para = null;

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using System.Globalization;
 using System.Linq;
 
 namespace Eps.WebService.Dao.SqlDao
@@ -17,7 +18,7 @@ namespace Eps.WebService.Dao.SqlDao
         public string GetSysConfigValue(string configName)
         {
             string sql = "select sysconfig_value from base_sysconfig where sysconfig_name=@configName";
-            return SQLServerHelper.ExecuteScalar(SQLServerHelper.EPSConnString, System.Data.CommandType.Text, sql, new SqlParameter("@configName", (object)configName ?? DBNull.Value)).ToString();
+            return SQLServerHelper.ExecuteScalar(SQLServerHelper.EPSConnString, System.Data.CommandType.Text, sql, new SqlParameter("@configName", (object)configName ?? DBNull.Value))?.ToString();
         }
         /// <summary>
         /// 获取待执行的计划任务
@@ -58,7 +59,7 @@ a.task_last_time<GETDATE() and a.active_status=1 and not exists (select * from b
                                                         EscapeSqlText(item.TaskName), item.TaskType, EscapeSqlText(item.TaskDesc), item.SourceId,EscapeSqlText(item.TaskSpringId),EscapeSqlText(item.TaskMethodName),                                                        
                                                         item.RecycleType, item.Recycle,item.RunStatus,
                                                         item.RunResult,EscapeSqlText(item.RunErrorRemark), item.DisplayOrder,item.ActiveStatus,
-                                                        item.CreateBy.ToString(),item.CreateBusinessRole.ToString(), string.Format("{0:G}", item.CreateDate),item.UpdateBy,item.UpdateBusinessRole,string.Format("{0:G}", item.UpdateDate), string.Format("{0:G}",item.TaskWishTime), string.Format("{0:G}",item.TaskLastTime),item.InvokeType);
+                                                        item.CreateBy.ToString(),item.CreateBusinessRole.ToString(), item.CreateDate.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture),item.UpdateBy,item.UpdateBusinessRole,item.UpdateDate.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture), item.TaskWishTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture), item.TaskLastTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture),item.InvokeType);
                     sqlList.Add(sql);
                 }
                 SQLServerHelper.ExecuteBatchSqlWithTran(SQLServerHelper.EPSConnString, sqlList);
@@ -99,7 +100,7 @@ a.task_last_time<GETDATE() and a.active_status=1 and not exists (select * from b
                                                          EscapeSqlText(obj.TaskName),obj.TaskType, EscapeSqlText(obj.TaskDesc), obj.SourceId, EscapeSqlText(obj.TaskSpringId), EscapeSqlText(obj.TaskMethodName),
                                                         obj.RecycleType, obj.Recycle,obj.RunStatus,
                                                         obj.RunResult, EscapeSqlText(obj.RunErrorRemark), obj.DisplayOrder, obj.ActiveStatus,
-                                                        obj.CreateBy.ToString(), obj.CreateBusinessRole.ToString(), string.Format("{0:G}", obj.CreateDate), obj.UpdateBy, obj.UpdateBusinessRole, string.Format("{0:G}", obj.UpdateDate), string.Format("{0:G}", obj.TaskWishTime), string.Format("{0:G}", obj.TaskLastTime), obj.InvokeType);
+                                                        obj.CreateBy.ToString(), obj.CreateBusinessRole.ToString(), obj.CreateDate.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture), obj.UpdateBy, obj.UpdateBusinessRole, obj.UpdateDate.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture), obj.TaskWishTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture), obj.TaskLastTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture), obj.InvokeType);
 
             return historysql;
         }
@@ -131,7 +132,7 @@ a.task_last_time<GETDATE() and a.active_status=1 and not exists (select * from b
         public string GetUpdateSchemaTaskSql(SchemaTask entity)
         {
             string sql =  string.Format(@"update Base_Schema_Task set run_status={0},run_result={1},run_error_remark='{2}',Task_Last_Time=CONVERT(DATETIME, '{3}', 120),Task_Wish_Time=CONVERT(DATETIME, '{4}', 120) where schema_task_id={5}", 
-                entity.RunStatus,entity.RunResult, EscapeSqlText(entity.RunErrorRemark),string.Format("{0:G}", entity.TaskLastTime), string.Format("{0:G}", entity.TaskWishTime),entity.SchemaTaskId);
+                entity.RunStatus,entity.RunResult, EscapeSqlText(entity.RunErrorRemark),entity.TaskLastTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture), entity.TaskWishTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture),entity.SchemaTaskId);
             return sql;
         }
         /// <summary>
@@ -156,8 +157,8 @@ a.task_last_time<GETDATE() and a.active_status=1 and not exists (select * from b
         public string GetUpdateSchemeTaskProcessSql(SchemaTaskProcess entity)
         {
             string sql = string.Format(@"update base_schema_task_process set Task_Last_Time=CONVERT(DATETIME, '{0}', 120),Task_Wish_Time=CONVERT(DATETIME, '{1}', 120),run_status={2},Run_Result={3},Run_Error_Remark='{4}',Update_Date=CONVERT(DATETIME, '{5}', 120) where schema_task_processid_id={6}",
-                string.Format("{0:G}", entity.TaskLastTime), string.Format("{0:G}", entity.TaskWishTime),
-                entity.RunStatus, entity.RunResult, EscapeSqlText(entity.RunErrorRemark), string.Format("{0:G}", entity.UpdateDate),entity.SchemaTaskProcessidId);
+                entity.TaskLastTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture), entity.TaskWishTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture),
+                entity.RunStatus, entity.RunResult, EscapeSqlText(entity.RunErrorRemark), entity.UpdateDate.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture),entity.SchemaTaskProcessidId);
             return sql;
         }
         /// <summary>

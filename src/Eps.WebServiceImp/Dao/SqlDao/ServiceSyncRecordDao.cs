@@ -31,7 +31,7 @@ namespace Eps.WebService.Dao.SqlDao
             if (Convert.ToInt32(exist) < 1)
             {//不存在，则创建
                 List<string> sqlList = new List<string>();
-                sqlList.Add(string.Format(@"create table {0} 
+                sqlList.Add(string.Format(@"if object_id(N'{0}', N'U') is null create table {0} 
                         (
                            SERVICE_SYNC_RECORD_ID int               not null,
                            METHOD_NAME          NVARCHAR(200),
@@ -39,12 +39,12 @@ namespace Eps.WebService.Dao.SqlDao
                            REPLY_SIDE           NVARCHAR(200),
                            EXCUTE_RESULT        NVARCHAR(100),
                            LOG_FILE_PATH        NVARCHAR(200),
-                           CREATE_DATE          DATE,
+                           CREATE_DATE          DATETIME,
                            RESULT_DESC          NVARCHAR(2000),
                            constraint PK_SERVICE_SYNC_RECORD_"+createDate.Year.ToString()+
                         @" primary key (SERVICE_SYNC_RECORD_ID)
                         )", tableName));
-                sqlList.Add(@"CREATE SEQUENCE SQ_SERVICE_SYNC_RECORD_"+createDate.Year.ToString()+" START WITH 1");
+                sqlList.Add(@"if object_id(N'SQ_SERVICE_SYNC_RECORD_"+createDate.Year.ToString()+"', N'SO') is null CREATE SEQUENCE SQ_SERVICE_SYNC_RECORD_"+createDate.Year.ToString()+" START WITH 1");
                 SQLServerHelper.ExecuteBatchSqlWithTran(SQLServerHelper.StatConnString, sqlList, null, false);
             }
             sql = @"insert into Buz_Service_Sync_Record_"+createDate.Year.ToString()+@"
