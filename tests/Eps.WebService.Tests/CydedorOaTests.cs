@@ -195,6 +195,35 @@ namespace Eps.WebService.Tests
             Assert.Equal("审核流ID【300299】在EPS库里找不到匹配的审核流！", (string)unknown["message"]);
         }
 
+        /// <summary>The business object OraDao.OaDao builds for a workflow, in-process.</summary>
+        private static dynamic OaObj(int workflowId, ref string oaUserName)
+        {
+            string code = "", title = "";
+            return new Dao.OraDao.OaDao().GetOaWorkflowBusinessObj(workflowId, ref code, ref oaUserName, ref title);
+        }
+
+        [Fact]
+        public void Oa_SupplyRelationDealOfASupplierWithoutPrimaryContactKeepsDealAndOaUser()
+        {
+            OaData();
+            Exec("delete from base_sup_sup_rela_apply_deal where sup_sup_rela_apply_deal_id=300213");
+            Exec("insert into base_sup_sup_rela_apply_deal (sup_sup_rela_apply_deal_id,create_by,deal_code,supplier_id) values (300213,300221,'T3-D',300213)");
+            Workflow(300203, "SupSupRelaApplyDealAudit", 300213);
+            string user = "";
+            Assert.Equal("T3-D", (string)OaObj(300203, ref user).DealCode);
+            Assert.Equal("T3oa", user);
+        }
+
+        [Fact]
+        public void Oa_DateChangeOfAProjectCarriesTheNewBidOpenDate()
+        {
+            Exec("delete from buz_online_project_change where online_project_change_id=300214");
+            Exec("insert into buz_online_project_change (online_project_change_id,change_type,finial_bid_open_date) values (300214,0,to_date('2030-01-02 09:30:00','YYYY-MM-DD HH24:MI:SS'))");
+            Workflow(300204, "ProjectChangeAudit", 300214);
+            string user = "";
+            Assert.Equal(new DateTime(2030, 1, 2, 9, 30, 0), (DateTime?)OaObj(300204, ref user).BidOpenDate);
+        }
+
         [Fact]
         public void J18_OaFinishIsPassedToTheEpsWebApp()
         {

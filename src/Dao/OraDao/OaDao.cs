@@ -43,10 +43,10 @@ left join base_currency k on k.currency_id=b.Registered_Capital_Unit
 left join base_currency l on l.currency_id=b.fixed_assets_unit
 left join base_currency m on m.currency_id=b.default_currency
 left join base_R_business_role n on n.supplier_id=a.supplier_id
-left join base_R_user_business_role o on o.business_role_id=n.business_role_id
-left join base_employee p on p.employee_id=o.user_id
+left join (base_R_user_business_role o
+join base_employee p on p.employee_id=o.user_id and p.is_primary=1) on o.business_role_id=n.business_role_id
 left join base_user q on q.user_id=o.user_id
-where a.sup_sup_rela_apply_deal_id=:SupSupRelaApplyDealId and p.is_primary=1",
+where a.sup_sup_rela_apply_deal_id=:SupSupRelaApplyDealId",
                OraHelper.EPSConnString,
                new OracleParameter(":SupSupRelaApplyDealId", supSupRelaApplyDealId));
             if (t1.Rows.Count > 0)

@@ -41,7 +41,7 @@ where online_project_change_id=:OnlineProjectChangeId", OraHelper.EPSConnString,
                     obj.PreBidEndDate = row.GetDateTime("pre_bid_end_date");
                     obj.ChangeBidEndDate = row.GetDateTime("change_bid_end_date");
                     obj.PreBidOpenDate = row.GetDateTime("pre_bid_open_date");
-                    obj.BidOpenDate = row.GetDateTime("bid_open_date");
+                    obj.BidOpenDate = row.GetDateTime("finial_bid_open_date");
                     obj.PreClarifyEndDate = row.GetDateTime("pre_clarify_end_date");
                     obj.ClarifyEndDate = row.GetDateTime("clarify_end_date");
                 }
