@@ -57,6 +57,22 @@ namespace Eps.WebService.Tests
             Assert.Equal(1, (int)Status("", "T4conf1")["code"]);
         }
 
+        /// <summary>Runs act while inserts into table fail where cond holds, as a database error fails them.</summary>
+        static void InsertsFail(string table, string cond, Action act)
+        {
+            Exec("create or replace trigger t4_insert_fails before insert on " + table + " for each row begin if " + cond + " then signal sqlstate '45000'; end if; end");
+            try { act(); } finally { Exec("drop trigger t4_insert_fails"); }
+        }
+
+        [Fact]
+        public void J26_EndWhoseRecordingsCannotBeStoredKeepsTheStoredOnes()
+        {
+            Meeting();
+            Status("end", "T4conf1");
+            InsertsFail("buz_meeting_video_list", "new.meeting_room_id = 400001", () => Assert.Equal(1, (int)Status("end", "T4conf1")["code"]));
+            Assert.Equal(1, Convert.ToInt32(Scalar("select count(*) from buz_meeting_video_list where meeting_room_id=400001")));
+        }
+
         [Fact]
         public void J27_SealSyncWritesSealsInProduction_RemovesTheOthers_StepsTheSyncTimeByWholeDays()
         {
@@ -77,6 +93,23 @@ namespace Eps.WebService.Tests
             Assert.Equal(last.AddDays(2), Convert.ToDateTime(Scalar("select last_sync_time from buz_sync_time where table_name='BUZ_SEAL'")));
             Assert.True(Convert.ToInt32(Scalar("select count(*) from buz_service_sync_record_" + start.Year + " where method_name='SyncAZTSealCode' and create_date>='"
                 + start.ToString("yyyy-MM-dd HH:mm:ss") + "'", OraHelper.StatConnString)) > 0);
+        }
+
+        [Fact]
+        public void J27_SealSyncThatCannotWriteKeepsTheStoredSeal_FailsAndKeepsTheSyncTime()
+        {
+            DateTime last = DateTime.Parse(DateTime.Now.AddDays(-1).AddHours(-1).ToString("yyyy-MM-dd HH:mm:ss"));
+            string azt = ConfigurationManager.AppSettings["AZTConnstr"];
+            Exec("delete from buz_sync_time where table_name='BUZ_SEAL'");
+            Exec("insert into buz_sync_time (sync_time_id, table_name, last_sync_time) values (400001, 'BUZ_SEAL', '" + last.ToString("yyyy-MM-dd HH:mm:ss") + "')");
+            Exec("delete from tbl_seal where id between 400000 and 400099", azt);
+            Exec("insert into tbl_seal (id, seal_code, associater_name, associater_id_number, seal_type, seal_state, seal_make_time) values (400003, 'T4seal3', 'T4刻章', 'T4make', 1, 1, sysdate - interval '30' minute)", azt);
+            Exec("delete from buz_seal where azt_id='400003'");
+            Exec("insert into buz_seal (seal_id, azt_id, seal_code) values (400003, '400003', 'T4seal3')");
+
+            InsertsFail("buz_seal", "new.azt_id = '400003'", () => Assert.ThrowsAny<Exception>(() => new EpsWebService().SyncAZTSealCode()));
+            Assert.Equal(1, Convert.ToInt32(Scalar("select count(*) from buz_seal where azt_id='400003'")));
+            Assert.Equal(last, Convert.ToDateTime(Scalar("select last_sync_time from buz_sync_time where table_name='BUZ_SEAL'")));
         }
     }
 }

@@ -91,7 +91,8 @@ namespace Eps.WebService.Dao.OraDao
                             foreach (var item in list)
                             {
                                 var delsql = "delete Buz_Meeting_Video_List a where a.temp_conference_id=:tempId";
-                                OraHelper.ExecuteScalar(OraHelper.EPSConnString, CommandType.Text, delsql, new OracleParameter(":tempId", item.TempConferenceId.ToString()));
+                                cmdTextArr.Insert(0, delsql);
+                                oraclist.Insert(0, new OracleParameter[] { new OracleParameter(":tempId", item.TempConferenceId.ToString()) });
                                 string attach = SecurityUtils.GetGUID;
                                 var addsql = @"insert into Buz_Meeting_Video_List (VIDEO_ID,USER_ID,TEMP_CONFERENCE_ID,MEETING_ROOM_ID,REAL_START_TIME,REAL_END_TIME,
                                RECORD_URL,RECORD_DOWN_URL,CREATE_DATE,CONFERENCE_ID,VIDEO_ATTACHMENT)

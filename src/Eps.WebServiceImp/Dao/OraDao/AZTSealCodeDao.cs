@@ -33,7 +33,8 @@ namespace Eps.WebService.Dao.OraDao
                 {
                     //删除此印章
                     string delSql = @"delete buz_seal a where a.AZT_ID=:aztId";
-                    OraHelper.ExecuteScalar(OraHelper.EPSConnString, CommandType.Text, delSql, new OracleParameter(":aztId", rowlist[i]["ID"].ToString()));
+                    sqlList.Add(delSql);
+                    paralist.Add(new OracleParameter[] { new OracleParameter(":aztId", rowlist[i]["ID"].ToString()) });
                     //判断印章状态，如果为投产状态，则添加
                     int isOver = Convert.ToInt32(rowlist[i]["SEAL_STATE"]);
                     if (isOver == 1)
@@ -58,6 +59,7 @@ namespace Eps.WebService.Dao.OraDao
             catch (Exception ex)
             {
                 LogHelper.WriteLog("SynceAZTSealCode.txt", ex.Message);//打印异常文件记录
+                throw;
             }
         }
     }
