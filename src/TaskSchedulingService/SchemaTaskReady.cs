@@ -46,6 +46,7 @@ namespace Eps.WebService.SchemaTaskService
                                 task.RunErrorRemark = string.Empty;
                                 sql = schemaTaskDao.GetUpdateSchemaTaskSql(task);
                                 sqlList.Add(sql);
+                                runningList.Add(ready);
                             }
                         }
                         if (sqlList.Count > 0)

@@ -48,7 +48,15 @@ namespace Eps.WebService.Dao.OraDao
                 createTableSqlList.Add(string.Format(@"comment on column {0}.RESULT_DESC is '备注'", tableName));
                 createTableSqlList.Add("CREATE SEQUENCE SQ_SERVICE_SYNC_RECORD_" + sysDate.Year.ToString() + " START WITH 1");
 
-                OraHelper.ExecuteBatchSqlWithTran(OraHelper.StatConnString, createTableSqlList);
+                try
+                {
+                    OraHelper.ExecuteBatchSqlWithTran(OraHelper.StatConnString, createTableSqlList);
+                }
+                catch
+                {
+                    //并发请求已先建好表时继续写入
+                    if (Convert.ToInt32(OraHelper.ExecuteScalar(OraHelper.StatConnString, CommandType.Text, "select count(1) from user_tables where table_name ='" + tableName + "'")) < 1) throw;
+                }
             }
 
             sql = @"insert into Buz_Service_Sync_Record_" + sysDate.Year.ToString() + @"

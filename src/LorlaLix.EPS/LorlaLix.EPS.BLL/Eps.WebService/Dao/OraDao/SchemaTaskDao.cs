@@ -22,7 +22,7 @@ namespace Eps.WebService.Dao.OraDao
         {
             string sql = "select sysconfig_value from base_sysconfig where sysconfig_name=:configName";
             object obj = OraHelper.ExecuteScalar(OraHelper.EPSConnString, CommandType.Text, sql, new OracleParameter(":configName", (object)configName ?? DBNull.Value));
-            return obj.ToString();
+            return Convert.ToString(obj);
         }
         /// <summary>
         /// 获取符合条件的待运行调度任务
@@ -59,7 +59,7 @@ a.task_last_time<sysdate and a.active_status=1 and not exists (select * from bas
                 {
                     string strSql = @"insert into base_schema_task_process (SCHEMA_TASK_PROCESSID_ID,SCHEMA_TASK_ID,TASK_NAME,TASK_TYPE,TASK_DESC,SOURCE_ID,TASK_SPRING_ID,TASK_METHOD_NAME,TASK_WISH_TIME,TASK_LAST_TIME,RECYCLE_TYPE,
                                     RECYCLE,RUN_STATUS,RUN_RESULT,RUN_ERROR_REMARK,DISPLAY_ORDER,ACTIVE_STATUS,CREATE_BY,CREATE_BUSINESS_ROLE,CREATE_DATE,UPDATE_BY,UPDATE_BUSINESS_ROLE,UPDATE_DATE,invoke_type) 
-                                                        values (sq_schema_task_process.nextval," + obj.SchemaTaskId + ",'" + EscapeSql(obj.TaskName) + "'," + obj.TaskType + ",'" + EscapeSql(obj.TaskDesc) + "'," + obj.SourceId + ",'" + EscapeSql(obj.TaskSpringId) + "','" + EscapeSql(obj.TaskMethodName) + "',to_date('" + string.Format("{0:G}", obj.TaskWishTime) + "','YYYY-MM-DD hh24:mi:ss'),to_date('" + string.Format("{0:G}", obj.TaskLastTime) + "','YYYY-MM-DD hh24:mi:ss')," + obj.RecycleType + "," + obj.Recycle + "," + obj.RunStatus + "," + obj.RunResult + ",'" + EscapeSql(obj.RunErrorRemark) + "'," + obj.DisplayOrder + "," + obj.ActiveStatus + "," + obj.CreateBy + "," + obj.CreateBusinessRole + ",to_date('" + string.Format("{0:G}", obj.CreateDate) + "','YYYY-MM-DD hh24:mi:ss')," + obj.UpdateBy + "," + obj.UpdateBusinessRole + ",to_date('" + string.Format("{0:G}", obj.UpdateDate) + "','YYYY-MM-DD hh24:mi:ss')," + obj.InvokeType + ")";
+                                                        values (sq_schema_task_process.nextval," + obj.SchemaTaskId + ",'" + EscapeSql(obj.TaskName) + "'," + obj.TaskType + ",'" + EscapeSql(obj.TaskDesc) + "'," + obj.SourceId + ",'" + EscapeSql(obj.TaskSpringId) + "','" + EscapeSql(obj.TaskMethodName) + "',to_date('" + string.Format("{0:yyyy-MM-dd HH:mm:ss}", obj.TaskWishTime) + "','YYYY-MM-DD hh24:mi:ss'),to_date('" + string.Format("{0:yyyy-MM-dd HH:mm:ss}", obj.TaskLastTime) + "','YYYY-MM-DD hh24:mi:ss')," + obj.RecycleType + "," + obj.Recycle + "," + obj.RunStatus + "," + obj.RunResult + ",'" + EscapeSql(obj.RunErrorRemark) + "'," + obj.DisplayOrder + "," + obj.ActiveStatus + "," + obj.CreateBy + "," + obj.CreateBusinessRole + ",to_date('" + string.Format("{0:yyyy-MM-dd HH:mm:ss}", obj.CreateDate) + "','YYYY-MM-DD hh24:mi:ss')," + obj.UpdateBy + "," + obj.UpdateBusinessRole + ",to_date('" + string.Format("{0:yyyy-MM-dd HH:mm:ss}", obj.UpdateDate) + "','YYYY-MM-DD hh24:mi:ss')," + obj.InvokeType + ")";
                     strList.Add(strSql);
                 }
                 OraHelper.ExecuteBatchSqlWithTran(OraHelper.EPSConnString, strList);
@@ -96,7 +96,7 @@ a.task_last_time<sysdate and a.active_status=1 and not exists (select * from bas
         {
 	      string strSql = @"insert into Base_Schema_Task_History (SCHEMA_TASK_HISTORY_ID,SCHEMA_TASK_PROCESSID_ID,SCHEMA_TASK_ID,TASK_NAME,TASK_TYPE,TASK_DESC,SOURCE_ID,TASK_SPRING_ID,TASK_METHOD_NAME,TASK_WISH_TIME,TASK_LAST_TIME,RECYCLE_TYPE,
                                     RECYCLE,RUN_STATUS,RUN_RESULT,RUN_ERROR_REMARK,DISPLAY_ORDER,ACTIVE_STATUS,CREATE_BY,CREATE_BUSINESS_ROLE,CREATE_DATE,UPDATE_BY,UPDATE_BUSINESS_ROLE,UPDATE_DATE,invoke_type) 
-                                                        values (sq_SCHEMA_TASK_HISTORY.nextval," + obj.SchemaTaskProcessidId + "," + obj.SchemaTaskId + ",'" + EscapeSql(obj.TaskName) + "'," + obj.TaskType + ",'" + EscapeSql(obj.TaskDesc) + "'," + obj.SourceId + ",'" + EscapeSql(obj.TaskSpringId) + "','" + EscapeSql(obj.TaskMethodName) + "',to_date('" + string.Format("{0:G}", obj.TaskWishTime) + "','YYYY-MM-DD hh24:mi:ss'),to_date('" + string.Format("{0:G}", obj.TaskLastTime) + "','YYYY-MM-DD hh24:mi:ss')," + obj.RecycleType + "," + obj.Recycle + "," + obj.RunStatus + "," + obj.RunResult + ",'" + EscapeSql(obj.RunErrorRemark) + "'," + obj.DisplayOrder + "," + obj.ActiveStatus + "," + obj.CreateBy + "," + obj.CreateBusinessRole + ",to_date('" + string.Format("{0:G}", obj.CreateDate) + "','YYYY-MM-DD hh24:mi:ss')," + obj.UpdateBy + "," + obj.UpdateBusinessRole + ",to_date('" + string.Format("{0:G}", obj.UpdateDate) + "','YYYY-MM-DD hh24:mi:ss')," + obj.InvokeType + ")";
+                                                        values (sq_SCHEMA_TASK_HISTORY.nextval," + obj.SchemaTaskProcessidId + "," + obj.SchemaTaskId + ",'" + EscapeSql(obj.TaskName) + "'," + obj.TaskType + ",'" + EscapeSql(obj.TaskDesc) + "'," + obj.SourceId + ",'" + EscapeSql(obj.TaskSpringId) + "','" + EscapeSql(obj.TaskMethodName) + "',to_date('" + string.Format("{0:yyyy-MM-dd HH:mm:ss}", obj.TaskWishTime) + "','YYYY-MM-DD hh24:mi:ss'),to_date('" + string.Format("{0:yyyy-MM-dd HH:mm:ss}", obj.TaskLastTime) + "','YYYY-MM-DD hh24:mi:ss')," + obj.RecycleType + "," + obj.Recycle + "," + obj.RunStatus + "," + obj.RunResult + ",'" + EscapeSql(obj.RunErrorRemark) + "'," + obj.DisplayOrder + "," + obj.ActiveStatus + "," + obj.CreateBy + "," + obj.CreateBusinessRole + ",to_date('" + string.Format("{0:yyyy-MM-dd HH:mm:ss}", obj.CreateDate) + "','YYYY-MM-DD hh24:mi:ss')," + obj.UpdateBy + "," + obj.UpdateBusinessRole + ",to_date('" + string.Format("{0:yyyy-MM-dd HH:mm:ss}", obj.UpdateDate) + "','YYYY-MM-DD hh24:mi:ss')," + obj.InvokeType + ")";
           return strSql;
         }
         /// <summary>
@@ -124,7 +124,7 @@ a.task_last_time<sysdate and a.active_status=1 and not exists (select * from bas
         /// <returns>Sql</returns>
         public string GetUpdateSchemaTaskSql(SchemaTask entity)
         {
-            string strSql = @"update Base_Schema_Task set run_status=" + entity.RunStatus + ",run_result=" + entity.RunResult + ",run_error_remark='" + EscapeSql(entity.RunErrorRemark) + "',Task_Last_Time=to_date('" + string.Format("{0:G}", entity.TaskLastTime) + "','YYYY-MM-DD hh24:mi:ss'),Task_Wish_Time=to_date('" + string.Format("{0:G}", entity.TaskWishTime) + "','YYYY-MM-DD hh24:mi:ss') where schema_task_id=" + entity.SchemaTaskId + "";
+            string strSql = @"update Base_Schema_Task set run_status=" + entity.RunStatus + ",run_result=" + entity.RunResult + ",run_error_remark='" + EscapeSql(entity.RunErrorRemark) + "',Task_Last_Time=to_date('" + string.Format("{0:yyyy-MM-dd HH:mm:ss}", entity.TaskLastTime) + "','YYYY-MM-DD hh24:mi:ss'),Task_Wish_Time=to_date('" + string.Format("{0:yyyy-MM-dd HH:mm:ss}", entity.TaskWishTime) + "','YYYY-MM-DD hh24:mi:ss') where schema_task_id=" + entity.SchemaTaskId + "";
             return strSql;
         }
         /// <summary>
@@ -152,7 +152,7 @@ a.task_last_time<sysdate and a.active_status=1 and not exists (select * from bas
         /// <returns>SQL</returns>
         public string GetUpdateSchemeTaskProcessSql(SchemaTaskProcess entity)
         {
-            string strSql = "update base_schema_task_process set Task_Last_Time=to_date('" + string.Format("{0:G}", entity.TaskLastTime) + "','YYYY-MM-DD hh24:mi:ss'),Task_Wish_Time=to_date('" + string.Format("{0:G}", entity.TaskWishTime) + "','YYYY-MM-DD hh24:mi:ss'),run_status=" + entity.RunStatus + ",Run_Result=" + entity.RunResult + ",Run_Error_Remark='" + EscapeSql(entity.RunErrorRemark) + "',Update_Date=to_date('" + string.Format("{0:G}", entity.UpdateDate) + "','YYYY-MM-DD hh24:mi:ss') where schema_task_processid_id=" + entity.SchemaTaskProcessidId + "";
+            string strSql = "update base_schema_task_process set Task_Last_Time=to_date('" + string.Format("{0:yyyy-MM-dd HH:mm:ss}", entity.TaskLastTime) + "','YYYY-MM-DD hh24:mi:ss'),Task_Wish_Time=to_date('" + string.Format("{0:yyyy-MM-dd HH:mm:ss}", entity.TaskWishTime) + "','YYYY-MM-DD hh24:mi:ss'),run_status=" + entity.RunStatus + ",Run_Result=" + entity.RunResult + ",Run_Error_Remark='" + EscapeSql(entity.RunErrorRemark) + "',Update_Date=to_date('" + string.Format("{0:yyyy-MM-dd HH:mm:ss}", entity.UpdateDate) + "','YYYY-MM-DD hh24:mi:ss') where schema_task_processid_id=" + entity.SchemaTaskProcessidId + "";
             return strSql;
         }
         /// <summary>

@@ -141,8 +141,8 @@ namespace Eps.WebService.Dao.OraDao
                 string sql1 = "select b.tl_pricing_project_id from buz_tl_pricing_project b where b.project_code=:projectCode";
                 object projectObj = OraHelper.ExecuteScalar(OraHelper.EPSConnString, CommandType.Text, sql1, new OracleParameter(":projectCode", (object)projectCode ?? DBNull.Value));
 
-                string sql2 = string.Format("select a.tl_pri_pro_sup_id from  Buz_Tl_Pri_Pro_Sup a where a.supplier_id={0} and a.tl_pricing_project_id={1}", supObj, projectObj);
-                object viewId = OraHelper.ExecuteScalar(OraHelper.EPSConnString, CommandType.Text, sql2);
+                string sql2 = "select a.tl_pri_pro_sup_id from  Buz_Tl_Pri_Pro_Sup a where a.supplier_id=:supplierId and a.tl_pricing_project_id=:projectId";
+                object viewId = OraHelper.ExecuteScalar(OraHelper.EPSConnString, CommandType.Text, sql2, new OracleParameter(":supplierId", supObj ?? DBNull.Value), new OracleParameter(":projectId", projectObj ?? DBNull.Value));
                 if(viewId==null)
                 {
     
