@@ -143,6 +143,31 @@ namespace Eps.WebService.Tests
             Assert.Equal(0, Convert.ToInt32(Scalar("select count(inquiry_id) from buz_online_pricing_project where online_pricing_project_id=300003")));
         }
 
+        [Fact]
+        public void Cydedor_UnknownTaxRateRefusesThatGoodsOnly_EntryWithoutGoodsFailsNoOther()
+        {
+            Project(300004, 30, 1, 300015, 300016);
+            Exec("update buz_online_pricing_project set client_inquiry_id='T3-INQ-4',inquiry_id=300004 where online_pricing_project_id=300004");
+            Exec("update buz_online_pri_pro_bid set client_inquiry_goods_id='T3-G' || (online_pri_pro_bid_id + 10),inquiry_goods_id=online_pri_pro_bid_id where online_pricing_project_id=300004");
+            Exec("delete from base_tax_rate where tax_id=300001");
+            Exec("insert into base_tax_rate (tax_id,tax_show_value,tax_value) values (300001,'31%',31)");
+            JObject bad = Bid(300025, 300015);
+            bad["taxRate"] = 0.99;
+            JArray bids = JArray.Parse(Bids("T3-INQ-4", 300004, bad, Bid(300026, 300016)));
+            bids.AddFirst(new JObject { ["clientInquiryId"] = "T3-INQ-4", ["inquiryId"] = 300004 });
+            JObject quoted = JObject.Parse(new EpsWebService().SupplierBidDataToEPS(Key("SupplierBidDataToEPS"), bids.ToString()));
+            Assert.Equal("300025:税率错误! 300026:报价成功!", string.Join(" ", quoted["resultBidMsg"].Select(m => m["quotationGoodsId"] + ":" + m["resultMessage"])));
+            Assert.Equal("300026", Col("select quotation_goods_id from buz_online_pri_pro_s_bid_quote where online_pricing_project_id=300004"));
+        }
+
+        [Fact]
+        public void Cydedor_ConcurrentCallsEachUseTheirOwnClient()
+        {
+            var codes = Enumerable.Range(1, 16).AsParallel().WithDegreeOfParallelism(8)
+                .Select(i => (string)JObject.Parse(Service("EarlyStopInquiryToCydedor").EarlyStopInquiryToCydedor("{ids:'" + i + "'}"))["code"]);
+            Assert.All(codes.ToList(), c => Assert.Equal("200", c));
+        }
+
         private static void Workflow(int id, string code, int businessId)
         {
             Exec("delete from base_workflow where workflow_id=" + id);

@@ -27,8 +27,10 @@ namespace Eps.WebService.CydedorService.Service
     /// </summary>
     public class CydedorService : ICydedorService
     {
-        private Eps.WebService.CydedorSouring.ZENDENIXSouringSoapClient cydedorService;
-        private Eps.WebService.CydedorOrder.ZENDENIXOrderSoapClient cydedorOrderService;
+        [ThreadStatic]
+        private static Eps.WebService.CydedorSouring.ZENDENIXSouringSoapClient cydedorService;//单例共用，每个请求线程各用各的客户端
+        [ThreadStatic]
+        private static Eps.WebService.CydedorOrder.ZENDENIXOrderSoapClient cydedorOrderService;
         private const int supplierSource = 10;//供应商数据来源10：固买
         private static CydedorService mySingleton;
 
@@ -63,10 +65,11 @@ namespace Eps.WebService.CydedorService.Service
         }
         private void CloseService(int datatype = 0)
         {
-            if (datatype == 0)
-                cydedorService.Close();
-            else if (datatype == 1)
-                cydedorOrderService.Close();
+            ICommunicationObject client = datatype == 0 ? (ICommunicationObject)cydedorService : cydedorOrderService;
+            if (client.State == CommunicationState.Faulted)
+                client.Abort();
+            else
+                client.Close();
         }
         /// <summary>
         /// 采购商id
@@ -162,8 +165,9 @@ namespace Eps.WebService.CydedorService.Service
             //获取询价项目信息
             string datajson = Formatter.ObjectToJson(pDto.projectinfo);
             OpenService(0);
-            string reJson = cydedorService.CreateInquiry(heder, datajson);
-            CloseService(0);
+            string reJson;
+            try { reJson = cydedorService.CreateInquiry(heder, datajson); }
+            finally { CloseService(0); }
             List<string> sqllist = new List<string>();
             if (reJson != "" && reJson.Contains("code"))
             {
@@ -439,7 +443,7 @@ namespace Eps.WebService.CydedorService.Service
                                                 {
                                                     success = false;
                                                     resultlist.Add(new ResultBidMsg() { quotationGoodsId = igoods.quotationGoodsId, success = false, resultMessage = "税率错误!" });
-                                                    break;
+                                                    continue;
                                                 }
                                                 else
                                                 {
@@ -550,7 +554,7 @@ namespace Eps.WebService.CydedorService.Service
                 }
                 catch (Exception ee)
                 {
-                    foreach (var itemjj in item.inquiryGoods)
+                    foreach (var itemjj in item.inquiryGoods ?? new List<BidInquiryGoods>())
                     {
                         ResultBidMsg msgdata = new ResultBidMsg();
                         msgdata.quotationGoodsId = itemjj.quotationGoodsId;
@@ -582,8 +586,9 @@ namespace Eps.WebService.CydedorService.Service
             else
             {
                 OpenService(0);
-                string pcret = cydedorService.PricingCalibration(heder, json);
-                CloseService(0);
+                string pcret;
+                try { pcret = cydedorService.PricingCalibration(heder, json); }
+                finally { CloseService(0); }
                 if (!string.IsNullOrEmpty(pcret) && pcret.Contains("code"))
                 {
                     RePcMsg retjdata = Formatter.JsonToObject<RePcMsg>(pcret);
@@ -624,8 +629,9 @@ namespace Eps.WebService.CydedorService.Service
             var heder = new Eps.WebService.CydedorSouring.MySoapHeader();
             string datajson = Formatter.ObjectToJson(orderdata.CydedorOrderInfo);
             OpenService(1);
-            string pcret = cydedorOrderService.SubmitOrder(datajson);
-            CloseService(1);
+            string pcret;
+            try { pcret = cydedorOrderService.SubmitOrder(datajson); }
+            finally { CloseService(1); }
             if (!string.IsNullOrEmpty(pcret) && pcret.Contains("code"))
             {
                 ReOrderMsg retjdata = Formatter.JsonToObject<ReOrderMsg>(pcret);
@@ -670,8 +676,9 @@ namespace Eps.WebService.CydedorService.Service
             else
             {
                 OpenService(1);
-                string pcret = cydedorOrderService.OrderGoodsReceive(json);
-                CloseService(1);
+                string pcret;
+                try { pcret = cydedorOrderService.OrderGoodsReceive(json); }
+                finally { CloseService(1); }
                 if (!string.IsNullOrEmpty(pcret) && pcret.Contains("code"))
                 {
                     RePcMsg retjdata = Formatter.JsonToObject<RePcMsg>(pcret);
@@ -716,8 +723,9 @@ namespace Eps.WebService.CydedorService.Service
             else
             {
                 OpenService(0);
-                string pcret = cydedorService.EarlyStopInquiry(heder, json);
-                CloseService(0);
+                string pcret;
+                try { pcret = cydedorService.EarlyStopInquiry(heder, json); }
+                finally { CloseService(0); }
                 if (!string.IsNullOrEmpty(pcret) && pcret.Contains("code"))
                 {
                     RePcMsg retjdata = Formatter.JsonToObject<RePcMsg>(pcret);
@@ -784,9 +792,10 @@ namespace Eps.WebService.CydedorService.Service
             else
             {
                 OpenService(1);
-                string pcret = cydedorOrderService.RefundOrder(json);
+                string pcret;
+                try { pcret = cydedorOrderService.RefundOrder(json); }
+                finally { CloseService(1); }
                 TxtHelper.WriteTxt("", pcret);
-                CloseService(1);
                 if (!string.IsNullOrEmpty(pcret) && pcret.Contains("code"))
                 {
                     ReCOMsg retjdata = Formatter.JsonToObject<ReCOMsg>(pcret);
@@ -827,7 +836,7 @@ namespace Eps.WebService.CydedorService.Service
             result.success = false;
             result.resultCode = "002";
             result.resultMessage = "服务器异常！";
-            if (orderDetailId.Split(',').Length > 0)
+            if (!string.IsNullOrEmpty(orderDetailId))
             {
                 List<OracleParameter> sqlparams = new List<OracleParameter>();
                 string sql = string.Format("update buz_contract_detail set QCT_ORDER_DETAIL_STATUS=7 where QCT_ORDER_DETAIL_ID in({0})", BuildInParameters(orderDetailId, sqlparams));
