@@ -32,7 +32,10 @@ namespace Eps.WebService.ErpService
 
         public void CloseService()
         {
-            erpService.Close();
+            if (erpService.State == CommunicationState.Faulted)
+                erpService.Abort();
+            else
+                erpService.Close();
         }
 
         private static string XmlAttr(object value)
