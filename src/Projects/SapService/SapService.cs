@@ -223,6 +223,7 @@ namespace Eps.WebService.SapService.Service
             TxtHelper.WriteTxt("EPS2SAP_PO", requestModel);
 
             var response = client.si_eldafen_mm029_eps_ob(request);
+            client.Close();
 
             if (response.Length > 0)
             {
@@ -307,6 +308,7 @@ namespace Eps.WebService.SapService.Service
             string requestModel = Eps.WebService.Helper.UtilityHelper.XmlSerializer(request);
             TxtHelper.WriteTxt("EPS2SAP_INVOICE", requestModel);
             var response = client.si_eldafen_mm062_eps_ob(request);
+            client.Close();
 
             if (response.Length > 0)
             {
@@ -380,6 +382,7 @@ namespace Eps.WebService.SapService.Service
             string requestModel = Eps.WebService.Helper.UtilityHelper.XmlSerializer<Eps.WebService.SAPService_AcceptPR.dt_eldafen_mm023_reqData[]>(request);
             TxtHelper.WriteTxt("EPS2SAP_AcceptPR", requestModel);
             var response = client.si_eldafen_mm023_eps_ob(request);
+            client.Close();
 
             if (response.Length > 0 && response[0].Msgty == "S")
             {
@@ -430,6 +433,7 @@ namespace Eps.WebService.SapService.Service
             client.ClientCredentials.UserName.Password = sapPassword;
 
             var response = client.si_eldafen_mm034_eps_ob(request);
+            client.Close();
             if (response.Length > 0 && response[0].Msgty == "S")
             {
                 deliveryNoticeResult.SapCertNo = response[0].VBELN;
@@ -466,6 +470,7 @@ namespace Eps.WebService.SapService.Service
             client.ClientCredentials.UserName.Password = sapPassword;
 
             var result = client.si_eldafen_mm038_eps_ob(new List<Eps.WebService.SAPService_InStorage.dt_eldafen_mm038_reqData> { re }.ToArray());
+            client.Close();
 
             if (result != null && result.Length > 0 && !string.IsNullOrEmpty(result[0].EBELP))
             {
@@ -522,6 +527,7 @@ namespace Eps.WebService.SapService.Service
             client.ClientCredentials.UserName.Password = sapPassword;
 
             client.si_eldafen_mm036_eps_ob(request);
+            client.Close();
             return new List<string>();
         }
 
@@ -553,6 +559,7 @@ namespace Eps.WebService.SapService.Service
             TxtHelper.WriteTxt("SAP2EPS_ReadInventoryNumber", requestModel);
 
             var result = client.si_eldafen_mm040_eps_ob(request);
+            client.Close();
 
 
 
@@ -593,6 +600,7 @@ namespace Eps.WebService.SapService.Service
 
             object request = new object();
             var result = serviceClient.SOS_BaseInfo_Query(request);
+            serviceClient.Close();
             var lstResult = new List<SapDictionary>();
             int recordCount = 0;
             foreach (var oneRecord in result.IT_INFO)
