@@ -64,6 +64,7 @@ namespace Eps.WebService.Dao.SqlDao
       catch (Exception ex)
       {
         LogHelper.WriteLog("SynceAZTSealCode.txt", ex.Message);
+        throw;
       }
     }
   }
