@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -22,9 +23,10 @@ namespace Eps.WebService.Tests
 
         static string Str(string sql, string conn = null) => Convert.ToString(Scalar(sql, conn));
 
-        [Fact] // J23: completed online inquiry → one inviteawardresult row per supplier; DeleteInvite soft-deletes it
-        public void J23_WriteStatData1_WritesInviteAwardResult_AndDeleteInviteMarksIt()
+        [Theory, InlineData("zh-CN"), InlineData("en-US")] // J23: completed online inquiry → one inviteawardresult row per supplier; DeleteInvite soft-deletes it; SQL dates whatever the server culture
+        public void J23_WriteStatData1_WritesInviteAwardResult_AndDeleteInviteMarksIt(string culture)
         {
+            Thread.CurrentThread.CurrentCulture = new CultureInfo(culture);
             Exec("delete from buz_online_pricing_project where online_pricing_project_id=500001");
             Exec("delete from buz_online_sup_quote where online_pricing_project_id=500001");
             Exec("delete from buz_online_pro_team_members where online_pricing_project_id=500001");
@@ -66,9 +68,10 @@ namespace Eps.WebService.Tests
             Assert.Equal("1|T5作废", Str("select isdelete||'|'||deletememo from inviteawardresult where inviteid=500001", Stat));
         }
 
-        [Fact] // J24: a month's counts and sums → BUZ_SUPPLIER/CONTRACT/ORDER_REPORT; cancelled contract (24) / order (6) count but add no money
-        public void J24_WriteReportStatData_WritesLastMonthsReports()
+        [Theory, InlineData("zh-CN"), InlineData("en-US")] // J24: a month's counts and sums → BUZ_SUPPLIER/CONTRACT/ORDER_REPORT; cancelled contract (24) / order (6) count but add no money
+        public void J24_WriteReportStatData_WritesLastMonthsReports(string culture)
         {
+            Thread.CurrentThread.CurrentCulture = new CultureInfo(culture);
             DateTime month = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1).AddMonths(-1), day = month.AddDays(9);
             Exec("delete from base_supplier where supplier_id in (500101,500102)");
             Exec("delete from buz_contract where contract_id in (500101,500102)");

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.OracleClient;
+using System.Globalization;
 using System.Linq;
 using System.Web;
 using System.Web.Services;
@@ -256,10 +257,10 @@ namespace Eps.WebService
         {
             List<string> sqlList = new List<string>();
             #region 统计当前周的情况
-            string inviteSQL = "select tbl.*,em.EMPLOYEE_NAME from (" + GetInviteSQL() + ") tbl left join Base_Employee em on tbl.CREATE_BY=em.EMPLOYEE_ID where tbl.PROJECT_COMPLETE_DATE>to_date('" + begDate.ToString() + "','YYYY-MM-DD HH24:MI:SS')";
+            string inviteSQL = "select tbl.*,em.EMPLOYEE_NAME from (" + GetInviteSQL() + ") tbl left join Base_Employee em on tbl.CREATE_BY=em.EMPLOYEE_ID where tbl.PROJECT_COMPLETE_DATE>to_date('" + begDate.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "','YYYY-MM-DD HH24:MI:SS')";
             if (dbHelper.DBType == "1")
             {
-                inviteSQL = "select tbl.*,em.EMPLOYEE_NAME from (" + GetInviteSQL() + ") tbl left join Base_Employee em on tbl.CREATE_BY=em.EMPLOYEE_ID where tbl.PROJECT_COMPLETE_DATE>'" + begDate.ToString() + "'";
+                inviteSQL = "select tbl.*,em.EMPLOYEE_NAME from (" + GetInviteSQL() + ") tbl left join Base_Employee em on tbl.CREATE_BY=em.EMPLOYEE_ID where tbl.PROJECT_COMPLETE_DATE>'" + begDate.ToString("s") + "'";
             }
             DataTable dt = dbHelper.ExecuteDataTable(inviteSQL, OraHelper.EPSConnString);
             for (int i = 0; i < dt.Rows.Count; i++)
@@ -318,7 +319,7 @@ namespace Eps.WebService
                         openerid,openerdeptid,topgroupname,inviteproductid,invitetypeid,topgroupcode,isdelete,CREATEMAN,CREATEBY
                     )values(" + companyId.ToString() + ",'" + EscapeSql(regDeptName) + "'," + supplierId.ToString() + ",'" + EscapeSql(sProductRow["supplierName"]?.ToString()) + @"'
                     ,'" + EscapeSql(sProductRow["legalperson"]?.ToString()) + "','" + EscapeSql(row["project_name"]?.ToString()) + "','" + EscapeSql(row["project_code"]?.ToString()) + @"'
-                    ,'" + EscapeSql(openerName) + "',to_date('" + row["bid_open_date"]?.ToString() + "','YYYY-MM-DD HH24:MI:SS'),to_date('" + row["PROJECT_COMPLETE_DATE"]?.ToString() + "','YYYY-MM-DD HH24:MI:SS')," + buyGroupId.ToString() + @"
+                    ,'" + EscapeSql(openerName) + "',to_date('" + string.Format(CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss}", row["bid_open_date"]) + "','YYYY-MM-DD HH24:MI:SS'),to_date('" + string.Format(CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss}", row["PROJECT_COMPLETE_DATE"]) + "','YYYY-MM-DD HH24:MI:SS')," + buyGroupId.ToString() + @"
                     ,'" + EscapeSql(buyGroupName) + "','" + inviteType + "','" + inviteTypeName + "','" + EscapeSql(inviteProduct) + "','" + EscapeSql(inviteProductUnit) + @"'
                     ," + sProductRow["buycount"]?.ToString() + "," + sProductRow["awardcount"]?.ToString() + "," + sProductRow["budgetprice"]?.ToString() + "," + sProductRow["awardprice"]?.ToString() + @"
                     ," + bidCount.ToString() + "," + inviteid.ToString() + "," + companyOrder.ToString() + ",'" + EscapeSql(companyShortName) + "','" + EscapeSql(buyGroupCode) + "'," + openerId.ToString() + "," + openerDeptId.ToString() + @"
@@ -333,7 +334,7 @@ namespace Eps.WebService
                         openerid,openerdeptid,topgroupname,inviteproductid,invitetypeid,topgroupcode,isdelete,CREATEMAN,CREATEBY
                     )values(" + companyId.ToString() + ",'" + EscapeSql(regDeptName) + "'," + supplierId.ToString() + ",'" + EscapeSql(sProductRow["supplierName"]?.ToString()) + @"'
                     ,'" + EscapeSql(sProductRow["legalperson"]?.ToString()) + "','" + EscapeSql(row["project_name"]?.ToString()) + "','" + EscapeSql(row["project_code"]?.ToString()) + @"'
-                    ,'" + EscapeSql(openerName) + "',convert(datetime,'" + row["bid_open_date"]?.ToString() + "'),convert(datetime,'" + row["PROJECT_COMPLETE_DATE"]?.ToString() + "')," + buyGroupId.ToString() + @"
+                    ,'" + EscapeSql(openerName) + "',convert(datetime,'" + string.Format("{0:s}", row["bid_open_date"]) + "'),convert(datetime,'" + string.Format("{0:s}", row["PROJECT_COMPLETE_DATE"]) + "')," + buyGroupId.ToString() + @"
                     ,'" + EscapeSql(buyGroupName) + "','" + inviteType + "','" + inviteTypeName + "','" + EscapeSql(inviteProduct) + "','" + EscapeSql(inviteProductUnit) + @"'
                     ," + sProductRow["buycount"]?.ToString() + "," + sProductRow["awardcount"]?.ToString() + "," + sProductRow["budgetprice"]?.ToString() + "," + sProductRow["awardprice"]?.ToString() + @"
                     ," + bidCount.ToString() + "," + inviteid.ToString() + "," + companyOrder.ToString() + ",'" + EscapeSql(companyShortName) + "','" + EscapeSql(buyGroupCode) + "'," + openerId.ToString() + "," + openerDeptId.ToString() + @"
@@ -361,8 +362,9 @@ namespace Eps.WebService
             string syncId = "WriteStatData1";
             ClearTmpData();
             DateTime begDate = StatComm.GetSyncTime(syncId);
+            DateTime syncTime = DateTime.Now;
             StatWeekly(begDate);
-            StatComm.SetSyncTime(syncId, DateTime.Now);
+            StatComm.SetSyncTime(syncId, syncTime);
             return "Hello World";
         }
 
@@ -386,10 +388,10 @@ namespace Eps.WebService
         private int GetSupplierRegisterCount(DateTime begDate)
         {
             DateTime fromDate = new DateTime(begDate.Year, begDate.Month, 1);
-            string sql = "select count(*) from base_supplier where create_date>=to_date('" + fromDate.ToString() + "','YYYY-MM-DD HH24:MI:SS') and create_date <to_date('" + fromDate.AddMonths(1).ToString() + "','YYYY-MM-DD HH24:MI:SS')";
+            string sql = "select count(*) from base_supplier where create_date>=to_date('" + fromDate.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "','YYYY-MM-DD HH24:MI:SS') and create_date <to_date('" + fromDate.AddMonths(1).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "','YYYY-MM-DD HH24:MI:SS')";
             if (dbHelper.DBType == "1")
             {
-                sql = "select count(*) from base_supplier where create_date>'" + fromDate.ToString() + "' and create_date <'" + fromDate.AddMonths(1).ToString() + "'";
+                sql = "select count(*) from base_supplier where create_date>='" + fromDate.ToString("s") + "' and create_date <'" + fromDate.AddMonths(1).ToString("s") + "'";
             }
             int result = int.Parse(dbHelper.GetSingle(sql, dbHelper.EpsConnstr).ToString());
             return result;
@@ -400,10 +402,10 @@ namespace Eps.WebService
         private int GetSupplierQualifiedCount(DateTime begDate)
         {
             DateTime fromDate = new DateTime(begDate.Year, begDate.Month, 1);
-            string sql = "select count(*) from base_supplier where supplier_status=1 and create_date>=to_date('" + fromDate.ToString() + "','YYYY-MM-DD HH24:MI:SS') and create_date <to_date('" + fromDate.AddMonths(1).ToString() + "','YYYY-MM-DD HH24:MI:SS')";
+            string sql = "select count(*) from base_supplier where supplier_status=1 and create_date>=to_date('" + fromDate.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "','YYYY-MM-DD HH24:MI:SS') and create_date <to_date('" + fromDate.AddMonths(1).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "','YYYY-MM-DD HH24:MI:SS')";
             if (dbHelper.DBType == "1")
             {
-                sql = "select count(*) from base_supplier where supplier_status=1 and create_date>='" + fromDate.ToString() + "' and create_date <'" + fromDate.AddMonths(1).ToString() + "'";
+                sql = "select count(*) from base_supplier where supplier_status=1 and create_date>='" + fromDate.ToString("s") + "' and create_date <'" + fromDate.AddMonths(1).ToString("s") + "'";
             }
             int result = int.Parse(dbHelper.GetSingle(sql, dbHelper.EpsConnstr).ToString());
             return result;
@@ -417,10 +419,10 @@ namespace Eps.WebService
         private int GetContractCount(DateTime begDate)
         {
             DateTime fromDate = new DateTime(begDate.Year, begDate.Month, 1);
-            string sql = "select count(*) from Buz_Contract a where a.contract_type=2 and a.CONTRACT_STATUS>=5 and a.audit_date>=to_date('" + fromDate.ToString() + "','YYYY-MM-DD HH24:MI:SS') and a.audit_date <to_date('" + fromDate.AddMonths(1).ToString() + "','YYYY-MM-DD HH24:MI:SS')";
+            string sql = "select count(*) from Buz_Contract a where a.contract_type=2 and a.CONTRACT_STATUS>=5 and a.audit_date>=to_date('" + fromDate.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "','YYYY-MM-DD HH24:MI:SS') and a.audit_date <to_date('" + fromDate.AddMonths(1).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "','YYYY-MM-DD HH24:MI:SS')";
             if (dbHelper.DBType == "1")
             {
-                sql = "select count(*) from Buz_Contract a where a.contract_type=2 and a.CONTRACT_STATUS>=5 and a.audit_date>='" + fromDate.ToString() + "' and a.audit_date <'" + fromDate.AddMonths(1).ToString() + "'";
+                sql = "select count(*) from Buz_Contract a where a.contract_type=2 and a.CONTRACT_STATUS>=5 and a.audit_date>='" + fromDate.ToString("s") + "' and a.audit_date <'" + fromDate.AddMonths(1).ToString("s") + "'";
             }
             int result = int.Parse(dbHelper.GetSingle(sql, dbHelper.EpsConnstr).ToString());
             return result;
@@ -431,10 +433,10 @@ namespace Eps.WebService
         private double GetContractTotalPrice(DateTime begDate)
         {
             DateTime fromDate = new DateTime(begDate.Year, begDate.Month, 1);
-            string sql = "select sum(a.CONTRACT_AMOUNT) from Buz_Contract a where a.contract_type=2 and a.CONTRACT_STATUS>=5   and a.CONTRACT_STATUS!=24 and a.audit_date>=to_date('" + fromDate.ToString() + "','YYYY-MM-DD HH24:MI:SS') and a.audit_date <to_date('" + fromDate.AddMonths(1).ToString() + "','YYYY-MM-DD HH24:MI:SS')";
+            string sql = "select sum(a.CONTRACT_AMOUNT) from Buz_Contract a where a.contract_type=2 and a.CONTRACT_STATUS>=5   and a.CONTRACT_STATUS!=24 and a.audit_date>=to_date('" + fromDate.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "','YYYY-MM-DD HH24:MI:SS') and a.audit_date <to_date('" + fromDate.AddMonths(1).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "','YYYY-MM-DD HH24:MI:SS')";
             if (dbHelper.DBType == "1")
             {
-                sql = "select sum(a.CONTRACT_AMOUNT) from Buz_Contract a where a.contract_type=2 and a.CONTRACT_STATUS>=5  and a.CONTRACT_STATUS!=24 and a.audit_date>='" + fromDate.ToString() + "' and a.audit_date <'" + fromDate.AddMonths(1).ToString() + "'";
+                sql = "select sum(a.CONTRACT_AMOUNT) from Buz_Contract a where a.contract_type=2 and a.CONTRACT_STATUS>=5  and a.CONTRACT_STATUS!=24 and a.audit_date>='" + fromDate.ToString("s") + "' and a.audit_date <'" + fromDate.AddMonths(1).ToString("s") + "'";
             }
             string result = dbHelper.GetSingle(sql, dbHelper.EpsConnstr)?.ToString() ?? "";
             if (!string.IsNullOrEmpty(result))
@@ -453,10 +455,10 @@ namespace Eps.WebService
         private int GetOrderCount(DateTime begDate)
         {
             DateTime fromDate = new DateTime(begDate.Year, begDate.Month, 1);
-            string sql = "select count(*) from Buz_Order a where a.audit_date >=to_date('" + fromDate.ToString() + "','YYYY-MM-DD HH24:MI:SS') and a.audit_date <to_date('" + fromDate.AddMonths(1).ToString() + "','YYYY-MM-DD HH24:MI:SS') and a.ORDER_STATUS>=5";
+            string sql = "select count(*) from Buz_Order a where a.audit_date >=to_date('" + fromDate.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "','YYYY-MM-DD HH24:MI:SS') and a.audit_date <to_date('" + fromDate.AddMonths(1).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "','YYYY-MM-DD HH24:MI:SS') and a.ORDER_STATUS>=5";
             if (dbHelper.DBType == "1")
             {
-                sql = "select count(*) from Buz_Order a where a.audit_date >='" + fromDate.ToString() + "' and a.audit_date <'" + fromDate.AddMonths(1).ToString() + "' and a.ORDER_STATUS>=5";
+                sql = "select count(*) from Buz_Order a where a.audit_date >='" + fromDate.ToString("s") + "' and a.audit_date <'" + fromDate.AddMonths(1).ToString("s") + "' and a.ORDER_STATUS>=5";
             }
             int result = int.Parse(dbHelper.GetSingle(sql, dbHelper.EpsConnstr).ToString());
             return result;
@@ -467,10 +469,10 @@ namespace Eps.WebService
         private double GetOrderTotalPrice(DateTime begDate)
         {
             DateTime fromDate = new DateTime(begDate.Year, begDate.Month, 1);
-            string sql = "select sum(a.ORDER_AMOUNT) from Buz_Order a where a.audit_date >=to_date('" + fromDate.ToString() + "','YYYY-MM-DD HH24:MI:SS') and a.audit_date <to_date('" + fromDate.AddMonths(1).ToString() + "','YYYY-MM-DD HH24:MI:SS') and a.ORDER_STATUS>=5 and a.ORDER_STATUS!=6";
+            string sql = "select sum(a.ORDER_AMOUNT) from Buz_Order a where a.audit_date >=to_date('" + fromDate.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "','YYYY-MM-DD HH24:MI:SS') and a.audit_date <to_date('" + fromDate.AddMonths(1).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "','YYYY-MM-DD HH24:MI:SS') and a.ORDER_STATUS>=5 and a.ORDER_STATUS!=6";
             if (dbHelper.DBType == "1")
             {
-                sql = "select sum(a.ORDER_AMOUNT) from Buz_Order a where a.audit_date >='" + fromDate.ToString() + "' and a.audit_date <'" + fromDate.AddMonths(1).ToString() + "' and a.ORDER_STATUS>=5 and a.ORDER_STATUS!=6";
+                sql = "select sum(a.ORDER_AMOUNT) from Buz_Order a where a.audit_date >='" + fromDate.ToString("s") + "' and a.audit_date <'" + fromDate.AddMonths(1).ToString("s") + "' and a.ORDER_STATUS>=5 and a.ORDER_STATUS!=6";
             }
             string result = dbHelper.GetSingle(sql, dbHelper.EpsConnstr)?.ToString() ?? "";
             if (!string.IsNullOrEmpty(result))
@@ -514,7 +516,7 @@ namespace Eps.WebService
 
                 begDate = begDate.AddMonths(1);
                 len--;
-            } while (len > 0);
+            } while (len >= 0);
             if (sqlList.Count > 0)
             {
                 dbHelper.ExecuteSqlTran(sqlList, dbHelper.StatConnstr);
@@ -527,9 +529,10 @@ namespace Eps.WebService
             string syncId = "WriteReportStatData";
 
             DateTime begDate = StatComm.GetSyncTime(syncId);
+            DateTime syncTime = DateTime.Now;
 
             StatReport(begDate);
-            StatComm.SetSyncTime(syncId, DateTime.Now);
+            StatComm.SetSyncTime(syncId, syncTime);
             return "Hello World";
         }
 
@@ -575,16 +578,16 @@ namespace Eps.WebService
                     }
                 }
 
-                string sqlDel = "delete from Base_Working_Time where SPECIAL_DATE=to_date('" + newDate.ToShortDateString() + "','yyyy-mm-dd')";
+                string sqlDel = "delete from Base_Working_Time where SPECIAL_DATE=to_date('" + newDate.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) + "','yyyy-mm-dd')";
                 if (dbHelper.DBType == "1")
                 {
-                    sqlDel = "delete from Base_Working_Time where SPECIAL_DATE='" + newDate.ToShortDateString() + "'";
+                    sqlDel = "delete from Base_Working_Time where SPECIAL_DATE='" + newDate.ToString("yyyyMMdd", CultureInfo.InvariantCulture) + "'";
                 }
                 sqlList.Add(sqlDel);
-                string sqlAdd = "insert into Base_Working_Time values(sq_working_time.nextval," + nowYear.ToString() + ",to_date('" + newDate.ToShortDateString() + "','yyyy-mm-dd')," + type.ToString() + ",3,3,sysdate,3,3,sysdate)";
+                string sqlAdd = "insert into Base_Working_Time values(sq_working_time.nextval," + nowYear.ToString() + ",to_date('" + newDate.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) + "','yyyy-mm-dd')," + type.ToString() + ",3,3,sysdate,3,3,sysdate)";
                 if (dbHelper.DBType == "1")
                 {
-                    sqlAdd = "insert into Base_Working_Time values(next value for sq_working_time," + nowYear.ToString() + ",'" + newDate.ToShortDateString() + "'," + type.ToString() + ",3,3,getdate(),3,3,getdate())";
+                    sqlAdd = "insert into Base_Working_Time values(next value for sq_working_time," + nowYear.ToString() + ",'" + newDate.ToString("yyyyMMdd", CultureInfo.InvariantCulture) + "'," + type.ToString() + ",3,3,getdate(),3,3,getdate())";
                 }
                 sqlList.Add(sqlAdd);
                 i++;

@@ -1,5 +1,6 @@
 using Eps.WebService.Helper;
 using System;
+using System.Globalization;
 using System.Linq;
 
 namespace Eps.WebService
@@ -46,18 +47,18 @@ namespace Eps.WebService
             object obj = dbHelper.GetSingle(strSql, dbHelper.EpsConnstr);
             if ((obj?.ToString() ?? "") == "0")
             {
-                strSql = "insert into buz_sync_time values(SQ_SYNC_TIME.NEXTVAL,'" + SqlValue(tableName) + "',to_date('" + syncTime.ToShortDateString() + "','YYYY-MM-DD'))";
+                strSql = "insert into buz_sync_time values(SQ_SYNC_TIME.NEXTVAL,'" + SqlValue(tableName) + "',to_date('" + syncTime.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) + "','YYYY-MM-DD'))";
                 if (dbHelper.DBType == "1")//Sql Server
                 {
-                    strSql = "insert into buz_sync_time values(next value for SQ_SYNC_TIME,'" + SqlValue(tableName) + "','" + syncTime.ToShortDateString() + "')";
+                    strSql = "insert into buz_sync_time values(next value for SQ_SYNC_TIME,'" + SqlValue(tableName) + "','" + syncTime.ToString("yyyyMMdd", CultureInfo.InvariantCulture) + "')";
                 }
             }
             else
             {
-                strSql = "update buz_sync_time set Last_Sync_Time=to_date('" + syncTime.ToShortDateString() + "','YYYY-MM-DD') where table_name='" + SqlValue(tableName) + "'";
+                strSql = "update buz_sync_time set Last_Sync_Time=to_date('" + syncTime.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) + "','YYYY-MM-DD') where table_name='" + SqlValue(tableName) + "'";
                 if (dbHelper.DBType == "1")//Sql Server
                 {
-                    strSql = "update buz_sync_time set Last_Sync_Time='" + syncTime.ToShortDateString() + "' where table_name='" + SqlValue(tableName) + "'";
+                    strSql = "update buz_sync_time set Last_Sync_Time='" + syncTime.ToString("yyyyMMdd", CultureInfo.InvariantCulture) + "' where table_name='" + SqlValue(tableName) + "'";
                 }
             }
             dbHelper.ExecuteSql(strSql, dbHelper.EpsConnstr);
