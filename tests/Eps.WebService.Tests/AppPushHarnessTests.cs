@@ -7,8 +7,10 @@ using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Web.Security;
+using System.Xml.Linq;
 using Eps.WebService.Dao;
 using Eps.WebService.Helper;
+using Newtonsoft.Json.Linq;
 using WonderFramework.Common.Utility;
 using Xunit;
 
@@ -77,11 +79,11 @@ namespace Eps.WebService.Tests
                 "delete from buz_online_pricing_project where online_pricing_project_id=600001", "delete from buz_online_pri_pro_sup where online_pri_pro_sup_id=600001",
                 "insert into base_employee(employee_id,employee_name,employee_type) values(600001,'T6员工',1)",
                 "insert into base_user(user_id,employee_id,user_name,create_date,user_password) values(600001,600001,'T6app',TIMESTAMP '2024-01-05 13:04:05','" + SecurityUtils.WonderMD5("T6pw", created) + "')",
-                "insert into base_supplier(supplier_id,supplier_code,supplier_name) values(600001,'T6SUP','T6供应商')",
+                "insert into base_supplier(supplier_id,supplier_code,supplier_name) values(600001,'T6SUP','T6供应商A&B')",
                 "insert into base_r_business_role(business_role_id,supplier_id) values(600001,600001)",
                 "insert into base_r_user_business_role(business_role_id,user_id) values(600001,600001)",
                 "insert into base_module_interf_mibatchcode(mibatch_sign,mibatch_name,mibatch_mobile) values('T6SIGN','T6类型','1')",
-                "insert into base_workflow(workflow_id,business_invoice_type,create_by,create_date,workflow_status,workflow_title) values(600001,'T6SIGN',600001,TIMESTAMP '2024-01-05 13:04:05',1,'T6待审')",
+                "insert into base_workflow(workflow_id,business_invoice_type,create_by,create_date,workflow_status,workflow_title) values(600001,'T6SIGN',600001,TIMESTAMP '2024-01-05 13:04:05',1,'T6待审&复核')",
                 "insert into base_workflow_node(workflow_node_id,node_type) values(600001,2)",
                 "insert into base_workflow_current_node(node_checker,workflow_id,workflow_node_id) values(600001,600001,600001)",
                 "insert into buz_online_pricing_project(online_pricing_project_id,buz_status,parent_project_id,project_type) values(600001,10,0,1)",
@@ -93,11 +95,12 @@ namespace Eps.WebService.Tests
             string user = app.AuthenticationOfUser("T6", t, "T6app", "T6pw", AppSign(t));
             Assert.Contains("<userid>600001</userid>", user);
             Assert.Contains("<companycode>T6SUP</companycode>", user);
+            Assert.Equal("T6供应商A&B", XDocument.Parse(user).Descendants("companyname").Single().Value);
             Assert.Contains("<result>-2</result>", app.AuthenticationOfUser("T6", t, "T6app", "bad", AppSign(t)));
 
             string list = app.GetProjectListByUser("T6", t, 600001, "", 10, "0", "0", AppSign(t), "T6");
             Assert.Contains("<dsumnum>1</dsumnum>", list);
-            Assert.Contains("<messagetitle>T6待审</messagetitle>", list);
+            Assert.Equal("T6待审&复核", XDocument.Parse(list).Descendants("messagetitle").Single().Value);
             Assert.Contains("<dingjnum>1</dingjnum>", app.GetBJProjectsListNum("T6", t, 600001, 600001, AppSign(t)));
         }
 
@@ -108,12 +111,13 @@ namespace Eps.WebService.Tests
             var push = Push(ConfigurationManager.AppSettings["PushServicePassword"]);
 
             Assert.Equal("ok", push.PushMessageByLink(new List<string> { "T6cid1" }, marker + "L", "内容", "http://t6/"));
-            Assert.Equal("ok", push.PushMessageByTransmissionTemplate(new List<string> { "T6cid2" }, "1", marker + "T", "内容", "http://t6/", 1, "T6id"));
+            Assert.Equal("ok", push.PushMessageByTransmissionTemplate(new List<string> { "T6cid2" }, "1", marker + "T", "内容\"急\"", "http://t6/", 1, "T6id"));
 
             string link = PushLines(marker + "L").Single(), trans = PushLines(marker + "T").Single();
             Assert.Contains("\"result\":\"ok\"", link);
             Assert.Contains("T6cid1", link);
             Assert.Contains("T6cid2", trans);
+            Assert.Equal("内容\"急\"", (string)JObject.Parse((string)JObject.Parse(trans)["message"]["Data"]["TransmissionContent"])["content"]);
         }
 
         [Fact]

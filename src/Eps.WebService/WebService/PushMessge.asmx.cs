@@ -82,22 +82,22 @@ namespace Eps.WebService
             StringBuilder sb = new StringBuilder();
             sb.Append("{");
             sb.Append("\"title\":\"");
-            sb.Append(title);
+            sb.Append(HttpUtility.JavaScriptStringEncode(title));
             sb.Append("\",");
 
             sb.Append("\"content\":\"");
-            sb.Append(content);
+            sb.Append(HttpUtility.JavaScriptStringEncode(content));
             sb.Append("\",");
 
             sb.Append("\"payload\":{");
             sb.Append("\"pushtype\":\"");
-            sb.Append(pushType);
+            sb.Append(HttpUtility.JavaScriptStringEncode(pushType));
             sb.Append("\",");
             sb.Append("\"pushurl\":\"");
-            sb.Append(pushUrl);
+            sb.Append(HttpUtility.JavaScriptStringEncode(pushUrl));
             sb.Append("\",");
             sb.Append("\"pushid\":\"");
-            sb.Append(pushId);
+            sb.Append(HttpUtility.JavaScriptStringEncode(pushId));
             sb.Append("\"");
             sb.Append("}}");
             return sb.ToString();
@@ -107,13 +107,13 @@ namespace Eps.WebService
             StringBuilder sb = new StringBuilder();
             sb.Append("{");
             sb.Append("\"pushtype\":\"");
-            sb.Append(pushType);
+            sb.Append(HttpUtility.JavaScriptStringEncode(pushType));
             sb.Append("\",");
             sb.Append("\"pushurl\":\"");
-            sb.Append(pushUrl);
+            sb.Append(HttpUtility.JavaScriptStringEncode(pushUrl));
             sb.Append("\",");
             sb.Append("\"pushid\":\"");
-            sb.Append(pushId);
+            sb.Append(HttpUtility.JavaScriptStringEncode(pushId));
             sb.Append("\"");
             sb.Append("}");
             return sb.ToString();

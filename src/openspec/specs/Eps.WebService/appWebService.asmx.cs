@@ -5,6 +5,7 @@ using System;
 using System.ComponentModel;
 using System.Data;
 using System.Linq;
+using System.Security;
 using System.Text;
 using System.Configuration;
 using System.Web;
@@ -98,28 +99,28 @@ namespace Eps.WebService
             result.Append(userObj.UserId);
             result.Append("</userid>");
             result.Append("<username>");
-            result.Append(userObj.UserName);
+            result.Append(SecurityElement.Escape(userObj.UserName));
             result.Append("</username>");
             result.Append("<truename>");
-            result.Append(userObj.EmployeeName);
+            result.Append(SecurityElement.Escape(userObj.EmployeeName));
             result.Append("</truename>");
             result.Append("<emplemail>");
-            result.Append(userObj.EmployeeEmail);
+            result.Append(SecurityElement.Escape(userObj.EmployeeEmail));
             result.Append("</emplemail>");
             result.Append("<emplsex>");
-            result.Append(userObj.EmployeeGender);
+            result.Append(SecurityElement.Escape(userObj.EmployeeGender));
             result.Append("</emplsex>");
             result.Append("<bors>");
-            result.Append(userObj.EmployeeType);
+            result.Append(SecurityElement.Escape(userObj.EmployeeType));
             result.Append("</bors>");
             result.Append("<companyname>");
-            result.Append(userObj.CompanyName);
+            result.Append(SecurityElement.Escape(userObj.CompanyName));
             result.Append("</companyname>");
             result.Append("<companyid>");
             result.Append(userObj.CompanyId);
             result.Append("</companyid>");
             result.Append("<companycode>");
-            result.Append(userObj.CompanyCode);
+            result.Append(SecurityElement.Escape(userObj.CompanyCode));
             result.Append("</companycode>");
             result.Append("</item>");
             result.Append("</root>");
@@ -160,7 +161,7 @@ namespace Eps.WebService
                             var columnName = column.ColumnName;
                             var columnValue = row[columnName];
                             sb.Append("<" + columnName.ToLower() + ">");
-                            sb.Append(columnValue);
+                            sb.Append(SecurityElement.Escape(columnValue.ToString()));
                             sb.Append("</" + columnName.ToLower() + ">");
                         }
                         sb.Append("</item>");
@@ -283,7 +284,7 @@ namespace Eps.WebService
             result.Append("<errmsg>");
             if (tip != "")
             {
-                result.Append(tip);
+                result.Append(SecurityElement.Escape(tip));
             }
             else
             {
