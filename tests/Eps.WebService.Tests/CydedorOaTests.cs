@@ -99,7 +99,11 @@ namespace Eps.WebService.Tests
 
             string sub = (string)lines[0]["subOrderNumber"], detail = (string)lines[1]["orderDetailId"];
             Assert.Equal("200", (string)JObject.Parse(Service("CancelOrderToCydedor").CancelOrderToCydedor("{orderIds:'" + sub + "'}"))["code"]);
-            Assert.True((bool)JObject.Parse(new EpsWebService().CydedorToAgreeCancelOrder(Key("CydedorToAgreeCancelOrder"), detail))["success"]);
+            string key = Key("CydedorToAgreeCancelOrder");
+            Assert.True((bool)JObject.Parse(new EpsWebService().CydedorToAgreeCancelOrder(key, detail))["success"]);
+            // the call record keeps the order line but not the key
+            string record = (string)Scalar("select log_file_path from buz_service_sync_record_" + DateTime.Now.Year + " where method_name='CydedorToAgreeCancelOrder' order by service_sync_record_id desc", OraHelper.StatConnString);
+            Assert.DoesNotContain(key, System.IO.File.ReadAllText(System.Configuration.ConfigurationManager.AppSettings["LogPath"] + record));
             Assert.Equal("106 7", Col("select qct_order_detail_status from buz_contract_detail where contract_id=300101 order by contract_detail_id"));
         }
 

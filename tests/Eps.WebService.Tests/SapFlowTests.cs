@@ -51,6 +51,12 @@ namespace Eps.WebService.Tests
             Assert.Equal(1, Recorded(method, since));
         }
 
+        [Fact] // J8: the EPS→SAP line close/open is refused without a valid token
+        public void J8_OrderDetailClosedPush_NeedsToken()
+        {
+            Assert.Equal("500", (string)JObject.Parse(new EpsWebService().EPS2SAP_OrderDetailReceive("[]"))["code"]);
+        }
+
         [Fact] // J10: the delivery notice is handed to SAP and answered as done
         public void J10_DeliveryNotice_IsHandedToSap()
         {
@@ -89,7 +95,9 @@ namespace Eps.WebService.Tests
             }
             Assert.Equal(7.0, Convert.ToDouble(Scalar("select sum(material_count) from buz_purchase_request_material where pr_no='T2PR2'")));
             var revoke = new[] { new { PRNo = "T2PR2", PRLineNo = "10" }, new { PRNo = "T2PRX", PRLineNo = "10" } };
-            Assert.Equal("200", (string)Call("SAP2EPS_RevokePurchasePlan", revoke)["code"]);
+            var revoked = Call("SAP2EPS_RevokePurchasePlan", revoke);
+            Assert.Equal("200", (string)revoked["code"]);
+            Assert.Equal("S,E", Msgs(revoked));
             Assert.Equal(0, Convert.ToInt32(Scalar("select active_status from buz_purchase_request_material where pr_no='T2PR2'")));
         }
 

@@ -77,6 +77,10 @@ namespace Eps.WebService.Tests
             Assert.Equal("T4tpl\\T4guid1", (string)only["TemplateUrl"]);
             File.WriteAllBytes(Log + "T4tpl\\T4guid1", new byte[] { 1, 2, 3 });
             Assert.Equal(new byte[] { 1, 2, 3 }, Service("DownloadTemplateFile").DownloadTemplateFile((string)only["TemplateUrl"]));
+            // no header, or a path out of LogPath: nothing is read
+            Assert.Empty(new EpsWebService().DownloadTemplateFile((string)only["TemplateUrl"]));
+            File.WriteAllText(Log + "../T4out.txt", "T4外");
+            Assert.Empty(Service("DownloadTemplateFile").DownloadTemplateFile("../T4out.txt"));
             Assert.Equal("103", (string)JObject.Parse(Service("GetTenderTemplateList").GetTenderTemplateList("T4无此模板"))["code"]);
         }
 
@@ -120,6 +124,8 @@ namespace Eps.WebService.Tests
             File.WriteAllText(Log + "T4down.txt", "T4内容");
             Assert.Equal("T4内容", System.Text.Encoding.UTF8.GetString(new EpsWebService().DownloadFile("T4down.txt")));
             Assert.Empty(new EpsWebService().DownloadFile("T4missing.txt"));
+            File.WriteAllText(Log + "../T4out.txt", "T4外");
+            Assert.Empty(new EpsWebService().DownloadFile("../T4out.txt"));
         }
     }
 }

@@ -641,12 +641,18 @@ namespace Eps.WebService
             string outJson = "";
             try
             {
+                //判断是否签名验证成功
+                if (SecurityUtils.CheckTokenHeader(MyHeader))
+                {
+                    IList<SapOrderDetailReceive> entity = WonderFramework.Common.Utility.Formatter.JsonToObject<IList<SapOrderDetailReceive>>(json);
 
-                IList<SapOrderDetailReceive> entity = WonderFramework.Common.Utility.Formatter.JsonToObject<IList<SapOrderDetailReceive>>(json);
-
-                webServiceResult = sapService.EpsToSAP_OrderDetailClosed(entity);
-                webServiceResult.code = "200";
-
+                    webServiceResult = sapService.EpsToSAP_OrderDetailClosed(entity);
+                }
+                else
+                {
+                    webServiceResult.code = "500";
+                    webServiceResult.message = "Eps.WebService站点签名验证失败";
+                }
             }
             catch (Exception ex)
             {
@@ -875,7 +881,7 @@ namespace Eps.WebService
         [SoapHeader("MyHeader")]
         public string SAP2EPS_RevokePurchasePlan(string json)
         {
-            WebServiceResult<List<data>> webServiceResult = new WonderFramework.Domain.DTO.WebServiceResult<List<data>>();
+            WebServiceResult<IList<PRMessage>> webServiceResult = new WonderFramework.Domain.DTO.WebServiceResult<IList<PRMessage>>();
             string SynceResult = "执行成功";
             string outJson = "";
             try
@@ -888,6 +894,7 @@ namespace Eps.WebService
                     IList<PRMessage> result = sapServiceDao.RevokeSapPurchasePlan(entity);
                     webServiceResult.code = "200";
                     webServiceResult.message = "成功";
+                    webServiceResult.result = result;
 
                 }
                 else
@@ -900,7 +907,7 @@ namespace Eps.WebService
             {
                 webServiceResult.code = "500";
                 webServiceResult.message = ex.Message;
-                webServiceResult.result = new List<data>();
+                webServiceResult.result = new List<PRMessage>();
                 SynceResult = "执行失败";
 
             }
@@ -1258,7 +1265,8 @@ namespace Eps.WebService
             string strPath = ConfigurationManager.AppSettings["LogPath"];
             string strFilePath1 = strPath + strFilePath;//服务器路径
             FileStream pFileStream = null;
-            if (File.Exists(strFilePath1))
+            //文件须在LogPath目录内
+            if (File.Exists(strFilePath1) && Path.GetFullPath(strFilePath1).StartsWith(Path.GetFullPath(strPath + Path.DirectorySeparatorChar)))
             {
                 try
                 {
@@ -1626,7 +1634,7 @@ namespace Eps.WebService
             {
                 outJson = Formatter.ObjectToJson(webServiceResult);
                 //增加服务调用记录
-                serviceRecordDao.AddServiceSyncRecord("CydedorToAgreeCancelOrder", "EPS", "Cydedor", SynceResult, "token:"+ token+ "orderDetailId:" + orderDetailId, Formatter.ObjectToJson(webServiceResult), webServiceResult.resultMessage);
+                serviceRecordDao.AddServiceSyncRecord("CydedorToAgreeCancelOrder", "EPS", "Cydedor", SynceResult, "orderDetailId:" + orderDetailId, Formatter.ObjectToJson(webServiceResult), webServiceResult.resultMessage);
             }
             return outJson;
         }
@@ -2071,11 +2079,13 @@ namespace Eps.WebService
             #region  下载文件
             string strPath = ConfigurationManager.AppSettings["LogPath"];
             string strFilePath1 = strPath + path;//服务器路径
-            if (File.Exists(strFilePath1))
+            FileStream fs = null;
+            //判断是否签名验证成功，且文件须在LogPath目录内
+            if (SecurityUtils.CheckTokenHeader(MyHeader) && File.Exists(strFilePath1) && Path.GetFullPath(strFilePath1).StartsWith(Path.GetFullPath(strPath + Path.DirectorySeparatorChar)))
             {
                 try
                 {
-                    FileStream fs = new FileStream(strFilePath1, FileMode.Open, FileAccess.Read);
+                    fs = new FileStream(strFilePath1, FileMode.Open, FileAccess.Read);
                     BinaryReader br = new BinaryReader(fs);
                     byte[] buffer = br.ReadBytes((int)fs.Length);
                     fs.Close();
@@ -2084,6 +2094,13 @@ namespace Eps.WebService
                 catch 
                 {
                     return new byte[0];
+                }
+                finally
+                {
+                    if (fs != null)
+                    {
+                        fs.Close();
+                    }
                 }
             }
             else
