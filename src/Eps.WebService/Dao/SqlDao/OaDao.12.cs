@@ -33,7 +33,7 @@ where supply_relation_adjust_id=@SupplyRelationAdjustId", SQLServerHelper.EPSCon
                 resObj.AdjustType = mstRow.GetString("adjust_type");
                 oaUserName = mstRow.GetString("oa_user_name");
             }
-            var detailDt = SQLServerHelper.ExecuteDataTable(@"select b.supplier_code,b.supplier_name,c.organization_name||'(('||e.material_category_code||')'||e.material_category_name||' > ('||d.material_category_code||')'||d.material_category_name||')' supply_relation_name,
+            var detailDt = SQLServerHelper.ExecuteDataTable(@"select b.supplier_code,b.supplier_name,c.organization_name+'(('+e.material_category_code+')'+e.material_category_name+' > ('+d.material_category_code+')'+d.material_category_name+')' supply_relation_name,
 case when origin_rate=0 then '不合格' when a.origin_rate=1 then '潜在' when a.origin_rate=2 then '试用' when a.origin_rate=3 then '合格' end origin_rate,
 case when target_rate=0 then '不合格' when a.target_rate=1 then '潜在' when a.target_rate=2 then '试用' when a.target_rate=3 then '合格' end target_rate,
 case when a.evaluation_old_grade=1 then 'A+' when a.evaluation_old_grade=2 then 'A' when a.evaluation_old_grade=3 then 'A-' 

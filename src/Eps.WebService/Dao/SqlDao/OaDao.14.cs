@@ -37,8 +37,8 @@ namespace Eps.WebService.Dao.SqlDao
              left join base_supplier o4 on o1.supplier_id = o4.supplier_id
              left join base_organization o5 on o1.organization_id = o5.organization_id
              left join base_currency o6 on o1.currency_id = o6.currency_id
-             where o1.invoice_declare_id = :InvoiceDeclareId ",
-                SQLServerHelper.EPSConnString, new SqlParameter(":InvoiceDeclareId", InvoicedeclareId));
+             where o1.invoice_declare_id = @InvoiceDeclareId ",
+                SQLServerHelper.EPSConnString, new SqlParameter("@InvoiceDeclareId", InvoicedeclareId));
 
             if (resultQuery.Rows.Count > 0)
             {
@@ -69,8 +69,8 @@ namespace Eps.WebService.Dao.SqlDao
              (o1.tax_total_price-o1.deduction_amount) as invoiceAmount,o1.final_tax_rate_price,o1.tax_total_price,o1.storage_order_code,o1.order_code
              from Buz_Invoice_Declare_Material o1 
              left join base_tax_rate o2 on o1.tax_rate = o2.tax_id
-             where invoice_declare_id=:InvoiceDeclareId",
-                SQLServerHelper.EPSConnString, new SqlParameter(":InvoiceDeclareId", InvoicedeclareId));
+             where invoice_declare_id=@InvoiceDeclareId",
+                SQLServerHelper.EPSConnString, new SqlParameter("@InvoiceDeclareId", InvoicedeclareId));
 
             var dtPo2 = resultQuery2.AsEnumerable().Select(o1 => new
             {
@@ -103,8 +103,8 @@ namespace Eps.WebService.Dao.SqlDao
 	        case when o1.DEDUCTION_TYPE=0 then '折扣扣款'
 	        when o1.DEDUCTION_TYPE=1 then '质量扣款'
 			when o1.DEDUCTION_TYPE=2 then '其它扣款' end DEDUCTION_TYPE
-            from Buz_Invoice_Deduction_Detail o1 where  INVOICE_ID=:InvoiceDeclareId "
-           , SQLServerHelper.EPSConnString, new SqlParameter(":InvoiceDeclareId", InvoicedeclareId));
+            from Buz_Invoice_Deduction_Detail o1 where  INVOICE_ID=@InvoiceDeclareId "
+           , SQLServerHelper.EPSConnString, new SqlParameter("@InvoiceDeclareId", InvoicedeclareId));
 
 
             var dtPo3 = resultQuery3.AsEnumerable().Select(o1 => new
@@ -123,8 +123,8 @@ namespace Eps.WebService.Dao.SqlDao
                 @"
               select  o1.invoice_no,o1.invoice_money,o2.tax_show_value,o1.invoice_tax_amount,o1.invoice_total,o1.invoice_date,o1.invoice_memo from Buz_Invoice_Detail o1
               left join base_tax_rate o2 on o1.tax_rate= o2.tax_id
-              where o1.invoice_declare_id=:InvoiceDeclareId ",
-                SQLServerHelper.EPSConnString, new SqlParameter(":InvoiceDeclareId", InvoicedeclareId));
+              where o1.invoice_declare_id=@InvoiceDeclareId ",
+                SQLServerHelper.EPSConnString, new SqlParameter("@InvoiceDeclareId", InvoicedeclareId));
 
             var dtPo4 = resultQuery4.AsEnumerable().Select(o1 => new
             {

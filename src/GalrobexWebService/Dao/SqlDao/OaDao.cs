@@ -27,9 +27,9 @@ namespace Eps.WebService.Dao.SqlDao
             left join base_supplier o4 on o1.supplier_id = o4.supplier_id
             left join base_organization o5 on o1.organization_id = o5.organization_id
             left join base_currency o6 on o1.currency_id = o6.currency_id
-            where payment_req_order_id=:PaymentReqOrderId",
+            where payment_req_order_id=@PaymentReqOrderId",
                     SQLServerHelper.EPSConnString,
-                    new SqlParameter(":PaymentReqOrderId", paymentreqorderId));
+                    new SqlParameter("@PaymentReqOrderId", paymentreqorderId));
             if (orderDataTable.Rows.Count > 0)
             {
                 var o1 = orderDataTable.Rows[0];
@@ -59,9 +59,9 @@ namespace Eps.WebService.Dao.SqlDao
 				 when o1.INVOICE_PAY_RULE=2 then '款到发货'
 				 when o1.INVOICE_PAY_RULE=3 then '预付30%余款款到发货' end INVOICE_PAY_RULE,
              o1.invoice_pay_date,o1.invoice_total,o1.payed_total,o1.PAY_TOTAL_INVOICE,o1.adjust_desc from Buz_Payment_Invoice o1
-             where payment_req_order_id=:PaymentReqOrderId",
+             where payment_req_order_id=@PaymentReqOrderId",
                     SQLServerHelper.EPSConnString,
-                    new SqlParameter(":PaymentReqOrderId", paymentreqorderId));
+                    new SqlParameter("@PaymentReqOrderId", paymentreqorderId));
             result.PaymentInvoiceList = invoiceDataTable.AsEnumerable()
                 .Select(o1 => new
                 {
@@ -79,9 +79,9 @@ namespace Eps.WebService.Dao.SqlDao
 
             var advanceDataTable = SQLServerHelper.ExecuteDataTable(@"
              select case when o1.ADVANCES_TYPE=2 then '预付付款申请' end  ADVANCES_TYPE,o1.advances_req_code,o1.pay_amount,o1.cancellarion_amount,o1.adjust_desc from Buz_Payment_Advance o1
-             where payment_req_order_id=:PaymentReqOrderId",
+             where payment_req_order_id=@PaymentReqOrderId",
                     SQLServerHelper.EPSConnString,
-                    new SqlParameter(":PaymentReqOrderId", paymentreqorderId));
+                    new SqlParameter("@PaymentReqOrderId", paymentreqorderId));
             result.PaymentAdvanceList = advanceDataTable.AsEnumerable()
                 .Select(o1 => new
                 {
@@ -96,9 +96,9 @@ namespace Eps.WebService.Dao.SqlDao
              select o1.contract_code,o1.contract_name,case when o1.CONTRACT_TYPE=1 then '框架合同' when o1.CONTRACT_TYPE=2 then '批次合同' end  CONTRACT_TYPE,
              o2.material_category_name,o1.contract_creater_name,o1.contract_date,o1.CONTRACT_ATTACHMENT from Buz_Payment_Contract o1
              left join base_material_category o2 on o1.material_category_id = o2.material_category_id
-             where payment_req_order_id=:PaymentReqOrderId ",
+             where payment_req_order_id=@PaymentReqOrderId ",
                     SQLServerHelper.EPSConnString,
-                    new SqlParameter(":PaymentReqOrderId", paymentreqorderId));
+                    new SqlParameter("@PaymentReqOrderId", paymentreqorderId));
             result.PaymentContractList = contractDataTable.AsEnumerable()
                 .Select(o1 => new
                 {

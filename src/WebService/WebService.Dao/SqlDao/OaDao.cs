@@ -17,7 +17,7 @@ namespace Eps.WebService.Dao.SqlDao
             DataTable dt = SQLServerHelper.ExecuteDataTable(@"select b.project_code,b.project_name,c.oa_user_name,d.employee_name,
 PRE_APP_END_DATE,CHANGE_APP_END_DATE,PRE_BID_END_DATE,CHANGE_BID_END_DATE,PRE_BID_OPEN_DATE,FINIAL_BID_OPEN_DATE,PRE_CLARIFY_END_DATE,a.CLARIFY_END_DATE,
 QUALIFICATION_DESC,QUALIFICATION_DATE_DESC,AddSupIds,AddEmpIds,
-decode(change_type,0,'日期变更',1,'投标资格变更',2,'终止项目',3,'流标',4,'作废',5,'供应商变更') change_type_desc,a.change_type,a.create_date,a.CHANGE_DESC
+case change_type when 0 then '日期变更' when 1 then '投标资格变更' when 2 then '终止项目' when 3 then '流标' when 4 then '作废' when 5 then '供应商变更' end change_type_desc,a.change_type,a.create_date,a.CHANGE_DESC
  from buz_online_project_change a
 left join buz_online_pricing_project b on a.online_pricing_project_id=b.online_pricing_project_id
 left join base_user c on c.user_id=a.create_by
@@ -43,7 +43,7 @@ where online_project_change_id=@OnlineProjectChangeId",
                     res.PreBidEndDate = dr.GetDateTime("pre_bid_end_date");
                     res.ChangeBidEndDate = dr.GetDateTime("change_bid_end_date");
                     res.PreBidOpenDate = dr.GetDateTime("pre_bid_open_date");
-                    res.BidOpenDate = dr.GetDateTime("bid_open_date");
+                    res.BidOpenDate = dr.GetDateTime("finial_bid_open_date");
                     res.PreClarifyEndDate = dr.GetDateTime("pre_clarify_end_date");
                     res.ClarifyEndDate = dr.GetDateTime("clarify_end_date");
                 }

@@ -21,8 +21,8 @@ namespace Eps.WebService.Dao.SqlDao
             case when o1.SCORE_SUM_TYPE=0 then '加权平均' else '去掉最高分最低分后加权平均' end SCORE_SUM_TYPE ,
 			case when o1.IS_SOME_SCORE=0 then '否' else '是' end IsSomeScore ,
             case when o1.IS_EXPERT_SIGN=0 then '否' else '是' end IsExpertSign ,
-			(STUFF((select ','+ organization_name from  base_organization o where o4.ORGANIZATION_ID = o.ORGANIZATION_ID for xml path('') ),1,1,'')) as organization_name,  
-			(STUFF((select ','+ material_category_name from  base_material_category m where o4.MATERIAL_CATEGORY_ID = m.MATERIAL_CATEGORY_ID for xml path('') ),1,1,'')) as material_category_name 
+			(STUFF((select ','+ organization_name from  base_organization o join Buz_Evaluation_Plan_Scope s on s.ORGANIZATION_ID = o.ORGANIZATION_ID where s.evaluation_plan_id = o1.evaluation_plan_id for xml path('') ),1,1,'')) as organization_name,  
+			(STUFF((select ','+ material_category_name from  base_material_category m join Buz_Evaluation_Plan_Scope s on s.MATERIAL_CATEGORY_ID = m.MATERIAL_CATEGORY_ID where s.evaluation_plan_id = o1.evaluation_plan_id for xml path('') ),1,1,'')) as material_category_name 
 			from buz_evaluation_plan o1 
             left join base_user o2 on o1.create_by = o2.user_id
             left join base_employee o3 on o1.create_by = o3.employee_id
@@ -33,7 +33,7 @@ namespace Eps.WebService.Dao.SqlDao
             left join base_employee o8 on o1.evaluation_by = o8.employee_id 
             where o1.evaluation_plan_id=@EvaluationPlanId 
 			group by o2.oa_user_name,o3.employee_name,o1.adjust_name,o1.adjust_code,o1.EVALUATION_TYPE,o1.SCORE_SUM_TYPE,o1.IS_SOME_SCORE,o7.set_name,o8.employee_name,
-            o1.EVALUATION_CYCLE,o1.CYCLE_BEGIN_MONTH,o1.IS_EXPERT_SIGN,o1.ADJUST_DESC,o4.ORGANIZATION_ID,o4.MATERIAL_CATEGORY_ID ",
+            o1.EVALUATION_CYCLE,o1.CYCLE_BEGIN_MONTH,o1.IS_EXPERT_SIGN,o1.ADJUST_DESC,o1.evaluation_plan_id ",
                SQLServerHelper.EPSConnString,
              new SqlParameter("@EvaluationPlanId", evaluationplanId));
             if (dt_Audit.Rows.Count > 0)

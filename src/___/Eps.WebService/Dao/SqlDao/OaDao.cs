@@ -24,7 +24,7 @@ as organization_name,c.material_category_name,f.currency_name,
 (select min(exchange_price_sum) from buz_online_pro_a_pgm_s_qut qut where qut.online_pro_award_program_id=a.online_pro_award_program_id) min_quote_price,
 case when b.Award_Tactics=1 then '总金额最低' when b.Award_Tactics=2 then '标段最低价' when b.Award_Tactics=3 then '标的最低价' when b.Award_Tactics=4 then '评标最高分' end Award_Tactics,
   a.budget_price_sum,a.award_price_sum,a.saving_price_sum,
-  case when a.budget_price_sum>0 then (round(a.saving_price_sum/a.budget_price_sum *100,2))+'%' else '0%' end Saving_Rate,
+  case when a.budget_price_sum>0 then cast(cast(round(a.saving_price_sum/a.budget_price_sum *100,2) as decimal(18,2)) as varchar)+'%' else '0%' end Saving_Rate,
     case when b.quote_type=0 then '出厂价' when b.quote_type=1 then '到厂价' end  quote_type,
       case when b.quote_is_tax=0 then '否' when b.quote_is_tax=1 then '是' end quote_is_tax,a.award_memo
  from buz_online_pro_award_program a
@@ -58,8 +58,8 @@ where a.online_pro_award_program_id=@OnlineProAwardProgramId",SQLServerHelper.EP
             }
 
                                      
-            var empSupApp = SQLServerHelper.ExecuteDataTable(@"
-  case when a.award_price_sum>0 then to_char(round(a.saving_price_sum/(a.award_price_sum+a.saving_price_sum)*100,2),'fm9999990.00')||'%' else '0%' end Saving_Rate,    Award_Price_Per*100||'%' Award_Price_Per
+            var empSupApp = SQLServerHelper.ExecuteDataTable(@"select b.supplier_code,b.supplier_name,a.exchange_price_sum,total_sort,quote_state_desc,award_state_desc,award_price_sum,saving_price_sum,
+  case when a.award_price_sum>0 then cast(cast(round(a.saving_price_sum/(a.award_price_sum+a.saving_price_sum)*100,2) as decimal(18,2)) as varchar)+'%' else '0%' end Saving_Rate,    cast(Award_Price_Per*100 as varchar)+'%' Award_Price_Per
 from buz_online_pro_a_pgm_s_qut a
 left join buz_online_pri_pro_sup b on a.online_pri_pro_sup_id=b.online_pri_pro_sup_id
 where a.online_pro_award_program_id=@OnlineProAwardProgramId order by total_sort

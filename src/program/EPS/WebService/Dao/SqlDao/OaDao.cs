@@ -13,9 +13,9 @@ namespace Eps.WebService.Dao.SqlDao
         {
             dynamic projectModel = new WonderFramework.Common.DynamicModel();
             var projectTable = SQLServerHelper.ExecuteDataTable(@"
-               select offline_pricing_project_id,project_name,project_code,u.oa_user_name,e.employee_name,project.create_date,m.material_category_name,o.organization_name,cu.currency_name,em.employee_name,project.PROJECT_DESC ,
-              decode(project.QUOTE_TYPE,1,'到厂价',0,'出厂价') quote_type,decode(project.QUOTE_IS_TAX,1,'是',0,'否') quote_is_tax,
-              decode(AWARD_TACTICS,0,'当前授标设置',1,'总价最低价',2,'标段最低价',3,'标的最低价') AWARD_TACTICS,BUDGET_PRICE_SUM,AWARD_PRICE_SUM,SAVING_PRICE_SUM,case when project.SAVING_PRICE_SUM>0 then round((project.SAVING_PRICE_SUM/project.BUDGET_PRICE_SUM *100),2) else 0 end as Saving_Rate
+               select offline_pricing_project_id,project_name,project_code,u.oa_user_name,e.employee_name,project.create_date,m.material_category_name,o.organization_name,cu.currency_name,em.employee_name send_notice_name,project.PROJECT_DESC ,
+              case project.QUOTE_TYPE when 1 then '到厂价' when 0 then '出厂价' end quote_type,case project.QUOTE_IS_TAX when 1 then '是' when 0 then '否' end quote_is_tax,
+              case AWARD_TACTICS when 0 then '当前授标设置' when 1 then '总价最低价' when 2 then '标段最低价' when 3 then '标的最低价' end AWARD_TACTICS,BUDGET_PRICE_SUM,AWARD_PRICE_SUM,SAVING_PRICE_SUM,case when project.SAVING_PRICE_SUM>0 then round((project.SAVING_PRICE_SUM/project.BUDGET_PRICE_SUM *100),2) else 0 end as Saving_Rate
               from Buz_Offline_Pricing_Project project
               left join base_user u on u.user_id=project.create_by
               left join base_employee e on e.employee_id = u.user_id
@@ -35,7 +35,7 @@ namespace Eps.WebService.Dao.SqlDao
                 projectModel.MaterialCategoryName = projectRow.GetString("material_category_name");
                 projectModel.OrganizationName = projectRow.GetString("organization_name");
                 projectModel.CurrencyName = projectRow.GetString("currency_name");
-                projectModel.SendNoticeBy = projectRow.GetString("employee_name");
+                projectModel.SendNoticeBy = projectRow.GetString("send_notice_name");
                 projectModel.ProjectDesc = projectRow.GetString("PROJECT_DESC");
                 projectModel.QuoteType = projectRow.GetString("quote_type");
                 projectModel.QuoteIsTax = projectRow.GetString("quote_is_tax");
@@ -49,8 +49,8 @@ namespace Eps.WebService.Dao.SqlDao
             }
             var bidTable = SQLServerHelper.ExecuteDataTable(@"
               select  bid.offline_pri_pro_bid_id, bid.material_code,bid.material_name,bid.MATERIAL_SPECIFICATION,un.units_name as SUB_MATERIAL_UNITS_NAME,bid.SUB_MATERIAL_COUNT,us.units_name as MATERIAL_UNITS_NAME,bid.MATERIAL_COUNT,bid.DELIVERY_DATE, 
-             decode(bid.BUDGET_SOURCE,0,'合同价格库',1,'授标价格库',2,'手工录入') budget_source,
-             decode(budget_type,0,'上次采购价',1,'本年度加权平均',2,'上年度加权平均',3,'近二年加权平均',4,'近三年加权平均',5,'历史最低价',6,'计划采购价')budget_type,
+             case bid.BUDGET_SOURCE when 0 then '合同价格库' when 1 then '授标价格库' when 2 then '手工录入' end budget_source,
+             case budget_type when 0 then '上次采购价' when 1 then '本年度加权平均' when 2 then '上年度加权平均' when 3 then '近二年加权平均' when 4 then '近三年加权平均' when 5 then '历史最低价' when 6 then '计划采购价' end budget_type,
              bid.MATERIAL_BUDGET_PRICE,bid.BUDGET_DESC,bid.MATERIAL_DESC,bid.DELIVERY_ADDRESS_NAME
              from buz_offline_pri_pro_bid  bid
              left join base_units un on un.units_id = bid.sub_material_units_id

@@ -16,11 +16,11 @@ namespace Eps.WebService.Dao.SqlDao
             case when o1.SCORE_SUM_TYPE=0 then '加权平均' else '去掉最高分最低分后加权平均' end SCORE_SUM_TYPE ,
 			case when o1.IS_SOME_SCORE=0 then '否' else '是' end IsSomeScore ,
             case when o1.IS_EXPERT_SIGN=0 then '否' else '是' end IsExpertSign ,
-			(STUFF((select ','+ organization_name from  base_organization o where o4.ORGANIZATION_ID = o.ORGANIZATION_ID for xml path('') ),1,1,'')) as organization_name,  
-			(STUFF((select ','+ material_category_name from  base_material_category m where o4.MATERIAL_CATEGORY_ID = m.MATERIAL_CATEGORY_ID for xml path('') ),1,1,'')) as material_category_name ,
-			(select count(*) from Buz_Evaluation_Object where evaluation_id=:EvaluationId ) as  EvaluationObjectCount,
-            (select count(*) from Buz_Evaluation_Expert where evaluation_id=:EvaluationId ) as  EvaluationExpertCount,
-            (select count(*) from Buz_Eva_Again_Score_Adjust where evaluation_id=:EvaluationId ) as  EvaAgainScoreAdjust,
+			(STUFF((select ','+ organization_name from  base_organization o join Buz_Evaluation_Plan_Scope s on s.ORGANIZATION_ID = o.ORGANIZATION_ID where s.evaluation_plan_id = o1.evaluation_plan_id for xml path('') ),1,1,'')) as organization_name,  
+			(STUFF((select ','+ material_category_name from  base_material_category m join Buz_Evaluation_Plan_Scope s on s.MATERIAL_CATEGORY_ID = m.MATERIAL_CATEGORY_ID where s.evaluation_plan_id = o1.evaluation_plan_id for xml path('') ),1,1,'')) as material_category_name ,
+			(select count(*) from Buz_Evaluation_Object where evaluation_id=@EvaluationId ) as  EvaluationObjectCount,
+            (select count(*) from Buz_Evaluation_Expert where evaluation_id=@EvaluationId ) as  EvaluationExpertCount,
+            (select count(*) from Buz_Eva_Again_Score_Adjust where evaluation_id=@EvaluationId ) as  EvaAgainScoreAdjust,
 			 o1.RESPOND_END_TIME,o1.EVA_START_TIME,o1.EVA_END_TIME
 			from buz_evaluation o1 
             left join base_user o2 on o1.create_by = o2.user_id
@@ -28,12 +28,12 @@ namespace Eps.WebService.Dao.SqlDao
             left join Buz_Evaluation_Plan_Scope  o4 on o1.evaluation_plan_id = o4.evaluation_plan_id
             left join base_organization o5 on o4.organization_id = o5.organization_id
             left join base_material_category o6 on o4.material_category_id = o6.material_category_id
-            where o1.evaluation_id=:EvaluationId
+            where o1.evaluation_id=@EvaluationId
 			group by o2.oa_user_name,o3.employee_name,o1.adjust_name,o1.adjust_code,o1.EVALUATION_TYPE,o1.SCORE_SUM_TYPE,o1.IS_SOME_SCORE,
-            o1.IS_EXPERT_SIGN,o1.ADJUST_DESC,o4.ORGANIZATION_ID,o4.MATERIAL_CATEGORY_ID,o1.EVALUATION_MONTH,o1.EVALUATION_END_MONTH,o1.RESPOND_END_TIME,o1.EVA_START_TIME,o1.EVA_END_TIME
+            o1.IS_EXPERT_SIGN,o1.ADJUST_DESC,o1.evaluation_plan_id,o1.EVALUATION_MONTH,o1.EVALUATION_END_MONTH,o1.RESPOND_END_TIME,o1.EVA_START_TIME,o1.EVA_END_TIME
 
                ";
-            var model = SQLServerHelper.ExecuteDataTable(checkSql, SQLServerHelper.EPSConnString, new SqlParameter(":EvaluationId", evaluationId));
+            var model = SQLServerHelper.ExecuteDataTable(checkSql, SQLServerHelper.EPSConnString, new SqlParameter("@EvaluationId", evaluationId));
             if (model.Rows.Count > 0)
             {
                 DataRow dataRow = model.Rows[0];
@@ -69,8 +69,8 @@ namespace Eps.WebService.Dao.SqlDao
            left join Buz_Eva_Object_Score o3 on o2.evaluation_object_id = o3.evaluation_object_id
            left join Buz_Eva_Result_Set o4 on o1.evaluation_id = o4.evaluation_id
            left join Buz_Eva_Result_Score_Set o5 on o3.eva_level = o5.rate_id
-           where o1.evaluation_id=:EvaluationId  and o5.eva_result_set_id = o4.eva_result_set_id ";
-            var dataTable = SQLServerHelper.ExecuteDataTable(listSql, SQLServerHelper.EPSConnString, new SqlParameter(":EvaluationId", evaluationId));
+           where o1.evaluation_id=@EvaluationId  and o5.eva_result_set_id = o4.eva_result_set_id ";
+            var dataTable = SQLServerHelper.ExecuteDataTable(listSql, SQLServerHelper.EPSConnString, new SqlParameter("@EvaluationId", evaluationId));
             var evaluationResultList = dataTable.AsEnumerable().Select(o1 => new
             {
                 SupplierName = o1.GetString("supplier_name"),
