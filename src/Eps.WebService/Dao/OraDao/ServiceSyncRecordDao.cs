@@ -54,8 +54,16 @@ namespace Eps.WebService.Dao.OraDao
                 }
                 catch
                 {
-                    //并发请求已先建好表时继续写入
+                    //并发请求已先建好表时继续写入；其序列最后才建，尚未建好时由本请求建
                     if (Convert.ToInt32(OraHelper.ExecuteScalar(OraHelper.StatConnString, CommandType.Text, "select count(1) from user_tables where table_name ='" + tableName + "'")) < 1) throw;
+                    try
+                    {
+                        OraHelper.ExecuteNonQuery(OraHelper.StatConnString, CommandType.Text, createTableSqlList[createTableSqlList.Count - 1]);
+                    }
+                    catch
+                    {
+                        if (Convert.ToInt32(OraHelper.ExecuteScalar(OraHelper.StatConnString, CommandType.Text, "select count(1) from user_sequences where sequence_name ='SQ_SERVICE_SYNC_RECORD_" + sysDate.Year.ToString() + "'")) < 1) throw;
+                    }
                 }
             }
 

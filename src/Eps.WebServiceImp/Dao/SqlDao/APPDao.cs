@@ -79,7 +79,7 @@ namespace Eps.WebService.Dao.SqlDao
             string sql = GetAuditSql(emplid, protype, title, rows);
             if (loadtype == "1" && protime != "")//加载旧数据
             {
-                sql += " and o1.create_date <'" + DateTime.Parse(protime).ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture) + "'";
+                sql += " and o1.create_date <'" + DateTime.Parse(protime).ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture) + "'";
             }
             sql += " order by o1.create_date desc";
             SqlParameter[] para = null;

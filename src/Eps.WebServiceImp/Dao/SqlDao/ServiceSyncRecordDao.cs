@@ -31,6 +31,7 @@ namespace Eps.WebService.Dao.SqlDao
             if (Convert.ToInt32(exist) < 1)
             {//不存在，则创建
                 List<string> sqlList = new List<string>();
+                sqlList.Add("exec sp_getapplock @Resource = N'" + tableName + "', @LockMode = N'Exclusive'");//并发请求依次建表，后到者查到表和序列即跳过
                 sqlList.Add(string.Format(@"if object_id(N'{0}', N'U') is null create table {0} 
                         (
                            SERVICE_SYNC_RECORD_ID int               not null,
@@ -45,7 +46,7 @@ namespace Eps.WebService.Dao.SqlDao
                         @" primary key (SERVICE_SYNC_RECORD_ID)
                         )", tableName));
                 sqlList.Add(@"if object_id(N'SQ_SERVICE_SYNC_RECORD_"+createDate.Year.ToString()+"', N'SO') is null CREATE SEQUENCE SQ_SERVICE_SYNC_RECORD_"+createDate.Year.ToString()+" START WITH 1");
-                SQLServerHelper.ExecuteBatchSqlWithTran(SQLServerHelper.StatConnString, sqlList, null, false);
+                SQLServerHelper.ExecuteBatchSqlWithTran(SQLServerHelper.StatConnString, sqlList, null, true);
             }
             sql = @"insert into Buz_Service_Sync_Record_"+createDate.Year.ToString()+@"
                         (SERVICE_SYNC_RECORD_ID,METHOD_NAME,INVOKE_SIDE,REPLY_SIDE,EXCUTE_RESULT,LOG_FILE_PATH,CREATE_DATE,RESULT_DESC) 
