@@ -8,7 +8,7 @@ namespace Eps.WebService.Dao
     {
         IList<EchartDTO> GetSupplierList();
         IList<EchartDTO> GetPricingList(out Double purchaseAmount, out Double assignAmount);
-        IList<EchartDTO> GetContractList(out Double num1, out Double num2);
-        IList<EchartDTO> GetOrderList(out Double num1, out Double num2);
+        IList<EchartDTO> GetContractList(out Double contractCount, out Double contractAmount);
+        IList<EchartDTO> GetOrderList(out Double orderCount, out Double orderAmount);
     }
 }

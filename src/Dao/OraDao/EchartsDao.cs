@@ -73,7 +73,6 @@ namespace Eps.WebService.Dao.OraDao
         public IList<EchartDTO> GetPricingList(out double purchaseAmount, out double assignAmount)
         {
             List<EchartDTO> echartDTOs = new List<EchartDTO>();
-            DateTime tempDate = DateTime.Now;
 
             purchaseAmount = 0;
             assignAmount = 0;
@@ -127,14 +126,14 @@ namespace Eps.WebService.Dao.OraDao
         /// 合同数量和总金额
         /// </summary>    
         /// <returns>图表数据列表</returns>
-        public IList<EchartDTO> GetContractList(out double num1, out double num2)
+        public IList<EchartDTO> GetContractList(out double contractCount, out double contractAmount)
         {
             List<EchartDTO> echartDTOs = new List<EchartDTO>();
             DateTime tempDate = DateTime.Now;
             tempDate = tempDate.AddMonths(-12);
             string monthDate = tempDate.ToString("yyyyMM");
-            num1 = 0;
-            num2 = 0;
+            contractCount = 0;
+            contractAmount = 0;
             string cmdText = "select sum(contract_num)  from BUZ_CONTRACT_REPORT";
             string cmdText2 = "select sum(total_price)  from BUZ_CONTRACT_REPORT";
 
@@ -142,12 +141,12 @@ namespace Eps.WebService.Dao.OraDao
             string sumPrice = OraHelper.ExecuteScalar(OraHelper.StatConnString, CommandType.Text, cmdText2).ToString();
             if (!string.IsNullOrEmpty(contractNum))
             {
-                num1 = Convert.ToDouble(contractNum);
+                contractCount = Convert.ToDouble(contractNum);
             }
 
             if (!string.IsNullOrEmpty(sumPrice))
             {
-                num2 = Convert.ToDouble(sumPrice);
+                contractAmount = Convert.ToDouble(sumPrice);
             }
 
             string strCommand = "select *  from BUZ_CONTRACT_REPORT a where a.report_date>" + monthDate + "  order by a.report_date";
@@ -178,14 +177,14 @@ namespace Eps.WebService.Dao.OraDao
         /// 订单数量和总金额
         /// </summary>    
         /// <returns>图表数据列表</returns>
-        public IList<EchartDTO> GetOrderList(out double num1, out double num2)
+        public IList<EchartDTO> GetOrderList(out double orderCount, out double orderAmount)
         {
             List<EchartDTO> echartDTOs = new List<EchartDTO>();
             DateTime tempDate = DateTime.Now;
             tempDate = tempDate.AddMonths(-12);
             string monthDate = tempDate.ToString("yyyyMM");
-            num1 = 0;
-            num2 = 0;
+            orderCount = 0;
+            orderAmount = 0;
             string cmdText = "select sum(order_num)  from buz_order_report";
             string cmdText2 = "select sum(total_price)  from buz_order_report";
 
@@ -193,12 +192,12 @@ namespace Eps.WebService.Dao.OraDao
             string sumPrice = OraHelper.ExecuteScalar(OraHelper.StatConnString, CommandType.Text, cmdText2).ToString();
             if (!string.IsNullOrEmpty(orderNum))
             {
-                num1 = Convert.ToDouble(orderNum);
+                orderCount = Convert.ToDouble(orderNum);
             }
 
             if (!string.IsNullOrEmpty(sumPrice))
             {
-                num2 = Convert.ToDouble(sumPrice);
+                orderAmount = Convert.ToDouble(sumPrice);
             }
 
             string strCommand = "select *  from buz_order_report a where a.report_date>" + monthDate + "  order by a.report_date";

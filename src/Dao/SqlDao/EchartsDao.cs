@@ -20,13 +20,13 @@ namespace Eps.WebService.Dao.SqlDao
       dtmstime = dtmstime.AddMonths(-12);
       var mstime = dtmstime.ToString("yyyyMM");
       var sql = "select sum(a.register_num)  from BUZ_SUPPLIER_REPORT a where a.report_date<=" + mstime;
-      int numtt = 0;
+      int registerNum = 0;
       int.TryParse(SQLServerHelper.ExecuteScalar(SQLServerHelper.StatConnString, CommandType.Text, sql).ToString(),
-          out numtt);
+          out registerNum);
       sql = "select sum(a.qualified_num)  from BUZ_SUPPLIER_REPORT a where a.report_date<=" + mstime;
-      int numty = 0;
+      int qualifiedNum = 0;
       int.TryParse(SQLServerHelper.ExecuteScalar(SQLServerHelper.StatConnString, CommandType.Text, sql).ToString(),
-          out numty);
+          out qualifiedNum);
 
 
 
@@ -43,12 +43,12 @@ namespace Eps.WebService.Dao.SqlDao
 
           UtilityHelper.GetEntityObjectByDataRow(entity, dr);
           item.Categories = entity.ReportDate.ToString().Substring(2);
-          numtt = entity.RegisterNum + numtt;
-          item.AxisValue = numtt.ToString();
-          item.aAxisValue = numtt;
-          numty = entity.QualifiedNum + numty;
-          item.AxisValue2 = numty.ToString();
-          item.aAxisValue2 = numty;
+          registerNum = entity.RegisterNum + registerNum;
+          item.AxisValue = registerNum.ToString();
+          item.aAxisValue = registerNum;
+          qualifiedNum = entity.QualifiedNum + qualifiedNum;
+          item.AxisValue2 = qualifiedNum.ToString();
+          item.aAxisValue2 = qualifiedNum;
           resultlist.Add(item);
         }
       }
@@ -59,7 +59,6 @@ namespace Eps.WebService.Dao.SqlDao
     {
       List<EchartDTO> resultlist = new List<EchartDTO>();
 
-      var dtmstime = DateTime.Now;
       purchaseAmount = 0;
       assignAmount = 0;
       var sqlPur = "select sum(final_exchange_price*award_count) from Buz_Award_Result_Book";
@@ -89,7 +88,7 @@ namespace Eps.WebService.Dao.SqlDao
       return resultlist;
     }
 
-    public IList<EchartDTO> GetContractList(out double num1, out double num2)
+    public IList<EchartDTO> GetContractList(out double contractCount, out double contractAmount)
     {
       var resultlist = new List<EchartDTO>();
       //获取近一年合同数据
@@ -97,19 +96,19 @@ namespace Eps.WebService.Dao.SqlDao
       var dtmstime = DateTime.Now;
       dtmstime = dtmstime.AddMonths(-12);
       var mstime = dtmstime.ToString("yyyyMM");
-      num1 = 0;
-      num2 = 0;
-      var sqlPur = "select sum(contract_num)  from BUZ_CONTRACT_REPORT";
-      var sqlAss = "select sum(total_price)  from BUZ_CONTRACT_REPORT";
-      var totalPur = SQLServerHelper.ExecuteScalar(SQLServerHelper.StatConnString, CommandType.Text, sqlPur).ToString();
-      var totalAss = SQLServerHelper.ExecuteScalar(SQLServerHelper.StatConnString, CommandType.Text, sqlAss).ToString();
-      if (!string.IsNullOrEmpty(totalPur))
+      contractCount = 0;
+      contractAmount = 0;
+      var sqlNum = "select sum(contract_num)  from BUZ_CONTRACT_REPORT";
+      var sqlPrice = "select sum(total_price)  from BUZ_CONTRACT_REPORT";
+      var totalNum = SQLServerHelper.ExecuteScalar(SQLServerHelper.StatConnString, CommandType.Text, sqlNum).ToString();
+      var totalPrice = SQLServerHelper.ExecuteScalar(SQLServerHelper.StatConnString, CommandType.Text, sqlPrice).ToString();
+      if (!string.IsNullOrEmpty(totalNum))
       {
-        num1 = Convert.ToDouble(totalPur);
+        contractCount = Convert.ToDouble(totalNum);
       }
-      if (!string.IsNullOrEmpty(totalAss))
+      if (!string.IsNullOrEmpty(totalPrice))
       {
-        num2 = Convert.ToDouble(totalAss);
+        contractAmount = Convert.ToDouble(totalPrice);
       }
 
       //近12个月
@@ -133,7 +132,7 @@ namespace Eps.WebService.Dao.SqlDao
       return resultlist;
     }
 
-    public IList<EchartDTO> GetOrderList(out double num1, out double num2)
+    public IList<EchartDTO> GetOrderList(out double orderCount, out double orderAmount)
     {
       var resultlist = new List<EchartDTO>();
       //获取近一年订单数据
@@ -141,19 +140,19 @@ namespace Eps.WebService.Dao.SqlDao
       var dtmstime = DateTime.Now;
       dtmstime = dtmstime.AddMonths(-12);
       var mstime = dtmstime.ToString("yyyyMM");
-      num1 = 0;
-      num2 = 0;
-      var sqlPur = "select sum(order_num)  from buz_order_report";
-      var sqlAss = "select sum(total_price)  from buz_order_report";
-      var totalPur = SQLServerHelper.ExecuteScalar(SQLServerHelper.StatConnString, CommandType.Text, sqlPur).ToString();
-      var totalAss = SQLServerHelper.ExecuteScalar(SQLServerHelper.StatConnString, CommandType.Text, sqlAss).ToString();
-      if (!string.IsNullOrEmpty(totalPur))
+      orderCount = 0;
+      orderAmount = 0;
+      var sqlNum = "select sum(order_num)  from buz_order_report";
+      var sqlPrice = "select sum(total_price)  from buz_order_report";
+      var totalNum = SQLServerHelper.ExecuteScalar(SQLServerHelper.StatConnString, CommandType.Text, sqlNum).ToString();
+      var totalPrice = SQLServerHelper.ExecuteScalar(SQLServerHelper.StatConnString, CommandType.Text, sqlPrice).ToString();
+      if (!string.IsNullOrEmpty(totalNum))
       {
-        num1 = Convert.ToDouble(totalPur);
+        orderCount = Convert.ToDouble(totalNum);
       }
-      if (!string.IsNullOrEmpty(totalAss))
+      if (!string.IsNullOrEmpty(totalPrice))
       {
-        num2 = Convert.ToDouble(totalAss);
+        orderAmount = Convert.ToDouble(totalPrice);
       }
 
       //近12个月
