@@ -3,12 +3,12 @@ using System;
 namespace Eps.WebService.Dao
 {
     /// <summary>
-    /// 阿兹台克密封码
+    /// 爱知通印章
     /// </summary>
     public interface IAZTSealCodeDao
     {
         /// <summary>
-        /// 同步阿兹台克密封码（范提AZT+指定日期范围内更新的密封码）
+        /// 同步爱知通印章数据（指定时间范围内制作的印章）
         /// </summary>
         /// <param name="beginDate"></param>
         /// <param name="endDate"></param>

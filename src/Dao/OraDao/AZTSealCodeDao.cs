@@ -36,8 +36,8 @@ namespace Eps.WebService.Dao.OraDao
                     sqlList.Add(delSql);
                     paralist.Add(new OracleParameter[] { new OracleParameter(":aztId", rowlist[i]["ID"].ToString()) });
                     //判断印章状态，如果为投产状态，则添加
-                    int isOver = Convert.ToInt32(rowlist[i]["SEAL_STATE"]);
-                    if (isOver == 1)
+                    int sealState = Convert.ToInt32(rowlist[i]["SEAL_STATE"]);
+                    if (sealState == 1)
                     {//为投产才插入
                         string isql = @"insert into buz_seal (SEAL_ID,AZT_ID,SEAL_CODE,SEAL_TYPE,MAKE_CODE,MAKE_NAME)
                                values (SQ_SEAL.NEXTVAL,:aztId,:sealcode,:sealtype,:makecode,:makename)";

@@ -15,7 +15,7 @@ namespace Eps.WebService.Dao.SqlDao
     public void SynceAZTSealCode(DateTime beginDate, DateTime endDate)
     {
       string sql = @"SELECT a.ID,a.SEAL_CODE,a.ASSOCIATER_NAME,a.ASSOCIATER_ID_NUMBER,a.SEAL_TYPE,a.SEAL_STATE from tbl_seal a WHERE     a.SEAL_MAKE_TIME >=@beginDate and a.SEAL_MAKE_TIME <@endDate";
-      SqlParameter[] paramters = new[]
+      SqlParameter[] parameters = new[]
       {
         new SqlParameter("@beginDate", beginDate),
         new SqlParameter("@endDate", endDate)
@@ -23,7 +23,7 @@ namespace Eps.WebService.Dao.SqlDao
       };
       try
       {
-        DataTable dtb = SQLServerHelper.ExecuteDataTable(sql, AztConnString, paramters);
+        DataTable dtb = SQLServerHelper.ExecuteDataTable(sql, AztConnString, parameters);
         if (dtb.Rows.Count == 0)
           return;
         List<string> sqls = new List<string>();
