@@ -5,7 +5,7 @@ namespace Eps.WebService.Dao
     public interface IMeetingDao
     {
        /// <summary>
-       /// 券商会议状态同步
+       /// 全时会议状态同步
        /// </summary>
        /// <param name="request"></param>
        /// <returns></returns>
