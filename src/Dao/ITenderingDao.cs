@@ -14,11 +14,11 @@ namespace Eps.WebService.Dao
         /// <summary>
         /// 修改供应商寻源反馈信息
         /// </summary>
-        /// <param name="supplierId"></param>
+        /// <param name="userId"></param>
         /// <param name="projectCode"></param>
         /// <param name="text"></param>
         /// <returns></returns>
-        string UpdateSupplierAttendCaText(int supplierId, string projectCode, string text);
+        string UpdateSupplierAttendCaText(int userId, string projectCode, string text);
 
         /// <summary>
         /// 获取询价单，入围供应商报价，一次核价表
