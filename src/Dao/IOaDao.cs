@@ -222,17 +222,17 @@ namespace Eps.WebService.Dao
 
     protected string StringAnalysis(string strval)
     {
-      string var = strval;
-      string text = var.Replace("</font>", "");
+      string result = strval;
+      string content = result.Replace("</font>", "");
       // 获取第一个大于符号
-      int charIndex = text.IndexOf(">");
+      int charIndex = content.IndexOf(">");
       if (charIndex >= 0)
       {
-        int cutLength = text.Length - charIndex;
+        int cutLength = content.Length - charIndex;
         // 从第一个大于后面开始截取到结尾，就是不带字表相关标签的纯数值
-        var = text.Substring(charIndex + 1, cutLength - 1);
+        result = content.Substring(charIndex + 1, cutLength - 1);
       }
-      return var;
+      return result;
     }
   }
 }
