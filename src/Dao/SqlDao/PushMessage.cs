@@ -341,9 +341,7 @@ namespace Eps.WebService.Dao.SqlDao
             template.TransmissionType = "1";//透传消息类型
             template.TransmissionContent = transContent;
 
-            string NotificationBeginTM = beginTM;
-            string NotificationEndTM = endTM;
-            template.setDuration(NotificationBeginTM, NotificationEndTM);
+            template.setDuration(beginTM, endTM);
             template.IsRing = true;
             template.IsVibrate = true;
             template.IsClearable = true;
@@ -360,9 +358,7 @@ namespace Eps.WebService.Dao.SqlDao
             template.TransmissionType = "2";
             template.TransmissionContent = transContent;
             template.setPushInfo(actionLocKey, badge, message, sound, payload, locKey, locArgs, launchImage);
-            string NotificationBeginTM = beginTM;
-            string NotificationEndTM = endTM;
-            template.setDuration(NotificationBeginTM, NotificationEndTM);
+            template.setDuration(beginTM, endTM);
             return template;
         }
 
