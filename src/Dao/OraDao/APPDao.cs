@@ -30,20 +30,20 @@ namespace Eps.WebService.Dao.OraDao
             APPUser result = null;
             foreach (DataRow dr in dt.Rows)
             {
-                APPUser obj = new APPUser();
-                UtilityHelper.GetEntityObjectByDataRow(obj, dr);
-                string cpwd = SecurityUtils.WonderMD5(password, obj.CreateDate);
-                if (!string.Equals(obj.UserPassword, cpwd, StringComparison.CurrentCultureIgnoreCase))
+                APPUser user = new APPUser();
+                UtilityHelper.GetEntityObjectByDataRow(user, dr);
+                string cpwd = SecurityUtils.WonderMD5(password, user.CreateDate);
+                if (!string.Equals(user.UserPassword, cpwd, StringComparison.CurrentCultureIgnoreCase))
                 { continue; }
-                string sql1= "select a.SUPPLIER_ID,a.SUPPLIER_CODE,a.SUPPLIER_NAME from base_supplier a\r\n                                    join Base_R_Business_Role b\r\n                                    on a.SUPPLIER_ID=b.SUPPLIER_ID\r\n                                    join Base_R_User_Business_Role c\r\n                                    on b.BUSINESS_ROLE_ID = c.BUSINESS_ROLE_ID where c.USER_ID="+obj.UserId;
+                string sql1= "select a.SUPPLIER_ID,a.SUPPLIER_CODE,a.SUPPLIER_NAME from base_supplier a\r\n                                    join Base_R_Business_Role b\r\n                                    on a.SUPPLIER_ID=b.SUPPLIER_ID\r\n                                    join Base_R_User_Business_Role c\r\n                                    on b.BUSINESS_ROLE_ID = c.BUSINESS_ROLE_ID where c.USER_ID="+user.UserId;
                 DataTable dt1 = OraHelper.ExecuteDataTable(sql1);
                 if(dt1.Rows.Count>0)
                 {
-                    obj.CompanyCode = dt1.Rows[0]["SUPPLIER_CODE"].ToString();
-                    obj.CompanyName = dt1.Rows[0]["SUPPLIER_NAME"].ToString();
-                    obj.CompanyId = int.Parse(dt1.Rows[0]["SUPPLIER_ID"].ToString());
+                    user.CompanyCode = dt1.Rows[0]["SUPPLIER_CODE"].ToString();
+                    user.CompanyName = dt1.Rows[0]["SUPPLIER_NAME"].ToString();
+                    user.CompanyId = int.Parse(dt1.Rows[0]["SUPPLIER_ID"].ToString());
                 }
-                result = obj;
+                result = user;
                 break;
             }
             return result; 

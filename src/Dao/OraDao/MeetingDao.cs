@@ -49,9 +49,9 @@ namespace Eps.WebService.Dao.OraDao
                         {
                             dt1.ForEachIndex((r, i) =>
                             {
-                                SysconfigDTO _dto = new SysconfigDTO();
-                                UtilityHelper.GetEntityObjectByDataRow(_dto, r);
-                                sysconfiglist.Add(_dto);
+                                SysconfigDTO sysconfig = new SysconfigDTO();
+                                UtilityHelper.GetEntityObjectByDataRow(sysconfig, r);
+                                sysconfiglist.Add(sysconfig);
                             });
                         }
                         string token = sysconfiglist.Where(x => x.SysconfigName == "ShopInterfaceToken").FirstOrDefault().SysconfigValue ?? "";

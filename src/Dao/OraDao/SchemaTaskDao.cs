@@ -162,8 +162,8 @@ a.task_last_time<sysdate and a.active_status=1 and not exists (select * from bas
         public void ClearOfflineUser()
         {
             string sql = "update base_user set is_online=0 where is_online=1 and Request_Time<:RDate";
-            OracleParameter[] paramater = { new OracleParameter(":RDate", DateTime.Now.AddMinutes(-3)) };
-            OraHelper.ExecuteNonQuery(OraHelper.EPSConnString, CommandType.Text, sql, paramater);
+            OracleParameter[] parameters = { new OracleParameter(":RDate", DateTime.Now.AddMinutes(-3)) };
+            OraHelper.ExecuteNonQuery(OraHelper.EPSConnString, CommandType.Text, sql, parameters);
         }
 
         private static string EscapeSql(string value)
