@@ -18,7 +18,7 @@ namespace Eps.WebService
         /// <summary>
         /// 验证SOAP头的用户名和密码（appSettings的PushServiceUser/PushServicePassword），通过返回空字符串，否则返回错误信息
         /// </summary>
-        public static string VerfiySoapHeader(string userName, string password)
+        public static string VerifySoapHeader(string userName, string password)
         {
             string user = ConfigurationManager.AppSettings["PushServiceUser"];
             string pwd = ConfigurationManager.AppSettings["PushServicePassword"];

@@ -27,7 +27,7 @@ namespace Eps.WebService
         {
             try
             {
-                var verfiy = ServiceHelper.VerfiySoapHeader(myHeader.UserName, myHeader.Password);
+                var verfiy = ServiceHelper.VerifySoapHeader(myHeader.UserName, myHeader.Password);
                 if (!string.IsNullOrEmpty(verfiy)) return verfiy;
                 var result = pgtPushMessage.PushMessageToListByLinkTemplate(clientids, title, content, "", "", url);
 
@@ -53,7 +53,7 @@ namespace Eps.WebService
         {
             try
             {
-                var verfiy=ServiceHelper.VerfiySoapHeader(myHeader.UserName, myHeader.Password);
+                var verfiy=ServiceHelper.VerifySoapHeader(myHeader.UserName, myHeader.Password);
                 if (!string.IsNullOrEmpty(verfiy)) return verfiy;
                 string pushContent = GetTransContent(OpenType, url, pushId, title, content);
 
