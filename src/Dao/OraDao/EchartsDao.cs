@@ -85,16 +85,16 @@ namespace Eps.WebService.Dao.OraDao
              " and c.CONTRACT_STATUS!=24 "; //终止合同
 
 
-            string purchaseCount = OraHelper.ExecuteScalar(OraHelper.EPSConnString, CommandType.Text, purchaseSql).ToString();
-            string assignCount = OraHelper.ExecuteScalar(OraHelper.EPSConnString, CommandType.Text, assignSql).ToString();
-            if (!string.IsNullOrEmpty(purchaseCount))
+            string purchaseTotal = OraHelper.ExecuteScalar(OraHelper.EPSConnString, CommandType.Text, purchaseSql).ToString();
+            string assignTotal = OraHelper.ExecuteScalar(OraHelper.EPSConnString, CommandType.Text, assignSql).ToString();
+            if (!string.IsNullOrEmpty(purchaseTotal))
             {
-                purchaseAmount = Convert.ToDouble(purchaseCount);
+                purchaseAmount = Convert.ToDouble(purchaseTotal);
             }
 
-            if (!string.IsNullOrEmpty(assignCount))
+            if (!string.IsNullOrEmpty(assignTotal))
             {
-                assignAmount = Convert.ToDouble(assignCount);
+                assignAmount = Convert.ToDouble(assignTotal);
             }
 
             #endregion
