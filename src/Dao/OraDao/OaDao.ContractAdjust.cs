@@ -5,6 +5,7 @@ using System.Text;
 using Eps.WebService.Helper;
 using Newtonsoft.Json.Linq;
 using WonderFramework.Common;
+using Eps.WebService.Models;
 
 namespace Eps.WebService.Dao.OraDao
 {
@@ -35,14 +36,13 @@ namespace Eps.WebService.Dao.OraDao
                 JsonData.AdjustDesc = row.GetString("ADJUST_DESC");
                 oaUserName = row.GetString("oa_user_name");
             }
-            JsonData.ContractAdjustDetailAdd = GetContractAdjustDetailList(contractadjustId, 1);
-            JsonData.ContractAdjustDetailDel = GetContractAdjustDetailList(contractadjustId, 0);
+            JsonData.ContractAdjustDetailAdd = GetContractAdjustDetailList(contractadjustId, (int)BizCommon.ContractAdjustDetailType.Add);
+            JsonData.ContractAdjustDetailDel = GetContractAdjustDetailList(contractadjustId, (int)BizCommon.ContractAdjustDetailType.Del);
             return JsonData;
         }
         protected dynamic GetContractAdjustDetailList(int contractadjustId, int adjusttype)
         {
             //详情
-            dynamic JsonData = new DynamicModel();
             var sql = $@"
              select o1.material_code,o1.material_name,o1.MATERIAL_SPECIFICATION,o2.units_name as SUB_MATERIAL_UNITS_NAME,o1.SUB_MATERIAL_COUNT,o3.units_name as MATERIAL_UNITS_NAME,o1.CONTRACT_COUNT,
              o4.currency_name,o1.CONTRACT_PRICE,decode(Price_Category,0,'标准价格',1,'寄售价格',2,'委外价格') as Price_Category,o5.tax_show_value,o1.EXCHANGE_NOTAX_UNIT_PRICE,o1.EXCHANGE_TAX_UNIT_PRICE,
@@ -56,7 +56,7 @@ namespace Eps.WebService.Dao.OraDao
             DataTable dt = OraHelper.ExecuteDataTable(sql, OraHelper.EPSConnString, new OracleParameter(":ContractAdjustId", contractadjustId),
                 new OracleParameter(":AdjustType", adjusttype));
 
-            JsonData = dt.AsEnumerable().Select(o1 => new
+            return dt.AsEnumerable().Select(o1 => new
             {
                 MaterialCode = o1.GetString("material_code"),
                 MaterialName = o1.GetString("material_name"),
@@ -75,7 +75,6 @@ namespace Eps.WebService.Dao.OraDao
                 DeliveryAddressName = o1.GetString("DELIVERY_ADDRESS_NAME"),
                 MaterialDesc = o1.GetString("Material_Desc")
             });
-            return JsonData;
         }
     }
 }
