@@ -43,22 +43,22 @@ where purchase_program_id=:PurchaseProgramId", OraHelper.EPSConnString,
             if (programTable.Rows.Count > 0)
             {
 
-                DataRow err = (DataRow)programTable.Rows[0];
+                DataRow row = programTable.Rows[0];
 
-                modelOa.EmployeeName = err.GetString("employee_name");
-                modelOa.CreateByDeptName = err.GetString("create_by_dept_name");
-                modelOa.CreateDate = err.GetDateTime("create_date");
-                modelOa.ProgramCode = err.GetString("program_code");
-                modelOa.ProgramName = err.GetString("program_name");
-                modelOa.OrganizationName = err.GetString("organization_name");
-                modelOa.MaterialCategoryName = err.GetString("material_category_name");
-                modelOa.PricingType = err.GetString("pricing_type");
-                modelOa.BudgetAmount = err.GetDouble("budget_amount");
-                modelOa.CurrencyName = err.GetString("currency_name");
-                modelOa.SupplierSelectType = err.GetString("supplier_select_type");
-                modelOa.IsGroupPurchasing = err.GetString("is_group_purchasing");
-                modelOa.ProgramDesc = err.GetString("program_desc");
-                oaUserName = err.GetString("oa_user_name");
+                modelOa.EmployeeName = row.GetString("employee_name");
+                modelOa.CreateByDeptName = row.GetString("create_by_dept_name");
+                modelOa.CreateDate = row.GetDateTime("create_date");
+                modelOa.ProgramCode = row.GetString("program_code");
+                modelOa.ProgramName = row.GetString("program_name");
+                modelOa.OrganizationName = row.GetString("organization_name");
+                modelOa.MaterialCategoryName = row.GetString("material_category_name");
+                modelOa.PricingType = row.GetString("pricing_type");
+                modelOa.BudgetAmount = row.GetDouble("budget_amount");
+                modelOa.CurrencyName = row.GetString("currency_name");
+                modelOa.SupplierSelectType = row.GetString("supplier_select_type");
+                modelOa.IsGroupPurchasing = row.GetString("is_group_purchasing");
+                modelOa.ProgramDesc = row.GetString("program_desc");
+                oaUserName = row.GetString("oa_user_name");
             }
             DataTable materialTable = OraHelper.ExecuteDataTable(@"select a.display_order,material_code,material_name,material_specification,b.units_name sub_material_units_name,c.units_name material_units_name,a.sub_material_count,
 a.material_count,a.delivery_date,d.organization_name need_organization_name,delivery_address_name,e.tax_show_value tax_rate,a.material_desc,
@@ -72,7 +72,7 @@ where purchase_program_id=:PurchaseProgramId order by a.DISPLAY_ORDER", OraHelpe
               new OracleParameter { ParameterName = ":PurchaseProgramId", Value = programId });
 
 
-            var materilList = materialTable.AsEnumerable().Select(o1 => new
+            var materialList = materialTable.AsEnumerable().Select(o1 => new
             {
                 DISPLAY_ORDER = o1.GetInt32("display_order"),
                 MATERIAL_CODE = o1.GetString("material_code"),
@@ -93,7 +93,7 @@ where purchase_program_id=:PurchaseProgramId order by a.DISPLAY_ORDER", OraHelpe
 
 
 
-            modelOa.PurchaseProgramMaterialList = materilList;
+            modelOa.PurchaseProgramMaterialList = materialList;
 
             DataTable supplierTable = OraHelper.ExecuteDataTable(@"select supplier_code,supplier_name,primary_contacter,contacter_mobile,
 case when supplier_source=0 then '定价计划' when supplier_source=1 then '货源供应商' 
