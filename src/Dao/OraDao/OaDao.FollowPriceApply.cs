@@ -41,7 +41,7 @@ namespace Eps.WebService.Dao.OraDao
             }
 
             //查询询报价 市场单明细列表
-            DataTable dtDetaildt = OraHelper.ExecuteDataTable(@"
+            DataTable dtDetail = OraHelper.ExecuteDataTable(@"
              select o1.material_code,o1.material_name,o1.MATERIAL_SPECIFICATION,o2.units_name as SUB_MATERIAL_UNITS_NAME,o1.SUB_MATERIAL_COUNT,o3.units_name as MATERIAL_UNITS_NAME,o1.MATERIAL_COUNT,o1.DELIVERY_DATE, 
              decode(o1.BUDGET_SOURCE,0,'合同价格库',1,'授标价格库',2,'手工录入') budget_source,
              decode(budget_type,0,'上次采购价',1,'本年度加权平均',2,'上年度加权平均',3,'近二年加权平均',4,'近三年加权平均',5,'历史最低价',6,'计划采购价')budget_type,
@@ -54,7 +54,7 @@ namespace Eps.WebService.Dao.OraDao
              where o1.price_apply_id=:PriectApplyId order by o1.price_apply_detail_id ", OraHelper.EPSConnString,
              new OracleParameter(":PriectApplyId", FollowPriceApplyAuditId));
 
-            var dtResult = from o1 in dtDetaildt.AsEnumerable()
+            var detailList = from o1 in dtDetail.AsEnumerable()
                            select new
                            {
                               material_code = o1.GetString("material_code"),
@@ -75,7 +75,7 @@ namespace Eps.WebService.Dao.OraDao
                               supplier_name = o1.GetString("supplier_name"),
                               material_desc = o1.GetString("MATERIAL_DESC")
                            };
-            Obj.ProjectBidList = dtResult;
+            Obj.ProjectBidList = detailList;
             return Obj;
         }
     }

@@ -45,7 +45,7 @@ namespace Eps.WebService.Dao.OraDao
 
             }
 
-            var conSql = @" 
+            var detailSql = @" 
              select o1.material_code,o1.material_name,o1.MATERIAL_SPECIFICATION,o2.units_name as SUB_MATERIAL_UNITS_NAME,o1.SUB_MATERIAL_COUNT,o3.units_name as MATERIAL_UNITS_NAME,o1.MATERIAL_COUNT,o1.DELIVERY_DATE, 
              decode(o1.BUDGET_SOURCE,0,'合同价格库',1,'授标价格库',2,'手工录入') budget_source,
              decode(budget_type,0,'上次采购价',1,'本年度加权平均',2,'上年度加权平均',3,'近二年加权平均',4,'近三年加权平均',5,'历史最低价',6,'计划采购价')budget_type,
@@ -55,9 +55,9 @@ namespace Eps.WebService.Dao.OraDao
              left join base_units o3 on o3.units_id = o1.material_units_id
              left join base_tax_rate o4 on o4.tax_id = o1.tax_rate
              where o1.price_apply_id=:PriceApplyId order by o1.price_apply_detail_id ";
-            var conObjs = OraHelper.ExecuteDataTable(conSql, OraHelper.EPSConnString, new OracleParameter(":PriceApplyId", NBPriceApplyAuditId));
+            var detailTable = OraHelper.ExecuteDataTable(detailSql, OraHelper.EPSConnString, new OracleParameter(":PriceApplyId", NBPriceApplyAuditId));
             // 构建子表集合      
-            var detailList = conObjs.AsEnumerable().Select(o1 => new
+            var detailList = detailTable.AsEnumerable().Select(o1 => new
             {
                 MaterialCode = o1.GetString("material_code"),
                 MaterialName = o1.GetString("material_name"),

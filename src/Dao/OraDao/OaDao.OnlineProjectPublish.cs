@@ -106,20 +106,20 @@ left join base_tax_Rate r on r.tax_id=a.tax_rate
             #endregion
             #region 获取在线询价供应商
             strSql2 = @"select * from buz_online_pri_pro_sup where online_pricing_project_id=:ProjectId order by online_pri_pro_sup_id";
-            DataTable projectMaterialList2 = OraHelper.ExecuteDataTable(strSql2, OraHelper.EPSConnString,
+            DataTable projectSupTable = OraHelper.ExecuteDataTable(strSql2, OraHelper.EPSConnString,
                 new OracleParameter(":ProjectId", projectId));
-            var list2 = projectMaterialList2
+            var list2 = projectSupTable
                 .AsEnumerable()
                 .Select(delegate (DataRow o1)
                 {
-                    var material = new
+                    var supplier = new
                     {
                         supplier_code = o1.GetString("supplier_code"),
                         supplier_name = o1.GetString("supplier_name"),
                         primary_contacter = o1.GetString("primary_contacter"),
                         contacter_mobile = o1.GetString("contacter_mobile"),
                     };
-                    return material;
+                    return supplier;
                 });
             obj.ProjectSupList = list2;
             #endregion

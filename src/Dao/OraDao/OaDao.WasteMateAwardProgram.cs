@@ -106,7 +106,7 @@ where a.waste_mate_award_program_id=:WasteMateAwardProgramId order by b.display_
 
             var bidQuoteList = new List<object>();
 
-            DataTable onlineProAPgmSBidList = OraHelper.ExecuteDataTable(@"select a.waste_mate_pro_bid_id, b.supplier_name,a.EXCHANGE_QUOTE_PRICE,a.EXCHANGE_QUOTE_PRICE*a.quote_count exchange_price_sum
+            DataTable supBidTable = OraHelper.ExecuteDataTable(@"select a.waste_mate_pro_bid_id, b.supplier_name,a.EXCHANGE_QUOTE_PRICE,a.EXCHANGE_QUOTE_PRICE*a.quote_count exchange_price_sum
  from buz_waste_mate_a_pgm_s_bid a
 left join buz_waste_mate_pro_sup b on a.waste_mate_pro_sup_id=b.waste_mate_pro_sup_id
 where a.waste_mate_award_program_id=:WasteMateAwardProgramId order by a.waste_mate_pro_sup_id", OraHelper.EPSConnString, new OracleParameter(":WasteMateAwardProgramId", wasteMateAwardProgramId));
@@ -114,7 +114,7 @@ where a.waste_mate_award_program_id=:WasteMateAwardProgramId order by a.waste_ma
             bidTable.AsEnumerable().ToList().ForEach(x =>
             {
                 var bidId = x.GetInt32("waste_mate_pro_bid_id");
-                var bidOn = onlineProAPgmSBidList.Select("waste_mate_pro_bid_id=" + bidId)
+                var supBids = supBidTable.Select("waste_mate_pro_bid_id=" + bidId)
                             .AsEnumerable().Select(o1 => new
                             {
                                 SupplierName = o1.GetString("supplier_name"),
@@ -134,37 +134,37 @@ where a.waste_mate_award_program_id=:WasteMateAwardProgramId order by a.waste_ma
                     BudgetType = x.GetString("budget_type"),
                     BudgetPriceSum = x.GetDouble("budget_price_sum"),
                     AwardPriceSum = x.GetDouble("award_price_sum"),
-                    Supplier1Name = bidOn.Count > 0 ? bidOn[0].SupplierName : "",
-                    Supplier1ExchangeQuotePrice = bidOn.Count > 0 ? bidOn[0].ExchangeQuotePrice : 0,
-                    Supplier1ExchangePriceSum = bidOn.Count > 0 ? bidOn[0].ExchangePriceSum : 0,
+                    Supplier1Name = supBids.Count > 0 ? supBids[0].SupplierName : "",
+                    Supplier1ExchangeQuotePrice = supBids.Count > 0 ? supBids[0].ExchangeQuotePrice : 0,
+                    Supplier1ExchangePriceSum = supBids.Count > 0 ? supBids[0].ExchangePriceSum : 0,
 
-                    Supplier2Name = bidOn.Count > 1 ? bidOn[1].SupplierName : "",
-                    Supplier2ExchangeQuotePrice = bidOn.Count > 1 ? bidOn[1].ExchangeQuotePrice : 0,
-                    Supplier2ExchangePriceSum = bidOn.Count > 1 ? bidOn[1].ExchangePriceSum : 0,
+                    Supplier2Name = supBids.Count > 1 ? supBids[1].SupplierName : "",
+                    Supplier2ExchangeQuotePrice = supBids.Count > 1 ? supBids[1].ExchangeQuotePrice : 0,
+                    Supplier2ExchangePriceSum = supBids.Count > 1 ? supBids[1].ExchangePriceSum : 0,
 
-                    Supplier3Name = bidOn.Count > 2 ? bidOn[2].SupplierName : "",
-                    Supplier3ExchangeQuotePrice = bidOn.Count > 2 ? bidOn[2].ExchangeQuotePrice : 0,
-                    Supplier3ExchangePriceSum = bidOn.Count > 2 ? bidOn[2].ExchangePriceSum : 0,
+                    Supplier3Name = supBids.Count > 2 ? supBids[2].SupplierName : "",
+                    Supplier3ExchangeQuotePrice = supBids.Count > 2 ? supBids[2].ExchangeQuotePrice : 0,
+                    Supplier3ExchangePriceSum = supBids.Count > 2 ? supBids[2].ExchangePriceSum : 0,
 
-                    Supplier4Name = bidOn.Count > 3 ? bidOn[3].SupplierName : "",
-                    Supplier4ExchangeQuotePrice = bidOn.Count > 3 ? bidOn[3].ExchangeQuotePrice : 0,
-                    Supplier4ExchangePriceSum = bidOn.Count > 3 ? bidOn[3].ExchangePriceSum : 0,
+                    Supplier4Name = supBids.Count > 3 ? supBids[3].SupplierName : "",
+                    Supplier4ExchangeQuotePrice = supBids.Count > 3 ? supBids[3].ExchangeQuotePrice : 0,
+                    Supplier4ExchangePriceSum = supBids.Count > 3 ? supBids[3].ExchangePriceSum : 0,
 
-                    Supplier5Name = bidOn.Count > 4 ? bidOn[4].SupplierName : "",
-                    Supplier5ExchangeQuotePrice = bidOn.Count > 4 ? bidOn[4].ExchangeQuotePrice : 0,
-                    Supplier5ExchangePriceSum = bidOn.Count > 4 ? bidOn[4].ExchangePriceSum : 0,
+                    Supplier5Name = supBids.Count > 4 ? supBids[4].SupplierName : "",
+                    Supplier5ExchangeQuotePrice = supBids.Count > 4 ? supBids[4].ExchangeQuotePrice : 0,
+                    Supplier5ExchangePriceSum = supBids.Count > 4 ? supBids[4].ExchangePriceSum : 0,
 
-                    Supplier6Name = bidOn.Count > 5 ? bidOn[5].SupplierName : "",
-                    Supplier6ExchangeQuotePrice = bidOn.Count > 5 ? bidOn[5].ExchangeQuotePrice : 0,
-                    Supplier6ExchangePriceSum = bidOn.Count > 5 ? bidOn[5].ExchangePriceSum : 0,
+                    Supplier6Name = supBids.Count > 5 ? supBids[5].SupplierName : "",
+                    Supplier6ExchangeQuotePrice = supBids.Count > 5 ? supBids[5].ExchangeQuotePrice : 0,
+                    Supplier6ExchangePriceSum = supBids.Count > 5 ? supBids[5].ExchangePriceSum : 0,
 
-                    Supplier7Name = bidOn.Count > 6 ? bidOn[6].SupplierName : "",
-                    Supplier7ExchangeQuotePrice = bidOn.Count > 6 ? bidOn[6].ExchangeQuotePrice : 0,
-                    Supplier7ExchangePriceSum = bidOn.Count > 6 ? bidOn[6].ExchangePriceSum : 0,
+                    Supplier7Name = supBids.Count > 6 ? supBids[6].SupplierName : "",
+                    Supplier7ExchangeQuotePrice = supBids.Count > 6 ? supBids[6].ExchangeQuotePrice : 0,
+                    Supplier7ExchangePriceSum = supBids.Count > 6 ? supBids[6].ExchangePriceSum : 0,
 
-                    Supplier8Name = bidOn.Count > 7 ? bidOn[7].SupplierName : "",
-                    Supplier8ExchangeQuotePrice = bidOn.Count > 7 ? bidOn[7].ExchangeQuotePrice : 0,
-                    Supplier8ExchangePriceSum = bidOn.Count > 7 ? bidOn[7].ExchangePriceSum : 0,
+                    Supplier8Name = supBids.Count > 7 ? supBids[7].SupplierName : "",
+                    Supplier8ExchangeQuotePrice = supBids.Count > 7 ? supBids[7].ExchangeQuotePrice : 0,
+                    Supplier8ExchangePriceSum = supBids.Count > 7 ? supBids[7].ExchangePriceSum : 0,
 
                 };
                 bidQuoteList.Add(newBid);
