@@ -29,12 +29,12 @@ where a.valid_price_adjust_id=:ValidPriceAdjustId",
             );
             if (dtVpa.Rows.Count > 0)
             {
-                var dr1 = dtVpa.Rows[0];
-                obj.AdjustCode = dr1.GetString("adjust_code");
-                obj.AdjustDesc = dr1.GetString("adjust_desc");
-                obj.CreateDate = dr1.GetDateTime("create_date");
-                obj.EmployeeName = dr1.GetString("employee_name");
-                oaUserName = dr1.GetString("oa_user_name");
+                var row = dtVpa.Rows[0];
+                obj.AdjustCode = row.GetString("adjust_code");
+                obj.AdjustDesc = row.GetString("adjust_desc");
+                obj.CreateDate = row.GetDateTime("create_date");
+                obj.EmployeeName = row.GetString("employee_name");
+                oaUserName = row.GetString("oa_user_name");
             }
             DataTable dt = OraHelper.ExecuteDataTable(
                 @"select new_contract_price,new_invalid_date,
@@ -99,22 +99,22 @@ where payment_advances_req_id=:PaymentAdvancesReqId",
             );
             if (dtPar.Rows.Count > 0)
             {
-                var dr1 = dtPar.Rows[0];
+                var row = dtPar.Rows[0];
                
-                obj.EmployeeName = dr1.GetString("employee_name");
-                obj.AdvancesReqCode = dr1.GetString("advances_req_code");
-                obj.ReqDate= dr1.GetDateTime("req_date");
-                obj.ReqType = dr1.GetString("req_type");
-                obj.CreateByOrganizationName = dr1.GetString("create_by_organization_name");
-                obj.SupplierName = dr1.GetString("supplier_name");
-                obj.PaymentMode = dr1.GetString("payment_mode");
-                obj.PayDate = dr1.GetDateTime("pay_date");
-                obj.CurrencyName = dr1.GetString("currency_name");
-                obj.PayAmount = dr1.GetDouble("pay_amount");
-                obj.ContractSource = dr1.GetString("contract_source");
-                obj.PayContent = dr1.GetString("pay_content");
-                obj.PaymentDesc = dr1.GetString("payment_desc");
-                oaUserName = dr1.GetString("oa_user_name");
+                obj.EmployeeName = row.GetString("employee_name");
+                obj.AdvancesReqCode = row.GetString("advances_req_code");
+                obj.ReqDate= row.GetDateTime("req_date");
+                obj.ReqType = row.GetString("req_type");
+                obj.CreateByOrganizationName = row.GetString("create_by_organization_name");
+                obj.SupplierName = row.GetString("supplier_name");
+                obj.PaymentMode = row.GetString("payment_mode");
+                obj.PayDate = row.GetDateTime("pay_date");
+                obj.CurrencyName = row.GetString("currency_name");
+                obj.PayAmount = row.GetDouble("pay_amount");
+                obj.ContractSource = row.GetString("contract_source");
+                obj.PayContent = row.GetString("pay_content");
+                obj.PaymentDesc = row.GetString("payment_desc");
+                oaUserName = row.GetString("oa_user_name");
             }
             DataTable dt = OraHelper.ExecuteDataTable(
                 @"select contract_code,contract_name,contract_amount,payment_amount,

@@ -14,7 +14,7 @@ namespace Eps.WebService.Dao.OraDao
         {
             dynamic dynaModel = new DynamicModel();
             #region 合同主体1
-            var fyDataTable = OraHelper.ExecuteDataTable(@"
+            var contractTable = OraHelper.ExecuteDataTable(@"
             select o2.material_category_name,decode(CONTRACT_QUOTA,0,'不定额合同',1,'定额合同') as Contract_Quota,o3.employee_name as CHECK_DELIVERY_BY,
             (select listagg(to_char(organization_name),',') within group(order by organization_id) from base_organization o where (','||ORGANIZATION_SCOPE||',') like ('%,'||o.organization_id||',%')) as ORGANIZATION_SCOPE,
             decode(QUOTE_TYPE,0,'出厂价',1,'到厂价') as QUOTE_TYPE,decode(QUOTE_IS_TAX,0,'否',1,'是') as QUOTE_IS_TAX,o1.contract_name,o1.contract_code,o4.organization_name,o1.EFFECTIVE_DATE ,o1.CONTRACT_DATE,
@@ -31,9 +31,9 @@ namespace Eps.WebService.Dao.OraDao
             , OraHelper.EPSConnString,
              new OracleParameter(":ContractId", contractId));
 
-            if (fyDataTable.Rows.Count > 0)
+            if (contractTable.Rows.Count > 0)
             {
-                DataRow row = fyDataTable.Rows[0];
+                DataRow row = contractTable.Rows[0];
                 dynaModel.MaterialCategoryName = row.GetString("material_category_name");
                 dynaModel.ContractQuota = row.GetString("Contract_Quota");
                 dynaModel.CheckDeliveryBy = row.GetString("CHECK_DELIVERY_BY");
@@ -57,7 +57,7 @@ namespace Eps.WebService.Dao.OraDao
             #endregion
 
             #region 合同物料明细
-            var fyDataTable1 = OraHelper.ExecuteDataTable(@"
+            var detailTable = OraHelper.ExecuteDataTable(@"
              select o1.material_code,o1.material_name,o1.MATERIAL_SPECIFICATION,o2.units_name as SUB_MATERIAL_UNITS_NAME,o1.SUB_MATERIAL_COUNT,o3.units_name as MATERIAL_UNITS_NAME,o1.CONTRACT_COUNT,
              o4.currency_name,o1.CONTRACT_PRICE,decode(Price_Category,0,'标准价格',1,'寄售价格',2,'委外价格') as Price_Category,o5.tax_show_value,o1.EXCHANGE_NOTAX_UNIT_PRICE,o1.EXCHANGE_TAX_UNIT_PRICE,
              o1.DELIVERY_DATE,o1.DELIVERY_ADDRESS_NAME,o1.Material_Desc
@@ -69,7 +69,7 @@ namespace Eps.WebService.Dao.OraDao
             where contract_id=:ContractId", OraHelper.EPSConnString,
                new OracleParameter(":ContractId", contractId));
 
-            var res = fyDataTable1.AsEnumerable()
+            var contractBidList = detailTable.AsEnumerable()
                         .Select(o1 => new
                         {
                             materialCode = o1.GetString("material_code"),
@@ -89,7 +89,7 @@ namespace Eps.WebService.Dao.OraDao
                             deliveryAddressName = o1.GetString("DELIVERY_ADDRESS_NAME"),
                             materialDesc = o1.GetString("Material_Desc")
                         });
-            dynaModel.ContractBidList = res;
+            dynaModel.ContractBidList = contractBidList;
             #endregion
             return dynaModel;
         }

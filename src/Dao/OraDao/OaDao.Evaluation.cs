@@ -55,14 +55,14 @@ namespace Eps.WebService.Dao.OraDao
                 evaluationAuditObj.MaterialCategoryName = dr.GetString("material_category_name");
                 oaUserName = dr.GetString("oa_user_name");
             }
-            var dt2 = OraHelper.ExecuteDataTable(
+            var supTable = OraHelper.ExecuteDataTable(
                 @"
            select o2.supplier_code,o2.supplier_name,o2.primary_contacter,o2.contacter_mobile from Buz_Evaluation_Object o1 
             left join base_supplier o2 on o1.supplier_id = o2.supplier_id
             where o1.evaluation_id=:EvaluationId  "
                 , OraHelper.EPSConnString, new OracleParameter(":EvaluationId", evaluationId));
 
-            var listobj = from o1 in dt2.AsEnumerable()
+            var evaluationSupList = from o1 in supTable.AsEnumerable()
                           select new
                           {
                               SupplierCode = o1.GetString("supplier_code"),
@@ -70,14 +70,14 @@ namespace Eps.WebService.Dao.OraDao
                               PrimaryContacter = o1.GetString("primary_contacter"),
                               ContacterMobile = o1.GetString("contacter_mobile")
                           };
-            evaluationAuditObj.EvaluationSupList = listobj;
-            var dt3 = OraHelper.ExecuteDataTable(
+            evaluationAuditObj.EvaluationSupList = evaluationSupList;
+            var expertTable = OraHelper.ExecuteDataTable(
                  @"
               select expert_name, expert_mobile, decode(EXPERT_ADD_TYPE,0,'手工添加',1,'选择添加',2,'随机抽取')as EXPERT_ADD_TYPE ,score_coefficient from Buz_Evaluation_Expert
              where evaluation_id=:EvaluationId"
                  , OraHelper.EPSConnString, new OracleParameter(":EvaluationId", evaluationId));
 
-            var listobj2 = from o1 in dt3.AsEnumerable()
+            var evaluationExpertList = from o1 in expertTable.AsEnumerable()
                            select new
                            {
                                ExpertName = o1.GetString("expert_name"),
@@ -85,7 +85,7 @@ namespace Eps.WebService.Dao.OraDao
                                ExpertAddType = o1.GetString("EXPERT_ADD_TYPE"),
                                ScoreCoefficient = o1.GetString("score_coefficient"),
                            };
-            evaluationAuditObj.EvaluationExpertList = listobj2;
+            evaluationAuditObj.EvaluationExpertList = evaluationExpertList;
 
             #endregion
 

@@ -19,7 +19,7 @@ namespace Eps.WebService.Dao.OraDao
         /// </summary>
         protected override dynamic GetEvaluationResultAuditObj(int evaluationId, ref string oaUserName)
         {
-            dynamic oa = new DynamicModel();
+            dynamic evaluationResultObj = new DynamicModel();
             var dt = OraHelper.ExecuteDataTable(@"
            select o2.oa_user_name,o3.employee_name as create_by,o1.adjust_name,o1.adjust_code,o1.EVALUATION_MONTH,o1.EVALUATION_END_MONTH,decode(o1.EVALUATION_TYPE,0,'打分式',1,'投票式')as EVALUATION_TYPE , 
             decode(o1.SCORE_SUM_TYPE,0,'加权平均',1,'去掉最高分最低分后加权平均')as SCORE_SUM_TYPE, decode(o1.IS_SOME_SCORE,0,'否',1,'是') as IsSomeScore,
@@ -43,27 +43,27 @@ namespace Eps.WebService.Dao.OraDao
             if (dt.Rows.Count > 0)
             {
                 var row = dt.Rows[0];
-                oa.CreateBy = row.GetString("create_by");
-                oa.AdjustName = row.GetString("adjust_name");
-                oa.AdjustCode = row.GetString("adjust_code");
-                oa.EvaluationType = row.GetString("EVALUATION_TYPE");
-                oa.ScoreSumType = row.GetString("SCORE_SUM_TYPE");
-                oa.IsSomeScore = row.GetString("IsSomeScore");
-                oa.IsExpertSign = row.GetString("IsExpertSign");
-                oa.AdjustDesc = row.GetString("ADJUST_DESC");
-                oa.OrganizationName = row.GetString("organization_name");
-                oa.MaterialCategoryName = row.GetString("material_category_name");
-                oa.EvaluationObjectCount = row.GetString("EvaluationObjectCount") + "项";
-                oa.EvaluationExpertCount = row.GetString("EvaluationExpertCount") + "人";
-                oa.EvaAgainScoreAdjust = row.GetString("EvaAgainScoreAdjust") + "次";
-                oa.RespondEndTime = row.GetString("RESPOND_END_TIME");
-                oa.EvaStartTime = row.GetString("EVA_START_TIME");
-                oa.EvaEndTime = row.GetString("EVA_END_TIME");
+                evaluationResultObj.CreateBy = row.GetString("create_by");
+                evaluationResultObj.AdjustName = row.GetString("adjust_name");
+                evaluationResultObj.AdjustCode = row.GetString("adjust_code");
+                evaluationResultObj.EvaluationType = row.GetString("EVALUATION_TYPE");
+                evaluationResultObj.ScoreSumType = row.GetString("SCORE_SUM_TYPE");
+                evaluationResultObj.IsSomeScore = row.GetString("IsSomeScore");
+                evaluationResultObj.IsExpertSign = row.GetString("IsExpertSign");
+                evaluationResultObj.AdjustDesc = row.GetString("ADJUST_DESC");
+                evaluationResultObj.OrganizationName = row.GetString("organization_name");
+                evaluationResultObj.MaterialCategoryName = row.GetString("material_category_name");
+                evaluationResultObj.EvaluationObjectCount = row.GetString("EvaluationObjectCount") + "项";
+                evaluationResultObj.EvaluationExpertCount = row.GetString("EvaluationExpertCount") + "人";
+                evaluationResultObj.EvaAgainScoreAdjust = row.GetString("EvaAgainScoreAdjust") + "次";
+                evaluationResultObj.RespondEndTime = row.GetString("RESPOND_END_TIME");
+                evaluationResultObj.EvaStartTime = row.GetString("EVA_START_TIME");
+                evaluationResultObj.EvaEndTime = row.GetString("EVA_END_TIME");
                 oaUserName = row.GetString("oa_user_name");
             }
 
 
-            var dt1= OraHelper.ExecuteDataTable(@"
+            var resultTable= OraHelper.ExecuteDataTable(@"
            select o2.supplier_name,o3.score,o5.rate_name,decode(o3.dispose_type,-1,'不处理',0,'供应商淘汰',1,'供应商冻结',2,'供应关系冻结',3,'供应关系关闭',4,'供应关系降级') as dispose_type,o3.FREEZE_END_DATE from Buz_Evaluation o1 
            left join Buz_Evaluation_Object o2 on o1.evaluation_id = o2.evaluation_id
            left join Buz_Eva_Object_Score o3 on o2.evaluation_object_id = o3.evaluation_object_id
@@ -72,7 +72,7 @@ namespace Eps.WebService.Dao.OraDao
            where o1.evaluation_id=:EvaluationId  and o5.eva_result_set_id = o4.eva_result_set_id "
                    , OraHelper.EPSConnString, new[] { new OracleParameter(":EvaluationId", evaluationId) });
 
-            var list = dt1.AsEnumerable().Select(o1 => new
+            var list = resultTable.AsEnumerable().Select(o1 => new
             {
 
                 SupplierName = o1.GetString("supplier_name"),
@@ -83,9 +83,9 @@ namespace Eps.WebService.Dao.OraDao
                 FreezeEndDate = o1.GetString("FREEZE_END_DATE")
             });
 
-            oa.EvaluationResultList = list;
+            evaluationResultObj.EvaluationResultList = list;
 
-            return oa;
+            return evaluationResultObj;
         }
         #endregion
 

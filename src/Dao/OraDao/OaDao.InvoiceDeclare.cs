@@ -46,7 +46,7 @@ namespace Eps.WebService.Dao.OraDao
                 returnObj.InvoiceDuration = dr.GetString("INVOICE_DURATION");
                 oaUserName= dr.GetString("oa_user_name");
             }
-            DataTable dataTable1 = OraHelper.ExecuteDataTable(@"
+            DataTable materialTable = OraHelper.ExecuteDataTable(@"
              select o1.material_code,o1.material_name,o1.material_units_name,o1.notax_unit_price,o1.tax_unit_price,o2.tax_show_value,o1.invoice_count,
              o1.final_notax_total_price,o1.invoice_remind_value,o1.deduction_amount,o1.discount_deduction_amount,o1.quality_deduction_amount,o1.other_deduction_amount,
              (o1.tax_total_price-o1.deduction_amount) as invoiceAmount,o1.final_tax_rate_price,o1.tax_total_price,o1.storage_order_code,o1.order_code
@@ -55,7 +55,7 @@ namespace Eps.WebService.Dao.OraDao
              where invoice_declare_id=:InvoiceDeclareId",
                 OraHelper.EPSConnString,
                 new OracleParameter(":InvoiceDeclareId", InvoicedeclareId));
-            returnObj.InvoiceDeclareMaterialList =dataTable1.AsEnumerable().Select(o1 =>new
+            returnObj.InvoiceDeclareMaterialList =materialTable.AsEnumerable().Select(o1 =>new
             {
                 MaterialCode= o1.GetString("material_code"),
                 MaterialName= o1.GetString("material_name"),
@@ -77,13 +77,13 @@ namespace Eps.WebService.Dao.OraDao
                 OrderCode= o1.GetString("order_code"),
             });
 
-            DataTable dataTable2 = OraHelper.ExecuteDataTable(@"
+            DataTable deductionTable = OraHelper.ExecuteDataTable(@"
             select o1.deduction_code,o1.unwritten_amount,o1.deduction_amount,o1.deduction_desc,
             decode(o1.DEDUCTION_TYPE ,0,'折扣扣款',1,'质量扣款',2,'其它扣款')as DEDUCTION_TYPE
             from Buz_Invoice_Deduction_Detail o1 where  INVOICE_ID=:InvoiceDeclareId ",
                 OraHelper.EPSConnString,
                 new OracleParameter(":InvoiceDeclareId", InvoicedeclareId));
-            returnObj.InvoiceDeductionDetailList = dataTable2.AsEnumerable().Select(o1 => new
+            returnObj.InvoiceDeductionDetailList = deductionTable.AsEnumerable().Select(o1 => new
             {
                 DeductionCode = o1.GetString("deduction_code"),
                 DeductionType = o1.GetString("DEDUCTION_TYPE"),
@@ -91,13 +91,13 @@ namespace Eps.WebService.Dao.OraDao
                 DeductionAmount = o1.GetString("deduction_amount"),
                 DeductionDesc = o1.GetString("deduction_desc"),
             });
-            DataTable dataTable3 = OraHelper.ExecuteDataTable(@"
+            DataTable invoiceDetailTable = OraHelper.ExecuteDataTable(@"
               select  o1.invoice_no,o1.invoice_money,o2.tax_show_value,o1.invoice_tax_amount,o1.invoice_total,o1.invoice_date,o1.invoice_memo from Buz_Invoice_Detail o1
               left join base_tax_rate o2 on o1.tax_rate= o2.tax_id
               where o1.invoice_declare_id=:InvoiceDeclareId ",
                  OraHelper.EPSConnString,
                  new OracleParameter(":InvoiceDeclareId", InvoicedeclareId));
-            returnObj.InvoiceDetailList = dataTable3.AsEnumerable().Select(o1 => new
+            returnObj.InvoiceDetailList = invoiceDetailTable.AsEnumerable().Select(o1 => new
             {
                 InvoiceNo = o1.GetString("invoice_no"),
                 InvoiceMoney = o1.GetString("invoice_money"),

@@ -77,7 +77,7 @@ namespace Eps.WebService.Dao.OraDao
                     ExchangeQuotePrice = o1.GetDouble("exchange_quote_price"),
                     ExchangePriceSum =o1.GetDouble("exchange_price_sum")
                 }).ToList();
-                var o = new {
+                var bidQuote = new {
                     material_code = x.GetString("material_code"),
                     material_name = x.GetString("material_name"),
                     MATERIAL_SPECIFICATION = x.GetString("MATERIAL_SPECIFICATION"),
@@ -118,7 +118,7 @@ namespace Eps.WebService.Dao.OraDao
                     ExchangeQuotePrice8 = items.Count > 7 ? items[7].ExchangeQuotePrice : 0,
                     ExchangePriceSum8 = items.Count > 7 ? items[7].ExchangePriceSum : 0
                 };
-                bidQuoteList.Add(o);
+                bidQuoteList.Add(bidQuote);
             });
 
 

@@ -111,7 +111,7 @@ adjust_cause
             onlineEvaluAdjustObj.EvaluationExpertList = evaExperts;
 
 
-            var dt1 = OraHelper.ExecuteDataTable($@" select    case when role_type=0 then '监督人员' when role_type=1 then '评委角色' when role_type=2 then '其他人员' when role_type=3 then '评标组长' end as role_type,
+            var dtEmployee = OraHelper.ExecuteDataTable($@" select    case when role_type=0 then '监督人员' when role_type=1 then '评委角色' when role_type=2 then '其他人员' when role_type=3 then '评标组长' end as role_type,
  employee_name,user_name,department_name,b.EXPERT_MAJOR,b.EXPERT_POST,employee_contact,
  case when EMPLOYEE_SOURCE=0 then '手工添加' when employee_source=1 then '选择添加' when employee_source=2 then '随机抽取' end as employee_source,
 case when a.AJUST_TYPE =0 then '未变更' when a.AJUST_TYPE=1 then '添加' when a.AJUST_TYPE=2 then '修改' when a.AJUST_TYPE=3 then '删除' end as AJUST_TYPE
@@ -120,7 +120,7 @@ case when a.AJUST_TYPE =0 then '未变更' when a.AJUST_TYPE=1 then '添加' whe
   where online_evaluation_adjust_id=:OnlineEvaAdjustId
   and employee_type=0 order by a.online_pro_adjustEmployee_id", OraHelper.EPSConnString, new OracleParameter(":OnlineEvaAdjustId", onlineEvaAdjustId));
 
-            var proEmployees = dt1.AsEnumerable().Select(o1 => new
+            var proEmployees = dtEmployee.AsEnumerable().Select(o1 => new
             {
                 RoleType = o1.GetString("role_type"),
                 EmployeeName = o1.GetString("employee_name"),

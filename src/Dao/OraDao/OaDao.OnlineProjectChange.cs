@@ -64,13 +64,13 @@ where online_project_change_id=:OnlineProjectChangeId", OraHelper.EPSConnString,
                     parameters.AddRange(supIdList.Select((id, i) => new OracleParameter(":SupId" + i, id.Trim())));
                     parameters.AddRange(empIdList.Select((id, i) => new OracleParameter(":EmpId" + i, id.Trim())));
 
-                    var sup = OraHelper.ExecuteDataTable($@"select a.supplier_code,a.supplier_name,d.employee_name,d.employee_mobile from base_supplier a 
+                    var supTable = OraHelper.ExecuteDataTable($@"select a.supplier_code,a.supplier_name,d.employee_name,d.employee_mobile from base_supplier a 
 left join base_r_business_role b on a.supplier_id = b.supplier_id
 left join base_r_user_business_role c on c.business_Role_id=b.business_role_id
 left join base_employee d on d.employee_id =c.user_id
 where a.supplier_id in({supParams}) and c.user_id in({empParams})", OraHelper.EPSConnString, parameters.ToArray());
 
-                    var query = from o1 in (sup.AsEnumerable())
+                    var query = from o1 in (supTable.AsEnumerable())
                                    select new { SupplierCode = o1.GetString( "supplier_code"), SupplierName = o1.GetString( "supplier_name"), EmployeeName = o1.GetString( "employee_name"), EmployeeMobile = o1.GetString( "employee_mobile") };
 
                     obj.AddSupList =  query; 

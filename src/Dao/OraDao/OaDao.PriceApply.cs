@@ -11,7 +11,7 @@ namespace Eps.WebService.Dao.OraDao
         protected override object GetPriceApplyAuditObj(int projectId,ref string oaUserName)
         {
             //获取基本信息
-            dynamic AdobjOut = new DynamicModel();
+            dynamic priceApplyObj = new DynamicModel();
             DataTable ProjectDt = OraHelper.ExecuteDataTable(@"
             select adjust_code,adjust_name,o2.employee_name as create_by,o3.organization_name,o1.create_date,o4.material_category_name,o5.supplier_name,
             decode(ADJUST_CUSTOM_TYPE,0,'采购结果',1,'市场询价')as adjust_custom_type,o6.currency_name,
@@ -28,18 +28,18 @@ namespace Eps.WebService.Dao.OraDao
             if (ProjectDt.Rows.Count > 0)
             {
                 var row = ProjectDt.Rows[0];
-                AdobjOut.AdjustCode = row.GetString("adjust_code");
-                AdobjOut.AdjustName = row.GetString("adjust_name");
-                AdobjOut.CreateBy = row.GetString("create_by");
-                AdobjOut.OrganizationName = row.GetString("organization_name");
-                AdobjOut.CreateDate = row.GetString("create_date");
-                AdobjOut.MaterialCategoryName = row.GetString("material_category_name");
-                AdobjOut.SupplierName = row.GetString("supplier_name");
-                AdobjOut.AdjustCustomType = row.GetString("adjust_custom_type");
-                AdobjOut.CurrencyName = row.GetString("currency_name");
-                AdobjOut.QuoteType = row.GetString("QUOTE_TYPE");
-                AdobjOut.QuoteIsTax = row.GetString("QUOTE_IS_TAX");
-                AdobjOut.AdjustDesc = row.GetString("ADJUST_DESC");
+                priceApplyObj.AdjustCode = row.GetString("adjust_code");
+                priceApplyObj.AdjustName = row.GetString("adjust_name");
+                priceApplyObj.CreateBy = row.GetString("create_by");
+                priceApplyObj.OrganizationName = row.GetString("organization_name");
+                priceApplyObj.CreateDate = row.GetString("create_date");
+                priceApplyObj.MaterialCategoryName = row.GetString("material_category_name");
+                priceApplyObj.SupplierName = row.GetString("supplier_name");
+                priceApplyObj.AdjustCustomType = row.GetString("adjust_custom_type");
+                priceApplyObj.CurrencyName = row.GetString("currency_name");
+                priceApplyObj.QuoteType = row.GetString("QUOTE_TYPE");
+                priceApplyObj.QuoteIsTax = row.GetString("QUOTE_IS_TAX");
+                priceApplyObj.AdjustDesc = row.GetString("ADJUST_DESC");
                 oaUserName = row.GetString("oa_user_name");
             }
             DataTable ProjectBidDt = OraHelper.ExecuteDataTable(@" 
@@ -73,8 +73,8 @@ namespace Eps.WebService.Dao.OraDao
                        TaxShowValue = o1.GetString("tax_show_value")
                    }
                );
-            AdobjOut.ProjectBidList = ProjectBidDataList;
-            return AdobjOut;
+            priceApplyObj.ProjectBidList = ProjectBidDataList;
+            return priceApplyObj;
         }
     }
 }

@@ -23,25 +23,25 @@ namespace Eps.WebService.Dao.OraDao
                 +"left join base_employee c on c.employee_id=a.create_by\r\n"
                 +"left join buz_order d on d.order_id=a.order_id\r\n"
                 +"where order_change_id=:OrderChangeId";
-            dynamic o = new DynamicModel();
+            dynamic orderChangeObj = new DynamicModel();
             DataTable dtMain = OraHelper.ExecuteDataTable(sql, OraHelper.EPSConnString, new OracleParameter(":OrderChangeId", orderChangeId));
             if (dtMain.Rows.Count > 0)
             {
                 DataRow dr = dtMain.Rows[0];
-                o.OrderChangeNo = dr.GetString("order_change_no");
-                o.CreateDate = dr.GetDateTime("create_date");
-                o.EmployeeName = dr.GetString("employee_name");
-                o.ContacterPhone = dr.GetString("contacter_phone");
-                o.OrderCode = dr.GetString("order_code");
-                o.OldPaymentProvisionId = dr.GetString("old_payment_provision_id");
-                o.PaymentProvisionId = dr.GetString("payment_provision_id");
-                o.OldDeliveryRule = dr.GetString("old_delivery_rule");
-                o.DeliveryRule = dr.GetString("delivery_rule");
-                o.OldDeliveryPlace = dr.GetString("old_delivery_place");
-                o.DeliveryPlace = dr.GetString("delivery_place");
-                o.OldOrderClauseDesc = dr.GetString("old_order_clause_desc");
-                o.OrderClauseDesc = dr.GetString("order_clause_desc");
-                o.ChangeMemo = dr.GetString("change_memo");
+                orderChangeObj.OrderChangeNo = dr.GetString("order_change_no");
+                orderChangeObj.CreateDate = dr.GetDateTime("create_date");
+                orderChangeObj.EmployeeName = dr.GetString("employee_name");
+                orderChangeObj.ContacterPhone = dr.GetString("contacter_phone");
+                orderChangeObj.OrderCode = dr.GetString("order_code");
+                orderChangeObj.OldPaymentProvisionId = dr.GetString("old_payment_provision_id");
+                orderChangeObj.PaymentProvisionId = dr.GetString("payment_provision_id");
+                orderChangeObj.OldDeliveryRule = dr.GetString("old_delivery_rule");
+                orderChangeObj.DeliveryRule = dr.GetString("delivery_rule");
+                orderChangeObj.OldDeliveryPlace = dr.GetString("old_delivery_place");
+                orderChangeObj.DeliveryPlace = dr.GetString("delivery_place");
+                orderChangeObj.OldOrderClauseDesc = dr.GetString("old_order_clause_desc");
+                orderChangeObj.OrderClauseDesc = dr.GetString("order_clause_desc");
+                orderChangeObj.ChangeMemo = dr.GetString("change_memo");
                 oaUserName = dr.GetString("oa_user_name");
             }
             #endregion
@@ -83,9 +83,9 @@ namespace Eps.WebService.Dao.OraDao
                 DeliveryAddressName = o1.GetString("delivery_address_name"),
                 DataSource = o1.GetString("data_source"),
             });
-            o.OrderChangeDetailList = orderChangeDetailList;
+            orderChangeObj.OrderChangeDetailList = orderChangeDetailList;
             #endregion
-            return o;
+            return orderChangeObj;
         }
     }
 }

@@ -58,7 +58,7 @@ left join base_organization e on a.need_organization_id=e.organization_id
 left join base_material_category f on f.material_category_id=a.material_category_id
 where a.purchase_request_adjust_id=:PurchaseRequestAdjustId order by line_number",
        OraHelper.EPSConnString, new OracleParameter(":PurchaseRequestAdjustId", purchaseRequestAdjustId));
-            var vdta = dtDet.AsEnumerable().Select(o1 => new
+            var detailList = dtDet.AsEnumerable().Select(o1 => new
             {
                 LineNumber = o1.GetInt32("line_number"),
                 MaterialCode = o1.GetString("material_code"),
@@ -78,7 +78,7 @@ where a.purchase_request_adjust_id=:PurchaseRequestAdjustId order by line_number
                 NeedOrganizationName = o1.GetString("need_organization_name"),
                 MaterialCategoryName = o1.GetString("material_category_name")
             });
-            retModel.PurchaseReqAdjustDetList = vdta;
+            retModel.PurchaseReqAdjustDetList = detailList;
             return retModel;
         }
     }

@@ -14,7 +14,7 @@ namespace Eps.WebService.Dao.OraDao
         protected override object GetSupSupRelaApplyDealAuditObj(int supSupRelaApplyDealId, ref string oaUserName)
         {
             dynamic obj = new DynamicModel();
-            var t1 = OraHelper.ExecuteDataTable(@"select c.oa_user_name,d.employee_name,f.organization_name,d.employee_mobile,a.deal_code,a.deal_name,a.dispose_date,a.dispose_desc,
+            var dealTable = OraHelper.ExecuteDataTable(@"select c.oa_user_name,d.employee_name,f.organization_name,d.employee_mobile,a.deal_code,a.deal_name,a.dispose_date,a.dispose_desc,
 b.supplier_code,b.supplier_name,
 case when b.Domestic=0 then '企业' when b.Domestic=1 then '个人' when b.Domestic=2 then '其他组织或国外企业' end domestic,
 g.area_name||h.area_name||i.area_name||j.area_name||b.incorporation_place reg_address,b.office_address,b.supplier_ename,b.supplier_sname,
@@ -49,9 +49,9 @@ left join base_user q on q.user_id=o.user_id
 where a.sup_sup_rela_apply_deal_id=:SupSupRelaApplyDealId",
                OraHelper.EPSConnString,
                new OracleParameter(":SupSupRelaApplyDealId", supSupRelaApplyDealId));
-            if (t1.Rows.Count > 0)
+            if (dealTable.Rows.Count > 0)
             {
-                var row = t1.Rows[0];
+                var row = dealTable.Rows[0];
                 obj.EmployeeName = row.GetString("employee_name");
                 obj.OrganizationName = row.GetString("organization_name");
                 obj.EmployeeMobile = row.GetString("employee_mobile");
@@ -101,7 +101,7 @@ where a.sup_sup_rela_apply_deal_id=:SupSupRelaApplyDealId",
                 obj.SupplierEmployeeFax = row.GetString("supplier_employee_fax");
                 oaUserName = row.GetString("oa_user_name");
             }
-            var t2 = OraHelper.ExecuteDataTable(@"select b.organization_name||'('||c.material_category_name||')' supply_relation_name,supply_material,
+            var detailList = OraHelper.ExecuteDataTable(@"select b.organization_name||'('||c.material_category_name||')' supply_relation_name,supply_material,
 case when a.dispose_result=0 then '拒绝' when a.dispose_result=1 then '通过' end dispose_result,
 case when a.Supply_Relation_Rate=0 then '不合格' when a.supply_relation_rate=1 then '潜在' when a.supply_relation_rate=2 then '预备' when a.supply_relation_rate=3 then '合格' end supply_relation_rate,
 a.dispose_desc,a.create_date
@@ -121,7 +121,7 @@ order by sup_sup_rela_apply_deal_id",
                   DisposeDesc = o1.GetString("dispose_desc"),
                   CreateDate = o1.GetDateTime("create_date")
               });
-            obj.SupSupRelaApplyDealDetailList = t2;
+            obj.SupSupRelaApplyDealDetailList = detailList;
             return obj;
         }
     }

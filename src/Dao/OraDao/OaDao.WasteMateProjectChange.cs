@@ -93,7 +93,7 @@ namespace Eps.WebService.Dao.OraDao
                         idParameters.Add(new OracleParameter(name, id.Trim()));
                     }
 
-                    var dt1 = OraHelper.ExecuteDataTable($@"
+                    var supTable = OraHelper.ExecuteDataTable($@"
                         SELECT so.supplier_id,so.supplier_code, so.supplier_name,eo.employee_id, eo.employee_name, eo.employee_mobile
                         FROM base_supplier so
                         LEFT JOIN base_r_business_role rbro
@@ -106,7 +106,7 @@ namespace Eps.WebService.Dao.OraDao
                         OraHelper.EPSConnString,
                         idParameters.ToArray());
 
-                    var supInfoList = dt1.AsEnumerable().Select(o1 => new
+                    var supInfoList = supTable.AsEnumerable().Select(o1 => new
                     {
                         Code = o1.GetString("supplier_code"),
                         Name = o1.GetString("supplier_name"),

@@ -101,7 +101,7 @@ namespace Eps.WebService.Dao.OraDao
                 dynamicObj.DelayBidRule = dr.GetString("delay_bid_rule");
                 oaUserName = dr.GetString("oa_user_name");
             }
-            DataTable dataTable2 = OraHelper.ExecuteDataTable(
+            DataTable bidTable = OraHelper.ExecuteDataTable(
                 @"
                 SELECT wmpbo.material_code,
                        wmpbo.material_name,
@@ -121,7 +121,7 @@ namespace Eps.WebService.Dao.OraDao
                 ON tro.tax_id = wmpbo.tax_rate
                 WHERE waste_mate_project_id = :ProjectId ORDER BY wmpbo.display_order", OraHelper.EPSConnString,
                 new OracleParameter(":ProjectId", projectId));
-            var projectBidList = dataTable2.AsEnumerable().Select(o1 => new
+            var projectBidList = bidTable.AsEnumerable().Select(o1 => new
             {
                 MaterialCode = o1.GetString("material_code"),
                 MaterialName = o1.GetString("material_name"),
@@ -136,7 +136,7 @@ namespace Eps.WebService.Dao.OraDao
                 MaterialDesc = o1.GetString("material_desc")
             });
             dynamicObj.ProjectBidList = projectBidList;
-            DataTable dataTable3 = OraHelper.ExecuteDataTable(
+            DataTable supTable = OraHelper.ExecuteDataTable(
                 @"
                 SELECT wmpso.supplier_code,
                        wmpso.supplier_name,
@@ -148,7 +148,7 @@ namespace Eps.WebService.Dao.OraDao
                 WHERE waste_mate_project_id = :ProjectId
                 ORDER BY waste_mate_pro_sup_id", OraHelper.EPSConnString,
                 new OracleParameter(":ProjectId", projectId));
-            var projectSupList = dataTable3.AsEnumerable().Select(o1 => new
+            var projectSupList = supTable.AsEnumerable().Select(o1 => new
             {
                 SupplierCode = o1.GetString("supplier_code"),
                 SupplierName = o1.GetString("supplier_name"),
