@@ -11,7 +11,7 @@ namespace Eps.WebService.Dao.OraDao
 {
     public partial class OaDao : IOaDao
     {
-        protected override dynamic GetContractAdjustAuditObj(int contractadjustId, ref string oaUserName)
+        protected override dynamic GetContractAdjustAuditObj(int contractAdjustId, ref string oaUserName)
         {
             //详情
             dynamic JsonData = new DynamicModel();
@@ -22,7 +22,7 @@ namespace Eps.WebService.Dao.OraDao
              left join base_organization o3 on o2.CONTRACTING_PARTY = o3.organization_id
              left join base_user o4 on o1.create_by = o4.user_id
              where o1.contract_adjust_id=:ContractAdjustId ";
-            DataTable dt = OraHelper.ExecuteDataTable(sql, OraHelper.EPSConnString, new OracleParameter(":ContractAdjustId", contractadjustId));
+            DataTable dt = OraHelper.ExecuteDataTable(sql, OraHelper.EPSConnString, new OracleParameter(":ContractAdjustId", contractAdjustId));
             if (dt.Rows.Count > 0)
             {
                 var row = dt.Rows[0];
@@ -36,11 +36,11 @@ namespace Eps.WebService.Dao.OraDao
                 JsonData.AdjustDesc = row.GetString("ADJUST_DESC");
                 oaUserName = row.GetString("oa_user_name");
             }
-            JsonData.ContractAdjustDetailAdd = GetContractAdjustDetailList(contractadjustId, (int)BizCommon.ContractAdjustDetailType.Add);
-            JsonData.ContractAdjustDetailDel = GetContractAdjustDetailList(contractadjustId, (int)BizCommon.ContractAdjustDetailType.Del);
+            JsonData.ContractAdjustDetailAdd = GetContractAdjustDetailList(contractAdjustId, (int)BizCommon.ContractAdjustDetailType.Add);
+            JsonData.ContractAdjustDetailDel = GetContractAdjustDetailList(contractAdjustId, (int)BizCommon.ContractAdjustDetailType.Del);
             return JsonData;
         }
-        protected dynamic GetContractAdjustDetailList(int contractadjustId, int adjusttype)
+        protected dynamic GetContractAdjustDetailList(int contractAdjustId, int adjustType)
         {
             //详情
             var sql = $@"
@@ -53,8 +53,8 @@ namespace Eps.WebService.Dao.OraDao
             left join base_currency o4 on o1.CURRENCY_ID = o4.currency_id
             left join base_tax_rate o5 on o1.tax_rate = o5.tax_id
             where o1.contract_adjust_id=:ContractAdjustId  and o1.adjust_type=:AdjustType";
-            DataTable dt = OraHelper.ExecuteDataTable(sql, OraHelper.EPSConnString, new OracleParameter(":ContractAdjustId", contractadjustId),
-                new OracleParameter(":AdjustType", adjusttype));
+            DataTable dt = OraHelper.ExecuteDataTable(sql, OraHelper.EPSConnString, new OracleParameter(":ContractAdjustId", contractAdjustId),
+                new OracleParameter(":AdjustType", adjustType));
 
             return dt.AsEnumerable().Select(o1 => new
             {

@@ -9,7 +9,7 @@ namespace Eps.WebService.Dao.OraDao
 {
     public partial class OaDao:IOaDao
     {
-        protected override dynamic GetEvaluationPlanAuditObj(int evaluationplanId,ref string oaUserName)
+        protected override dynamic GetEvaluationPlanAuditObj(int evaluationPlanId,ref string oaUserName)
         {
             dynamic oaObject = new DynamicModel();
             DataTable oaTable = OraHelper.ExecuteDataTable(@"
@@ -26,7 +26,7 @@ namespace Eps.WebService.Dao.OraDao
             left join base_employee o8 on o1.evaluation_by = o8.employee_id 
             where o1.evaluation_plan_id=:EvaluationPlanId group by o2.oa_user_name,o3.employee_name,o1.adjust_name,o1.adjust_code,o1.EVALUATION_TYPE,o1.SCORE_SUM_TYPE,o1.IS_SOME_SCORE,o7.set_name,o8.employee_name,
             o1.EVALUATION_CYCLE,o1.CYCLE_BEGIN_MONTH,o1.IS_EXPERT_SIGN,o1.ADJUST_DESC ", OraHelper.EPSConnString,
-               new OracleParameter(":EvaluationPlanId", evaluationplanId));
+               new OracleParameter(":EvaluationPlanId", evaluationPlanId));
 
             if (oaTable.Rows.Count > 0)
             {
@@ -51,7 +51,7 @@ namespace Eps.WebService.Dao.OraDao
             select o2.supplier_code,o2.supplier_name,o2.primary_contacter,o2.contacter_mobile from buz_evaluation_plan_object o1 
             left join base_supplier o2 on o1.supplier_id = o2.supplier_id
             where o1.evaluation_plan_id=:EvaluationPlanId  ", OraHelper.EPSConnString,
-               new OracleParameter(":EvaluationPlanId", evaluationplanId));
+               new OracleParameter(":EvaluationPlanId", evaluationPlanId));
             var dataSup = from o1 in supplierTable.AsEnumerable()
                           select new
                   {
@@ -65,7 +65,7 @@ namespace Eps.WebService.Dao.OraDao
             DataTable expertTable = OraHelper.ExecuteDataTable(@"
              select expert_name, expert_mobile, decode(EXPERT_ADD_TYPE,0,'手工添加',1,'选择添加',2,'随机抽取')as EXPERT_ADD_TYPE ,score_coefficient from Buz_Evaluation_Plan_Expert
              where evaluation_plan_id=:EvaluationPlanId ", OraHelper.EPSConnString,
-               new OracleParameter(":EvaluationPlanId", evaluationplanId));
+               new OracleParameter(":EvaluationPlanId", evaluationPlanId));
             var dataExpert = from o1 in expertTable.AsEnumerable()
                              select new
                           {

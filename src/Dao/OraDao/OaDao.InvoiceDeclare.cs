@@ -8,7 +8,7 @@ namespace Eps.WebService.Dao.OraDao
 {
     public partial class OaDao : IOaDao
     {
-        protected override object GetInvoiceDeclareAuditObj(int InvoicedeclareId, ref string oaUserName)
+        protected override object GetInvoiceDeclareAuditObj(int invoiceDeclareId, ref string oaUserName)
         {
             dynamic returnObj = new DynamicModel();
             DataTable dataTable = OraHelper.ExecuteDataTable(@"
@@ -25,7 +25,7 @@ namespace Eps.WebService.Dao.OraDao
              left join base_currency o6 on o1.currency_id = o6.currency_id
              where o1.invoice_declare_id = :InvoiceDeclareId ",
                 OraHelper.EPSConnString,
-                new OracleParameter(":InvoiceDeclareId", InvoicedeclareId));
+                new OracleParameter(":InvoiceDeclareId", invoiceDeclareId));
             if (dataTable.Rows.Count>0)
             {
                 DataRow dr = dataTable.Rows[0];
@@ -54,7 +54,7 @@ namespace Eps.WebService.Dao.OraDao
              left join base_tax_rate o2 on o1.tax_rate = o2.tax_id
              where invoice_declare_id=:InvoiceDeclareId",
                 OraHelper.EPSConnString,
-                new OracleParameter(":InvoiceDeclareId", InvoicedeclareId));
+                new OracleParameter(":InvoiceDeclareId", invoiceDeclareId));
             returnObj.InvoiceDeclareMaterialList =materialTable.AsEnumerable().Select(o1 =>new
             {
                 MaterialCode= o1.GetString("material_code"),
@@ -82,7 +82,7 @@ namespace Eps.WebService.Dao.OraDao
             decode(o1.DEDUCTION_TYPE ,0,'折扣扣款',1,'质量扣款',2,'其它扣款')as DEDUCTION_TYPE
             from Buz_Invoice_Deduction_Detail o1 where  INVOICE_ID=:InvoiceDeclareId ",
                 OraHelper.EPSConnString,
-                new OracleParameter(":InvoiceDeclareId", InvoicedeclareId));
+                new OracleParameter(":InvoiceDeclareId", invoiceDeclareId));
             returnObj.InvoiceDeductionDetailList = deductionTable.AsEnumerable().Select(o1 => new
             {
                 DeductionCode = o1.GetString("deduction_code"),
@@ -96,7 +96,7 @@ namespace Eps.WebService.Dao.OraDao
               left join base_tax_rate o2 on o1.tax_rate= o2.tax_id
               where o1.invoice_declare_id=:InvoiceDeclareId ",
                  OraHelper.EPSConnString,
-                 new OracleParameter(":InvoiceDeclareId", InvoicedeclareId));
+                 new OracleParameter(":InvoiceDeclareId", invoiceDeclareId));
             returnObj.InvoiceDetailList = invoiceDetailTable.AsEnumerable().Select(o1 => new
             {
                 InvoiceNo = o1.GetString("invoice_no"),

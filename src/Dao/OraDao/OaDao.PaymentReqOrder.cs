@@ -10,7 +10,7 @@ namespace Eps.WebService.Dao.OraDao
 {
     public partial class OaDao : IOaDao
     {
-        protected override dynamic GetPaymentReqOrderAuditObj(int paymentreqorderId,ref string oaUserName)
+        protected override dynamic GetPaymentReqOrderAuditObj(int paymentReqOrderId,ref string oaUserName)
         {
             dynamic result = new DynamicModel();
             DataTable ResOrderAudit = OraHelper.ExecuteDataTable(@"
@@ -26,7 +26,7 @@ namespace Eps.WebService.Dao.OraDao
             left join base_organization o5 on o1.organization_id = o5.organization_id
             left join base_currency o6 on o1.currency_id = o6.currency_id
             where payment_req_order_id=:PaymentReqOrderId", OraHelper.EPSConnString,
-            new OracleParameter { ParameterName = ":PaymentReqOrderId", Value = paymentreqorderId });
+            new OracleParameter { ParameterName = ":PaymentReqOrderId", Value = paymentReqOrderId });
             if (ResOrderAudit.Rows.Count > 0)
             {
                 DataRow data = ResOrderAudit.Rows[0];
@@ -52,19 +52,19 @@ namespace Eps.WebService.Dao.OraDao
              decode(o1.INVOICE_PAY_RULE ,0,'签收月末后30天',1,'80天货到付款',2,'款到发货',3,'预付30%余款款到发货')as INVOICE_PAY_RULE,
              o1.invoice_pay_date,o1.invoice_total,o1.payed_total,o1.PAY_TOTAL_INVOICE,o1.adjust_desc from Buz_Payment_Invoice o1
              where payment_req_order_id=:PaymentReqOrderId", OraHelper.EPSConnString,
-            new OracleParameter { ParameterName = ":PaymentReqOrderId", Value = paymentreqorderId });
+            new OracleParameter { ParameterName = ":PaymentReqOrderId", Value = paymentReqOrderId });
             result.PaymentInvoiceList = ResInvoiceAudit.AsEnumerable().Select(o1 => new { invoice_code = o1.GetString("invoice_code"), invoice_type = o1.GetString("invoice_type"), invoice_no = o1.GetString("invoice_no"), invoice_date = o1.GetString("invoice_date"), invoice_pay_rule = o1.GetString("invoice_pay_rule"), invoice_pay_date = o1.GetString("invoice_pay_date"), invoice_total = o1.GetString("invoice_total"), payed_total = o1.GetString("payed_total"), pay_total_invoice = o1.GetString("PAY_TOTAL_INVOICE"), adjust_desc = o1.GetString("adjust_desc") });
             DataTable ResAdvanceAudit = OraHelper.ExecuteDataTable(@"
              select  decode(o1.ADVANCES_TYPE,2,'预付付款申请') as ADVANCES_TYPE,o1.advances_req_code,o1.pay_amount,o1.cancellarion_amount,o1.adjust_desc from Buz_Payment_Advance o1
              where payment_req_order_id=:PaymentReqOrderId", OraHelper.EPSConnString,
-            new OracleParameter { ParameterName = ":PaymentReqOrderId", Value = paymentreqorderId });
+            new OracleParameter { ParameterName = ":PaymentReqOrderId", Value = paymentReqOrderId });
             result.PaymentAdvanceList = ResAdvanceAudit.AsEnumerable().Select(o1 =>new { advances_type = o1.GetString("ADVANCES_TYPE"), advances_req_code = o1.GetString("advances_req_code"), pay_amount = o1.GetString("pay_amount"), cancellarion_amount = o1.GetString("cancellarion_amount"), adjust_desc = o1.GetString("adjust_desc") });
             DataTable ResContractAudit = OraHelper.ExecuteDataTable(@"
              select o1.contract_code,o1.contract_name,decode(o1.CONTRACT_TYPE,1,'框架合同',2,'批次合同')as CONTRACT_TYPE,
              o2.material_category_name,o1.contract_creater_name,o1.contract_date,o1.CONTRACT_ATTACHMENT from Buz_Payment_Contract o1
              left join base_material_category o2 on o1.material_category_id = o2.material_category_id
              where payment_req_order_id=:PaymentReqOrderId ", OraHelper.EPSConnString,
-            new OracleParameter { ParameterName = ":PaymentReqOrderId", Value = paymentreqorderId });
+            new OracleParameter { ParameterName = ":PaymentReqOrderId", Value = paymentReqOrderId });
             result.PaymentContractList = ResContractAudit.AsEnumerable().Select(o1 => new { contract_code = o1.GetString("contract_code"), contract_name = o1.GetString("contract_name"), contract_type = o1.GetString("CONTRACT_TYPE"), material_category_name = o1.GetString("material_category_name"), contract_creater_name = o1.GetString("contract_creater_name"), contract_date = o1.GetString("contract_date"), contract_attachment = o1.GetString("CONTRACT_ATTACHMENT") });
             return result;
         }
