@@ -22,18 +22,18 @@ namespace Eps.WebService.OaService
         [WebMethod]
         public string HelloWorld(int workflowId)
         {
-            string baseCode = "";
-            string epsCode = "";
-            string operaType = "";
+            string auditCode = "";
+            string oaUserName = "";
+            string auditTitle = "";
 
             //获取工作流信息
-            Object orderObj = oaDao.GetOaWorkflowBusinessObj(workflowId, ref baseCode, ref epsCode, ref operaType);
-            if (orderObj == null)
+            Object auditObj = oaDao.GetOaWorkflowBusinessObj(workflowId, ref auditCode, ref oaUserName, ref auditTitle);
+            if (auditObj == null)
             {
                 return string.Format("审核流ID【{0}】在EPS库里找不到匹配的审核流！", workflowId);
             }
 
-            WonderFramework.Domain.DTO.WebServiceResult<int> result = oaService.SendWorkflowToOaAudit(baseCode, orderObj, epsCode, operaType);
+            WonderFramework.Domain.DTO.WebServiceResult<int> result = oaService.SendWorkflowToOaAudit(auditCode, auditObj, oaUserName, auditTitle);
             return result.message;
         }
 
