@@ -14,7 +14,7 @@ namespace Eps.WebService.CydedorService
         WebServiceResult<string> SubmitOrder(string json);
         WebServiceResult<string> OrderGoodsReceive(string json);
         WebServiceResult<string> CancelOrder(string json);
-        resultResult AgreeCancelOrder(string json);
+        resultResult AgreeCancelOrder(string orderDetailId);
         WebServiceResult<string> EarlyStopInquiry(string json);
     }
 }

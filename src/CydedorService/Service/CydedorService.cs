@@ -160,13 +160,13 @@ namespace Eps.WebService.CydedorService.Service
         public WebServiceResult<ReMsg> CreateInquiry(string json)
         {
             WebServiceResult<ReMsg> result = new WebServiceResult<ReMsg>();
-            var heder = new Eps.WebService.CydedorSouring.MySoapHeader();
+            var header = new Eps.WebService.CydedorSouring.MySoapHeader();
             CydedorProjectDTO pDto = Formatter.JsonToObject<CydedorProjectDTO>(json);
             //获取询价项目信息
             string datajson = Formatter.ObjectToJson(pDto.projectinfo);
             OpenService(0);
             string reJson;
-            try { reJson = cydedorService.CreateInquiry(heder, datajson); }
+            try { reJson = cydedorService.CreateInquiry(header, datajson); }
             finally { CloseService(0); }
             List<string> sqllist = new List<string>();
             if (reJson != "" && reJson.Contains("code"))
@@ -554,10 +554,10 @@ namespace Eps.WebService.CydedorService.Service
                 }
                 catch (Exception ee)
                 {
-                    foreach (var itemjj in item.inquiryGoods ?? new List<BidInquiryGoods>())
+                    foreach (var goods in item.inquiryGoods ?? new List<BidInquiryGoods>())
                     {
                         ResultBidMsg msgdata = new ResultBidMsg();
-                        msgdata.quotationGoodsId = itemjj.quotationGoodsId;
+                        msgdata.quotationGoodsId = goods.quotationGoodsId;
                         msgdata.success = false;
                         msgdata.resultMessage = ee.Message.Length > 50 ? ee.Message.Substring(0, 50) : ee.Message;
 
@@ -577,7 +577,7 @@ namespace Eps.WebService.CydedorService.Service
         {
             WebServiceResult<string> result = new WebServiceResult<string>();
             PricingCalibration pcdata = Formatter.JsonToObject<PricingCalibration>(json);
-            var heder = new Eps.WebService.CydedorSouring.MySoapHeader();
+            var header = new Eps.WebService.CydedorSouring.MySoapHeader();
             if (string.IsNullOrEmpty(pcdata.quotationGoodsId))
             {
                 result.code = "500";
@@ -587,7 +587,7 @@ namespace Eps.WebService.CydedorService.Service
             {
                 OpenService(0);
                 string pcret;
-                try { pcret = cydedorService.PricingCalibration(heder, json); }
+                try { pcret = cydedorService.PricingCalibration(header, json); }
                 finally { CloseService(0); }
                 if (!string.IsNullOrEmpty(pcret) && pcret.Contains("code"))
                 {
@@ -626,7 +626,6 @@ namespace Eps.WebService.CydedorService.Service
         {
             WebServiceResult<string> result = new WebServiceResult<string>();
             Eps.Interface.Domain.Cydedor.CydedorOrder orderdata = Formatter.JsonToObject<Eps.Interface.Domain.Cydedor.CydedorOrder>(json);
-            var heder = new Eps.WebService.CydedorSouring.MySoapHeader();
             string datajson = Formatter.ObjectToJson(orderdata.CydedorOrderInfo);
             OpenService(1);
             string pcret;
@@ -667,7 +666,6 @@ namespace Eps.WebService.CydedorService.Service
         {
             WebServiceResult<string> result = new WebServiceResult<string>();
             OrderGoodsReceive orderdata = Formatter.JsonToObject<OrderGoodsReceive>(json);
-            var heder = new Eps.WebService.CydedorSouring.MySoapHeader();
             if (string.IsNullOrEmpty(orderdata.OrderDetailId))
             {
                 result.code = "500";
@@ -714,7 +712,7 @@ namespace Eps.WebService.CydedorService.Service
         {
             WebServiceResult<string> result = new WebServiceResult<string>();
             EarlyStopInquiry pcdata = Formatter.JsonToObject<EarlyStopInquiry>(json);
-            var heder = new Eps.WebService.CydedorSouring.MySoapHeader();
+            var header = new Eps.WebService.CydedorSouring.MySoapHeader();
             if (string.IsNullOrEmpty(pcdata.ids))
             {
                 result.code = "500";
@@ -724,7 +722,7 @@ namespace Eps.WebService.CydedorService.Service
             {
                 OpenService(0);
                 string pcret;
-                try { pcret = cydedorService.EarlyStopInquiry(heder, json); }
+                try { pcret = cydedorService.EarlyStopInquiry(header, json); }
                 finally { CloseService(0); }
                 if (!string.IsNullOrEmpty(pcret) && pcret.Contains("code"))
                 {
@@ -758,21 +756,21 @@ namespace Eps.WebService.CydedorService.Service
         /// <param name="biglist">报价json</param>
         public List<BidInquiryGoods> GetInquiryGoodsList(List<BidInquiryGoods> biglist)
         {
-            IEnumerable<BidInquiryGoods> d1 = biglist.GroupBy(c => new { c.vendorId, c.vendorName, c.contacts, c.vendorMobile, c.vendorEmail })
-                                                     .Select(g => new BidInquiryGoods() { vendorId = g.Key.vendorId, vendorName = g.Key.vendorName, contacts = g.Key.contacts, vendorMobile = g.Key.vendorMobile, vendorEmail = g.Key.vendorEmail });
-            return  d1.ToList();
+            return biglist.GroupBy(c => new { c.vendorId, c.vendorName, c.contacts, c.vendorMobile, c.vendorEmail })
+                          .Select(g => new BidInquiryGoods() { vendorId = g.Key.vendorId, vendorName = g.Key.vendorName, contacts = g.Key.contacts, vendorMobile = g.Key.vendorMobile, vendorEmail = g.Key.vendorEmail })
+                          .ToList();
         }
 
         /// <summary>
         /// 加密报价
         /// </summary>
         /// <param name="encryQuotePrice">报价</param>
-        /// <param name="Preix">bidID/固定不变</param>
+        /// <param name="prefix">bidID/固定不变</param>
         /// <param name="addArgs">供应商id/固定不变</param>
         /// <returns></returns>
-        public string EncryptQuotePrice(double encryQuotePrice, int Preix, int addArgs)
+        public string EncryptQuotePrice(double encryQuotePrice, int prefix, int addArgs)
         {
-            return Preix.ToString() + (encryQuotePrice + addArgs).ToString();
+            return prefix.ToString() + (encryQuotePrice + addArgs).ToString();
         }
         /// <summary>
         /// 取消订单
@@ -783,7 +781,6 @@ namespace Eps.WebService.CydedorService.Service
         {
             WebServiceResult<string> result = new WebServiceResult<string>();
             CancelOrder orderdata = Formatter.JsonToObject<CancelOrder>(json);
-            var heder = new Eps.WebService.CydedorSouring.MySoapHeader();
             if (orderdata == null)
             {
                 result.code = "500";
