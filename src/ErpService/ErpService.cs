@@ -20,10 +20,9 @@ namespace Eps.WebService.ErpService
 
         private void OpenService()
         {
-            string url = ERPWebServiceUrl;
-            erpService = new TIPTOPServiceGateWaySoapClient(new System.ServiceModel.BasicHttpBinding(), new EndpointAddress(url));
+            erpService = new TIPTOPServiceGateWaySoapClient(new System.ServiceModel.BasicHttpBinding(), new EndpointAddress(ERPWebServiceUrl));
             ((System.ServiceModel.BasicHttpBinding)this.erpService.Endpoint.Binding).MaxReceivedMessageSize = int.MaxValue;
-            ((System.ServiceModel.BasicHttpBinding)this.erpService.Endpoint.Binding).MaxBufferPoolSize = (long)int.MaxValue;
+            ((System.ServiceModel.BasicHttpBinding)this.erpService.Endpoint.Binding).MaxBufferPoolSize = int.MaxValue;
             ((System.ServiceModel.BasicHttpBinding)this.erpService.Endpoint.Binding).MaxBufferSize = int.MaxValue;
             ((System.ServiceModel.BasicHttpBinding)this.erpService.Endpoint.Binding).CloseTimeout = TimeSpan.Parse("00:10:00");
             ((System.ServiceModel.BasicHttpBinding)this.erpService.Endpoint.Binding).SendTimeout = TimeSpan.Parse("00:50:00");
@@ -50,7 +49,6 @@ namespace Eps.WebService.ErpService
         /// <returns></returns>
         public string SyncAwardPriceForERP(ErpAwardPriceDTO awardPriceDTO,out string fCode)
         {
-            DateTime startTime = DateTime.Now;
             string retVal = "";
             fCode = "";
             StringBuilder soapEnvelopeXml = new StringBuilder();
@@ -118,8 +116,7 @@ namespace Eps.WebService.ErpService
             {
                 //记录请求参数
                 TxtHelper.WriteTxt("定价结果写ERP", "参数=" + Regex.Replace(reqxml, "password=\"[^\"]*\"", "password=\"***\""));
-                string outXml = "";
-                outXml = erpService.CreateApmi255(reqxml);
+                string outXml = erpService.CreateApmi255(reqxml);
 
                 //记录返回参数
                 TxtHelper.WriteTxt("定价结果写ERP", "返回值=" + outXml);
