@@ -42,9 +42,9 @@ namespace Eps.WebService.CydedorService.Service
                 var myBinding = new BasicHttpBinding();
                 var myEndpoint = new EndpointAddress(shopInterfaceurl);
                 cydedorService = new Eps.WebService.CydedorSouring.ZENDENIXSouringSoapClient(myBinding, myEndpoint);
-                (cydedorService.Endpoint.Binding as BasicHttpBinding).MaxReceivedMessageSize = 2147483647;
-                (cydedorService.Endpoint.Binding as BasicHttpBinding).MaxBufferPoolSize = 2147483647;
-                (cydedorService.Endpoint.Binding as BasicHttpBinding).MaxBufferSize = 2147483647;
+                (cydedorService.Endpoint.Binding as BasicHttpBinding).MaxReceivedMessageSize = int.MaxValue;
+                (cydedorService.Endpoint.Binding as BasicHttpBinding).MaxBufferPoolSize = int.MaxValue;
+                (cydedorService.Endpoint.Binding as BasicHttpBinding).MaxBufferSize = int.MaxValue;
                 (cydedorService.Endpoint.Binding as BasicHttpBinding).CloseTimeout = TimeSpan.Parse("00:10:00");
                 (cydedorService.Endpoint.Binding as BasicHttpBinding).SendTimeout = TimeSpan.Parse("00:50:00");
                 (cydedorService.Endpoint.Binding as BasicHttpBinding).OpenTimeout = TimeSpan.Parse("00:10:00");
@@ -55,9 +55,9 @@ namespace Eps.WebService.CydedorService.Service
                 var myBinding = new BasicHttpBinding();
                 var myEndpoint = new EndpointAddress(shopInterfaceurl);
                 cydedorOrderService = new Eps.WebService.CydedorOrder.ZENDENIXOrderSoapClient(myBinding, myEndpoint);
-                (cydedorOrderService.Endpoint.Binding as BasicHttpBinding).MaxReceivedMessageSize = 2147483647;
-                (cydedorOrderService.Endpoint.Binding as BasicHttpBinding).MaxBufferPoolSize = 2147483647;
-                (cydedorOrderService.Endpoint.Binding as BasicHttpBinding).MaxBufferSize = 2147483647;
+                (cydedorOrderService.Endpoint.Binding as BasicHttpBinding).MaxReceivedMessageSize = int.MaxValue;
+                (cydedorOrderService.Endpoint.Binding as BasicHttpBinding).MaxBufferPoolSize = int.MaxValue;
+                (cydedorOrderService.Endpoint.Binding as BasicHttpBinding).MaxBufferSize = int.MaxValue;
                 (cydedorOrderService.Endpoint.Binding as BasicHttpBinding).CloseTimeout = TimeSpan.Parse("00:10:00");
                 (cydedorOrderService.Endpoint.Binding as BasicHttpBinding).SendTimeout = TimeSpan.Parse("00:50:00");
                 (cydedorOrderService.Endpoint.Binding as BasicHttpBinding).OpenTimeout = TimeSpan.Parse("00:10:00");
