@@ -215,8 +215,6 @@ namespace Eps.WebService.SapService.Service
                 item_o = item_o
             };
 
-            bool isEPS2SAP = true;
-
             string requestModel = Eps.WebService.Helper.UtilityHelper.XmlSerializer<Eps.WebService.SAPService_OrderInput.dt_eldafen_mm029_req>(request);
 
             //中文不乱码
@@ -303,8 +301,6 @@ namespace Eps.WebService.SapService.Service
             request.miro = new Eps.WebService.SAPService_Invoice.dt_eldafen_mm062_reqMiro_header[] { header };
             request.flag = "";
 
-            bool isEPS2SAP = true;
-
             string requestModel = Eps.WebService.Helper.UtilityHelper.XmlSerializer(request);
             TxtHelper.WriteTxt("EPS2SAP_INVOICE", requestModel);
             var response = client.si_eldafen_mm062_eps_ob(request);
@@ -349,36 +345,35 @@ namespace Eps.WebService.SapService.Service
             var request = new Eps.WebService.SAPService_AcceptPR.dt_eldafen_mm023_reqData[lstAcceptPR.Count];
             for (var loop = 0; loop < lstAcceptPR.Count; loop++)
             {
-                var statu = "";
+                var status = "";
 
                 if (lstAcceptPR[loop].PRLineStatus == "0")
                 {
-                    statu = "A";
+                    status = "A";
                 }
                 else if (lstAcceptPR[loop].PRLineStatus == "1")
                 {
-                    statu = "B";
+                    status = "B";
                 }
                 else if (lstAcceptPR[loop].PRLineStatus == "2")
                 {
-                    statu = "C";
+                    status = "C";
                 }
                 else if (lstAcceptPR[loop].PRLineStatus == "3")
                 {
-                    statu = "D";
+                    status = "D";
                 }
 
                 var requestItem = new Eps.WebService.SAPService_AcceptPR.dt_eldafen_mm023_reqData()
                 {
                     BANFN = lstAcceptPR[loop].PRNo,
                     BNFPO = lstAcceptPR[loop].PRLineNo,
-                    Status = statu
+                    Status = status
                 };
 
                 request[loop] = requestItem;
             }
 
-            bool isEPS2SAP = true;
             string requestModel = Eps.WebService.Helper.UtilityHelper.XmlSerializer<Eps.WebService.SAPService_AcceptPR.dt_eldafen_mm023_reqData[]>(request);
             TxtHelper.WriteTxt("EPS2SAP_AcceptPR", requestModel);
             var response = client.si_eldafen_mm023_eps_ob(request);
@@ -424,7 +419,6 @@ namespace Eps.WebService.SapService.Service
                 request[loop] = requestItem;
             }
 
-            bool isEPS2SAP = true;
             string requestModel = Eps.WebService.Helper.UtilityHelper.XmlSerializer<Eps.WebService.SAPService_DeliverNotice.dt_eldafen_mm034_reqData[]>(request);
             TxtHelper.WriteTxt("EPS2SAP_DeliveryNotice", requestModel);
 
@@ -461,15 +455,15 @@ namespace Eps.WebService.SapService.Service
         {
             var lstResult = new List<InStorage>();
             // 交货单行信息
-            var re = new Eps.WebService.SAPService_InStorage.dt_eldafen_mm038_reqData();
-            re.CPUDT = beginDate.Year >= 2018 ? beginDate.ToString(STR_DATE_FORMAT) :  DateTime.Now.AddMonths(-3).ToString(STR_DATE_FORMAT);
-            re.CPUDT1 = endDate.ToString(STR_DATE_FORMAT);
+            var request = new Eps.WebService.SAPService_InStorage.dt_eldafen_mm038_reqData();
+            request.CPUDT = beginDate.Year >= 2018 ? beginDate.ToString(STR_DATE_FORMAT) :  DateTime.Now.AddMonths(-3).ToString(STR_DATE_FORMAT);
+            request.CPUDT1 = endDate.ToString(STR_DATE_FORMAT);
 
             var client = new Eps.WebService.SAPService_InStorage.si_eldafen_mm038_eps_obClient();
             client.ClientCredentials.UserName.UserName = sapUserName;
             client.ClientCredentials.UserName.Password = sapPassword;
 
-            var result = client.si_eldafen_mm038_eps_ob(new List<Eps.WebService.SAPService_InStorage.dt_eldafen_mm038_reqData> { re }.ToArray());
+            var result = client.si_eldafen_mm038_eps_ob(new List<Eps.WebService.SAPService_InStorage.dt_eldafen_mm038_reqData> { request }.ToArray());
             client.Close();
 
             if (result != null && result.Length > 0 && !string.IsNullOrEmpty(result[0].EBELP))
@@ -554,7 +548,6 @@ namespace Eps.WebService.SapService.Service
             client.ClientCredentials.UserName.UserName = sapUserName;
             client.ClientCredentials.UserName.Password = sapPassword;
 
-            bool isEPS2SAP = true;
             string requestModel = Eps.WebService.Helper.UtilityHelper.XmlSerializer<Eps.WebService.SAPService_Stock.dt_eldafen_mm040_reqData[]>(request);
             TxtHelper.WriteTxt("SAP2EPS_ReadInventoryNumber", requestModel);
 
@@ -602,7 +595,6 @@ namespace Eps.WebService.SapService.Service
             var result = serviceClient.SOS_BaseInfo_Query(request);
             serviceClient.Close();
             var lstResult = new List<SapDictionary>();
-            int recordCount = 0;
             foreach (var oneRecord in result.IT_INFO)
             {
                 var newRecord = new SapDictionary();
@@ -613,7 +605,6 @@ namespace Eps.WebService.SapService.Service
                 newRecord.DictValue = oneRecord.VALUE ?? "";
 
                 lstResult.Add(newRecord);
-                recordCount += 1;
             }
             return lstResult;
         }
