@@ -63,7 +63,7 @@ namespace Eps.WebService.SapService
         /// <param name="supplierStatusDTO"></param>
         /// <returns></returns>
         [OperationContract]
-        string SyncSupplierStautsForSap(SapSupplierStatusDTO supplierStatusDTO);
+        string SyncSupplierStatusForSap(SapSupplierStatusDTO supplierStatusDTO);
 
         #endregion
 

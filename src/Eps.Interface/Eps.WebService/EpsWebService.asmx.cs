@@ -331,7 +331,7 @@ namespace Eps.WebService
                     IList<SapSupplierStatusDTO> entityList = WonderFramework.Common.Utility.Formatter.JsonToObject<IList<SapSupplierStatusDTO>>(json);
                     foreach (SapSupplierStatusDTO entity in entityList)
                     {
-                        string result1 = sapService.SyncSupplierStautsForSap(entity);
+                        string result1 = sapService.SyncSupplierStatusForSap(entity);
                         if (result1 == "S")
                         {
                             result.Add(entity.DetailId);

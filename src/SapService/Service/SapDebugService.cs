@@ -147,7 +147,7 @@ namespace Eps.WebService.SapService.Service
             return new WebServiceResult<string>() { code = "200", message = "调用成功", result = supplierDTO.SupplierCode };
         }
 
-        public string SyncSupplierStautsForSap(SapSupplierStatusDTO supplierStatusDTO)
+        public string SyncSupplierStatusForSap(SapSupplierStatusDTO supplierStatusDTO)
         {
             return "S";
         }

@@ -51,7 +51,7 @@ namespace Eps.WebService.SapService.Service
         }
 
 
-        public string SyncSupplierStautsForSap(SapSupplierStatusDTO sapInfoObj)
+        public string SyncSupplierStatusForSap(SapSupplierStatusDTO sapInfoObj)
         {
             return "";
         }
