@@ -10,7 +10,7 @@ namespace Eps.WebService.Dao.SqlDao
     {
         protected override object GetContractAuditObj(int contractId, ref string oaUserName)
         {
-            dynamic dynamobj = new DynamicModel();
+            dynamic auditObj = new DynamicModel();
 
             DataTable dt = SQLServerHelper.ExecuteDataTable(@"
              select o2.material_category_name,case  when CONTRACT_QUOTA=0 then '不定额合同' when CONTRACT_QUOTA=1 then '定额合同' end  Contract_Quota,
@@ -42,24 +42,24 @@ namespace Eps.WebService.Dao.SqlDao
             if (dt.Rows.Count > 0)
             {
                 DataRow row = dt.Rows[0];
-                dynamobj.MaterialCategoryName = row.GetString("material_category_name");
-                dynamobj.ContractQuota = row.GetString("Contract_Quota");
-                dynamobj.CheckDeliveryBy = row.GetString("CHECK_DELIVERY_BY");
-                dynamobj.OrganizationScope = row.GetString("ORGANIZATION_SCOPE");
-                dynamobj.QuoteType = row.GetString("QUOTE_TYPE");
-                dynamobj.QuoteIsTax = row.GetString("QUOTE_IS_TAX");
-                dynamobj.ContractName = row.GetString("contract_name");
-                dynamobj.ContractCode = row.GetString("contract_code");
-                dynamobj.OrganizationName = row.GetString("organization_name");
-                dynamobj.EffectiveDate = row.GetString("EFFECTIVE_DATE");
-                dynamobj.ContractDate = row.GetString("CONTRACT_DATE");
-                dynamobj.SupplierName = row.GetString("supplier_name");
-                dynamobj.InvalidDate = row.GetString("INVALID_DATE");
-                dynamobj.CurrencyName = row.GetString("currency_name");
-                dynamobj.CreateBy = row.GetString("create_by");
-                dynamobj.ContractAmount = row.GetString("CONTRACT_AMOUNT");
-                dynamobj.DeliveryPosition = row.GetString("DELIVERY_POSITION");
-                dynamobj.DeliveryPlace = row.GetString("DELIVERY_PLACE");
+                auditObj.MaterialCategoryName = row.GetString("material_category_name");
+                auditObj.ContractQuota = row.GetString("Contract_Quota");
+                auditObj.CheckDeliveryBy = row.GetString("CHECK_DELIVERY_BY");
+                auditObj.OrganizationScope = row.GetString("ORGANIZATION_SCOPE");
+                auditObj.QuoteType = row.GetString("QUOTE_TYPE");
+                auditObj.QuoteIsTax = row.GetString("QUOTE_IS_TAX");
+                auditObj.ContractName = row.GetString("contract_name");
+                auditObj.ContractCode = row.GetString("contract_code");
+                auditObj.OrganizationName = row.GetString("organization_name");
+                auditObj.EffectiveDate = row.GetString("EFFECTIVE_DATE");
+                auditObj.ContractDate = row.GetString("CONTRACT_DATE");
+                auditObj.SupplierName = row.GetString("supplier_name");
+                auditObj.InvalidDate = row.GetString("INVALID_DATE");
+                auditObj.CurrencyName = row.GetString("currency_name");
+                auditObj.CreateBy = row.GetString("create_by");
+                auditObj.ContractAmount = row.GetString("CONTRACT_AMOUNT");
+                auditObj.DeliveryPosition = row.GetString("DELIVERY_POSITION");
+                auditObj.DeliveryPlace = row.GetString("DELIVERY_PLACE");
                 oaUserName = row.GetString("oa_user_name");
             }
 
@@ -79,7 +79,7 @@ namespace Eps.WebService.Dao.SqlDao
                     , new SqlParameter("@ContractId", contractId));
 
 
-            var result = from o1 in detaildt.AsEnumerable()
+            var contractBidList = from o1 in detaildt.AsEnumerable()
                          select new
                          {
                              MaterialCode = o1.GetString("material_code"),
@@ -100,8 +100,8 @@ namespace Eps.WebService.Dao.SqlDao
                              MaterialDesc = o1.GetString("Material_Desc")
                          };
 
-            dynamobj.ContractBidList = result;
-            return dynamobj;
+            auditObj.ContractBidList = contractBidList;
+            return auditObj;
         }
     }
 }

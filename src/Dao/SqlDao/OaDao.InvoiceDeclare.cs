@@ -10,9 +10,9 @@ namespace Eps.WebService.Dao.SqlDao
     {
         protected override object GetInvoiceDeclareAuditObj(int InvoicedeclareId, ref string oaUserName)
         {
-            dynamic designHistoryObj = new DynamicModel();
+            dynamic auditObj = new DynamicModel();
 
-            var resultQuery = SQLServerHelper.ExecuteDataTable(
+            var declareTable = SQLServerHelper.ExecuteDataTable(
             @"
              select o2.oa_user_name,o3.employee_name as create_by,o1.DECLARE_NO,
 			 case when o1.ADJUST_STATUS=0 then '草稿'
@@ -40,29 +40,29 @@ namespace Eps.WebService.Dao.SqlDao
              where o1.invoice_declare_id = @InvoiceDeclareId ",
                 SQLServerHelper.EPSConnString, new SqlParameter("@InvoiceDeclareId", InvoicedeclareId));
 
-            if (resultQuery.Rows.Count > 0)
+            if (declareTable.Rows.Count > 0)
             {
-                DataRow dataRow = resultQuery.Rows[0];
-                designHistoryObj.CreateBy = dataRow.GetString("create_by");
-                designHistoryObj.DeclareNo = dataRow.GetString("DECLARE_NO");
-                designHistoryObj.AdjustStatus = dataRow.GetString("ADJUST_STATUS");
-                designHistoryObj.InvoiceType = dataRow.GetString("INVOICE_TYPE");
-                designHistoryObj.SupplierName = dataRow.GetString("supplier_name");
-                designHistoryObj.OrganizationName = dataRow.GetString("organization_name");
-                designHistoryObj.InvoiceDate = dataRow.GetString("INVOICE_DATE");
-                designHistoryObj.CurrencyName = dataRow.GetString("currency_name");
-                designHistoryObj.ExchangeRate = dataRow.GetString("EXCHANGE_RATE");
-                designHistoryObj.InvoiceAmount = dataRow.GetString("INVOICE_AMOUNT");
-                designHistoryObj.InvoiceTaxAmount = dataRow.GetString("INVOICE_TAX_AMOUNT");
-                designHistoryObj.InvoiceTotalAmount = dataRow.GetString("INVOICE_TOTAL_AMOUNT");
-                designHistoryObj.PaymentProvisionId = dataRow.GetString("PAYMENT_PROVISION_ID");
-                designHistoryObj.InvoiceAccountDate = dataRow.GetString("INVOICE_ACCOUNT_DATE");
-                designHistoryObj.InvoiceDuration = dataRow.GetString("INVOICE_DURATION");
+                DataRow dataRow = declareTable.Rows[0];
+                auditObj.CreateBy = dataRow.GetString("create_by");
+                auditObj.DeclareNo = dataRow.GetString("DECLARE_NO");
+                auditObj.AdjustStatus = dataRow.GetString("ADJUST_STATUS");
+                auditObj.InvoiceType = dataRow.GetString("INVOICE_TYPE");
+                auditObj.SupplierName = dataRow.GetString("supplier_name");
+                auditObj.OrganizationName = dataRow.GetString("organization_name");
+                auditObj.InvoiceDate = dataRow.GetString("INVOICE_DATE");
+                auditObj.CurrencyName = dataRow.GetString("currency_name");
+                auditObj.ExchangeRate = dataRow.GetString("EXCHANGE_RATE");
+                auditObj.InvoiceAmount = dataRow.GetString("INVOICE_AMOUNT");
+                auditObj.InvoiceTaxAmount = dataRow.GetString("INVOICE_TAX_AMOUNT");
+                auditObj.InvoiceTotalAmount = dataRow.GetString("INVOICE_TOTAL_AMOUNT");
+                auditObj.PaymentProvisionId = dataRow.GetString("PAYMENT_PROVISION_ID");
+                auditObj.InvoiceAccountDate = dataRow.GetString("INVOICE_ACCOUNT_DATE");
+                auditObj.InvoiceDuration = dataRow.GetString("INVOICE_DURATION");
                 oaUserName = dataRow.GetString("oa_user_name");
 
             }
             //处理发票物料详情
-            var resultQuery2 = SQLServerHelper.ExecuteDataTable(
+            var materialTable = SQLServerHelper.ExecuteDataTable(
                 @"
              select o1.material_code,o1.material_name,o1.material_units_name,o1.notax_unit_price,o1.tax_unit_price,o2.tax_show_value,o1.invoice_count,
              o1.final_notax_total_price,o1.invoice_remind_value,o1.deduction_amount,o1.discount_deduction_amount,o1.quality_deduction_amount,o1.other_deduction_amount,
@@ -72,7 +72,7 @@ namespace Eps.WebService.Dao.SqlDao
              where invoice_declare_id=@InvoiceDeclareId",
                 SQLServerHelper.EPSConnString, new SqlParameter("@InvoiceDeclareId", InvoicedeclareId));
 
-            var dtPo2 = resultQuery2.AsEnumerable().Select(o1 => new
+            var materialList = materialTable.AsEnumerable().Select(o1 => new
             {
                 materialCode = o1.GetString("material_code"),
                 materialName = o1.GetString("material_name"),
@@ -94,10 +94,10 @@ namespace Eps.WebService.Dao.SqlDao
                 orderCode = o1.GetString("order_code"),
             });
 
-            designHistoryObj.InvoiceDeclareMaterialList = dtPo2;
+            auditObj.InvoiceDeclareMaterialList = materialList;
 
             //处理发票扣款详情
-            var resultQuery3 = SQLServerHelper.ExecuteDataTable(
+            var deductionTable = SQLServerHelper.ExecuteDataTable(
             @"
             select o1.deduction_code,o1.unwritten_amount,o1.deduction_amount,o1.deduction_desc,
 	        case when o1.DEDUCTION_TYPE=0 then '折扣扣款'
@@ -107,7 +107,7 @@ namespace Eps.WebService.Dao.SqlDao
            , SQLServerHelper.EPSConnString, new SqlParameter("@InvoiceDeclareId", InvoicedeclareId));
 
 
-            var dtPo3 = resultQuery3.AsEnumerable().Select(o1 => new
+            var deductionList = deductionTable.AsEnumerable().Select(o1 => new
             {
                 DeductionCode = o1.GetString("deduction_code"),
                 DeductionType = o1.GetString("DEDUCTION_TYPE"),
@@ -116,17 +116,17 @@ namespace Eps.WebService.Dao.SqlDao
                 DeductionDesc = o1.GetString("deduction_desc"),
             });
 
-            designHistoryObj.InvoiceDeductionDetailList = dtPo3;
+            auditObj.InvoiceDeductionDetailList = deductionList;
 
             //处理发票发票详情
-            var resultQuery4 = SQLServerHelper.ExecuteDataTable(
+            var invoiceDetailTable = SQLServerHelper.ExecuteDataTable(
                 @"
               select  o1.invoice_no,o1.invoice_money,o2.tax_show_value,o1.invoice_tax_amount,o1.invoice_total,o1.invoice_date,o1.invoice_memo from Buz_Invoice_Detail o1
               left join base_tax_rate o2 on o1.tax_rate= o2.tax_id
               where o1.invoice_declare_id=@InvoiceDeclareId ",
                 SQLServerHelper.EPSConnString, new SqlParameter("@InvoiceDeclareId", InvoicedeclareId));
 
-            var dtPo4 = resultQuery4.AsEnumerable().Select(o1 => new
+            var invoiceDetailList = invoiceDetailTable.AsEnumerable().Select(o1 => new
             {
                 InvoiceNo = o1.GetString("invoice_no"),
                 InvoiceMoney = o1.GetString("invoice_money"),
@@ -137,8 +137,8 @@ namespace Eps.WebService.Dao.SqlDao
                 InvoiceMemo = o1.GetString("invoice_memo"),
             });
 
-            designHistoryObj.InvoiceDetailList = dtPo4;
-            return designHistoryObj;
+            auditObj.InvoiceDetailList = invoiceDetailList;
+            return auditObj;
         }
     }
 }
