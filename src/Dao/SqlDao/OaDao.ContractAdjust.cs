@@ -14,16 +14,16 @@ namespace Eps.WebService.Dao.SqlDao
         {
 
             dynamic model = new DynamicModel();
-            var dt1 = SQLServerHelper.ExecuteDataTable(@"
+            var adjustTable = SQLServerHelper.ExecuteDataTable(@"
              select o4.oa_user_name, o1.adjust_name,o2.contract_code,o2.contract_name, case when o2.contract_type=1 then '框架合同' when o2.contract_type=2 then '批次合同' end contract_type ,o3.organization_name,o2.SUPPLIER_NAME,
              case when o1.IS_ADJUST_BID=0 then '文本变更' when o1.IS_ADJUST_BID=1 then '标的变更' end  IS_ADJUST_BID ,o1.ADJUST_DESC  from buz_contract_adjust o1 
              left join buz_contract o2 on o1.contract_id = o2.contract_id
              left join base_organization o3 on o2.CONTRACTING_PARTY = o3.organization_id
              left join base_user o4 on o1.create_by = o4.user_id
              where o1.contract_adjust_id=@ContractAdjustId ", SQLServerHelper.EPSConnString, new SqlParameter("@ContractAdjustId", contractadjustId));
-            if (dt1.Rows.Count > 0)
+            if (adjustTable.Rows.Count > 0)
             {
-                var row = dt1.Rows[0];
+                var row = adjustTable.Rows[0];
                 model.AdjustName = row.GetString("adjust_name");
                 model.ContractCode = row.GetString("contract_code");
                 model.ContractName = row.GetString("contract_name");
@@ -41,11 +41,10 @@ namespace Eps.WebService.Dao.SqlDao
           
             return model;
         }
-        protected dynamic GetContractAdjustDetailList(int contractadjustId, int adjusttype)
+        protected dynamic GetContractAdjustDetailList(int contractadjustId, int adjustType)
         {
 
-            dynamic model = new DynamicModel();
-            var dt1 = SQLServerHelper.ExecuteDataTable(@"
+            var detailTable = SQLServerHelper.ExecuteDataTable(@"
              select o1.material_code,o1.material_name,o1.MATERIAL_SPECIFICATION,o2.units_name as SUB_MATERIAL_UNITS_NAME,o1.SUB_MATERIAL_COUNT,o3.units_name as MATERIAL_UNITS_NAME,o1.CONTRACT_COUNT,
              o4.currency_name,o1.CONTRACT_PRICE,case when Price_Category=0 then '标准价格' when Price_Category=1 then '寄售价格' when Price_Category=2 then '委外价格' end Price_Category,o5.tax_show_value,o1.EXCHANGE_NOTAX_UNIT_PRICE,o1.EXCHANGE_TAX_UNIT_PRICE,
              o1.DELIVERY_DATE,o1.DELIVERY_ADDRESS_NAME,o1.Material_Desc
@@ -54,8 +53,8 @@ namespace Eps.WebService.Dao.SqlDao
             left join base_units o3 on o1.material_units_id = o3.units_id
             left join base_currency o4 on o1.CURRENCY_ID = o4.currency_id
             left join base_tax_rate o5 on o1.tax_rate = o5.tax_id
-            where o1.contract_adjust_id=@ContractAdjustId  and o1.adjust_type=@AdjustType", SQLServerHelper.EPSConnString, new SqlParameter("@ContractAdjustId", contractadjustId), new SqlParameter("@AdjustType", adjusttype));
-            model = dt1.AsEnumerable().Select(o1 =>
+            where o1.contract_adjust_id=@ContractAdjustId  and o1.adjust_type=@AdjustType", SQLServerHelper.EPSConnString, new SqlParameter("@ContractAdjustId", contractadjustId), new SqlParameter("@AdjustType", adjustType));
+            var detailList = detailTable.AsEnumerable().Select(o1 =>
             new
             {
                 material_code = o1.GetString("material_code"),
@@ -75,7 +74,7 @@ namespace Eps.WebService.Dao.SqlDao
                 DELIVERY_ADDRESS_NAME = o1.GetString("DELIVERY_ADDRESS_NAME"),
                 Material_Desc = o1.GetString("Material_Desc")
             });
-            return model;
+            return detailList;
         }
     }
 }

@@ -14,11 +14,11 @@ namespace Eps.WebService.Dao.SqlDao
 
         protected override object GetOnlineSupInvalidAuditObj(int supInvalidAdjustId,ref string oaUserName)
         {
-            dynamic o = new DynamicModel();
+            dynamic auditObj = new DynamicModel();
 
             #region 废标校正单信息
 
-            var table = SQLServerHelper.ExecuteDataTable(
+            var invalidTable = SQLServerHelper.ExecuteDataTable(
                 @"select adjust_name,b.project_code,b.project_name,c.oa_user_name,d.employee_name,a.create_date,
 case when adjust_type=0 then '供应商取消废标' when adjust_type=1 then '供应商废标' end as adjust_type
 from buz_online_sup_invalid  a
@@ -28,15 +28,15 @@ left join base_employee d on d.employee_id=a.create_by
 where online_sup_invalid_id=@OnlineSupInvalidId",
                 SQLServerHelper.EPSConnString, new SqlParameter("@OnlineSupInvalidId", supInvalidAdjustId));
 
-            if (table.Rows.Count > 0)
+            if (invalidTable.Rows.Count > 0)
             {
-                var row = table.Rows[0];
-                o.ProjectCode = row.GetString("project_code");
-                o.ProjectName = row.GetString("project_name");
-                o.CreateDate = row.GetDateTime("create_date");
-                o.CreateBy = row.GetString("employee_name");
-                o.AdjustName = row.GetString("adjust_name");
-                o.AdjustType = row.GetString("adjust_type");
+                var row = invalidTable.Rows[0];
+                auditObj.ProjectCode = row.GetString("project_code");
+                auditObj.ProjectName = row.GetString("project_name");
+                auditObj.CreateDate = row.GetDateTime("create_date");
+                auditObj.CreateBy = row.GetString("employee_name");
+                auditObj.AdjustName = row.GetString("adjust_name");
+                auditObj.AdjustType = row.GetString("adjust_type");
                 oaUserName = row.GetString("oa_user_name");
             }
 
@@ -59,10 +59,10 @@ where online_sup_invalid_id=@OnlineSupInvalidId",
                 DetailDesc = o1.GetString("detail_desc")
             });
 
-            o.SupDetailList = supInfos;
+            auditObj.SupDetailList = supInfos;
             #endregion
 
-            return o;
+            return auditObj;
         }
     }
 }

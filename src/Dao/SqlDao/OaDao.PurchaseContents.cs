@@ -18,7 +18,7 @@ namespace Eps.WebService.Dao.SqlDao
         {
             dynamic dyObj = new DynamicModel();
 
-            var dt = SQLServerHelper.ExecuteDataTable(@"select b.oa_user_name,purchasecontents_adjust_code,purchasecontents_adjust_name,c.employee_name,e.organization_name,a.create_date,a.comments
+            var adjustTable = SQLServerHelper.ExecuteDataTable(@"select b.oa_user_name,purchasecontents_adjust_code,purchasecontents_adjust_name,c.employee_name,e.organization_name,a.create_date,a.comments
 from Buz_Purchasecontents_Adjust a
 left join base_user b on a.create_by=b.user_id
 left join base_employee c on c.employee_id=a.create_by
@@ -27,9 +27,9 @@ left join base_organization e on e.organization_id=d.organization_id
 where a.purchasecontents_adjust_id=@PurchasecontentsAdjustId", SQLServerHelper.EPSConnString,
                 new SqlParameter("@PurchasecontentsAdjustId", purchasecontentsAdjustId));
 
-            if (dt.Rows.Count > 0)
+            if (adjustTable.Rows.Count > 0)
             {
-                var row = dt.Rows[0];
+                var row = adjustTable.Rows[0];
                 //主表
                 dyObj.EmployeeName = row.GetString("employee_name");
                 dyObj.OrganizationName = row.GetString("organization_name");
@@ -40,14 +40,14 @@ where a.purchasecontents_adjust_id=@PurchasecontentsAdjustId", SQLServerHelper.E
                 oaUserName = row.GetString("oa_user_name");
             }
 
-            var dt2 = SQLServerHelper.ExecuteDataTable(@"select material_code,material_name,material_specification,material_units_name,supplier_name,current_price,adjust_price,invalid_date,b.tax_show_value tax_rate,c.currency_name
+            var detailTable = SQLServerHelper.ExecuteDataTable(@"select material_code,material_name,material_specification,material_units_name,supplier_name,current_price,adjust_price,invalid_date,b.tax_show_value tax_rate,c.currency_name
 from buz_purchasecontents_addetail a
 left join base_tax_rate b on a.tax_rate=b.tax_id
 left join base_currency c on c.currency_id=a.currency_id
 where purchasecontents_adjust_id=@PurchasecontentsAdjustId order by PURCHASECONTENTS_ADDETAIL_ID", SQLServerHelper.EPSConnString,
                new SqlParameter("@PurchasecontentsAdjustId", purchasecontentsAdjustId));
 
-            var dt2List = from o1 in dt2.AsEnumerable()
+            var detailList = from o1 in detailTable.AsEnumerable()
                           select new
                           {
                               material_code = o1.GetString("material_code"),
@@ -61,7 +61,7 @@ where purchasecontents_adjust_id=@PurchasecontentsAdjustId order by PURCHASECONT
                               tax_rate = o1.GetString("tax_rate"),
                               currency_name = o1.GetString("currency_name")
                           };
-            dyObj.DetailList = dt2List;
+            dyObj.DetailList = detailList;
 
             return dyObj;
         }

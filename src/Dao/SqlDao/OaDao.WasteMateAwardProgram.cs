@@ -18,7 +18,7 @@ namespace Eps.WebService.Dao.SqlDao
         {
             dynamic theDoc = new DynamicModel();
 
-            DataTable dt = SQLServerHelper.ExecuteDataTable(@"select d.oa_user_name,e.employee_name,a.program_name,b.project_code,b.project_name,a.create_date,
+            DataTable programTable = SQLServerHelper.ExecuteDataTable(@"select d.oa_user_name,e.employee_name,a.program_name,b.project_code,b.project_name,a.create_date,
 ( STUFF(( SELECT    ',' + organization_name
                           FROM       base_organization o where (','+b.organization_id+',') like ('%,'+cast(o.organization_id as nvarchar)+',%')
                          
@@ -42,9 +42,9 @@ where a.waste_mate_award_program_id=@WasteMateAwardProgramId",
 SQLServerHelper.EPSConnString,
 new SqlParameter("@WasteMateAwardProgramId", wasteMateAwardProgramId)
 );
-            if (dt.Rows.Count > 0)
+            if (programTable.Rows.Count > 0)
             {
-                var dr = dt.Rows[0];
+                var dr = programTable.Rows[0];
                 theDoc.ProjectCode = dr.GetString("project_code");
                 theDoc.ProjectName = dr.GetString("project_name");
                 theDoc.CreateBy = dr.GetString("employee_name");
@@ -64,7 +64,7 @@ new SqlParameter("@WasteMateAwardProgramId", wasteMateAwardProgramId)
                 theDoc.AwardMemo = dr.GetString("award_memo");
                 oaUserName = dr.GetString("oa_user_name");
             }
-            DataTable dt2 = SQLServerHelper.ExecuteDataTable(
+            DataTable supQuoteTable = SQLServerHelper.ExecuteDataTable(
 @"select b.supplier_code,b.supplier_name,a.exchange_price_sum,total_sort,quote_state_desc,award_state_desc,award_price_sum,saving_price_sum,
   case when a.award_price_sum>0 then cast(cast(round(a.saving_price_sum/(a.award_price_sum+a.saving_price_sum)*100,2) as decimal(18,2)) as varchar)+'%' else '0%' end Saving_Rate,    cast(Award_Price_Per*100 as varchar)+'%' Award_Price_Per
 from buz_waste_mate_a_pgm_s_qut a
@@ -75,7 +75,7 @@ SQLServerHelper.EPSConnString,
 new SqlParameter("@WasteMateAwardProgramId", wasteMateAwardProgramId)
 );
             dynamic supAwardList = new List<dynamic>();
-            dt2.AsEnumerable().ToList().ForEach(o1 =>
+            supQuoteTable.AsEnumerable().ToList().ForEach(o1 =>
             {
                 supAwardList.Add(new
                 {
@@ -93,7 +93,7 @@ new SqlParameter("@WasteMateAwardProgramId", wasteMateAwardProgramId)
             });
             theDoc.SupAwardList = supAwardList;
 
-            var ds = SQLServerHelper.ExecuteDataTable(
+            var bidTable = SQLServerHelper.ExecuteDataTable(
 @"select a.waste_mate_pro_bid_id,b.material_code,b.material_name,c.units_name as material_units_name,d.units_name as sub_material_units_name,
 b.material_count,a.award_amount,b.delivery_date,
              case 
@@ -114,17 +114,17 @@ SQLServerHelper.EPSConnString,
 new SqlParameter("@WasteMateAwardProgramId", wasteMateAwardProgramId)
 );
             dynamic bidQuoteList = new List<dynamic>();
-            var onlineProAPgmSBidList = SQLServerHelper.ExecuteDataTable(
+            var wasteMateAPgmSBidList = SQLServerHelper.ExecuteDataTable(
 @"select a.waste_mate_pro_bid_id, b.supplier_name,a.EXCHANGE_QUOTE_PRICE,a.EXCHANGE_QUOTE_PRICE*a.quote_count exchange_price_sum
  from buz_waste_mate_a_pgm_s_bid a
 left join buz_waste_mate_pro_sup b on a.waste_mate_pro_sup_id=b.waste_mate_pro_sup_id
 where a.waste_mate_award_program_id=@WasteMateAwardProgramId order by a.waste_mate_pro_sup_id",
 SQLServerHelper.EPSConnString,
 new SqlParameter("@WasteMateAwardProgramId", wasteMateAwardProgramId));
-            ds.AsEnumerable().ToList().ForEach(x =>
+            bidTable.AsEnumerable().ToList().ForEach(x =>
             {
-                var waste_mate_pro_bid_id = x.GetInt32("waste_mate_pro_bid_id");
-                var supList = onlineProAPgmSBidList.Select("waste_mate_pro_bid_id=" + waste_mate_pro_bid_id).AsEnumerable()
+                var wasteMateProBidId = x.GetInt32("waste_mate_pro_bid_id");
+                var supList = wasteMateAPgmSBidList.Select("waste_mate_pro_bid_id=" + wasteMateProBidId).AsEnumerable()
                         .Select(o1 => new
                         {
                             SupplierName = o1.GetString("supplier_name"),

@@ -14,7 +14,7 @@ namespace Eps.WebService.Dao.SqlDao
         protected override object GetWasteReviewResultAuditObj(int wasteReviewResultId,ref string oaUserName)
         {
             dynamic dynamicModel = new DynamicModel();
-            DataTable ds = SQLServerHelper.ExecuteDataTable(@"select c.oa_user_name,d.employee_name,f.organization_name,a.create_date,b.project_code, b.project_name,
+            DataTable reviewTable = SQLServerHelper.ExecuteDataTable(@"select c.oa_user_name,d.employee_name,f.organization_name,a.create_date,b.project_code, b.project_name,
 b.BIDDING_REQUIREMENT,a.review_desc
 from buz_waste_review_result a
 left join buz_waste_mate_project b on a.waste_mate_project_id=b.waste_mate_project_id
@@ -25,9 +25,9 @@ left join base_organization f on f.organization_id=e.organization_id
 where waste_review_result_id=@WasteReviewResultId", SQLServerHelper.EPSConnString,
             new SqlParameter("@WasteReviewResultId", wasteReviewResultId));
 
-            if(ds.Rows.Count > 0)
+            if(reviewTable.Rows.Count > 0)
             {
-                var row= ds.Rows[0];
+                var row= reviewTable.Rows[0];
                 dynamicModel.ProjectCode = row.GetString("project_code");
                 dynamicModel.ProjectName = row.GetString("project_name");
                 dynamicModel.CreateBy = row.GetString("employee_name");
@@ -39,7 +39,7 @@ where waste_review_result_id=@WasteReviewResultId", SQLServerHelper.EPSConnStrin
                 oaUserName = row.GetString("oa_user_name");                
             }
 
-            DataTable dt1 = SQLServerHelper.ExecuteDataTable(@"select b.supplier_code,b.supplier_name,b.primary_contacter,b.contacter_mobile,
+            DataTable supTable = SQLServerHelper.ExecuteDataTable(@"select b.supplier_code,b.supplier_name,b.primary_contacter,b.contacter_mobile,
 case when a.Qualify_Audit_Result=0 then '不同意' when a.Qualify_Audit_Result=1 then '同意' end Qualify_Audit_Result,
   a.Qualify_Audit_Desc
  from buz_waste_mate_pro_sup_attend a
@@ -48,7 +48,7 @@ left join buz_waste_review_result c on c.waste_mate_project_id=a.waste_mate_proj
 where c.waste_review_result_id=@WasteReviewResultId
 and  a.attend_status>=2", SQLServerHelper.EPSConnString,
                        new SqlParameter("@WasteReviewResultId", wasteReviewResultId));
-            var query1 = from o1 in dt1.AsEnumerable()
+            var reviewSupList = from o1 in supTable.AsEnumerable()
                         select new
                         {
                         
@@ -60,7 +60,7 @@ and  a.attend_status>=2", SQLServerHelper.EPSConnString,
                         QualifyAuditDesc = o1.GetString("qualify_audit_desc")
                     };
 
-            dynamicModel.ReviewSupDetailList = query1;
+            dynamicModel.ReviewSupDetailList = reviewSupList;
 
             return dynamicModel;
         }
