@@ -49,11 +49,11 @@ namespace Eps.WebService.Dao.SqlDao
                 oaUserName = dataRow.GetString("oa_user_name");
             }
 
-            var sup = SQLServerHelper.ExecuteDataTable(@"
+            var supTable = SQLServerHelper.ExecuteDataTable(@"
             select o2.supplier_code,o2.supplier_name,o2.primary_contacter,o2.contacter_mobile from buz_evaluation_object o1 
             left join base_supplier o2 on o1.supplier_id = o2.supplier_id
             where o1.evaluation_id=@EvaluationId  ", SQLServerHelper.EPSConnString, new SqlParameter("@EvaluationId", evaluationId));
-            var supList = sup.AsEnumerable().Select(o1 => new
+            var supList = supTable.AsEnumerable().Select(o1 => new
             {
                 SupplierCode = o1.GetString("supplier_code"),
                 SupplierName = o1.GetString("supplier_name"),
@@ -64,11 +64,11 @@ namespace Eps.WebService.Dao.SqlDao
 
             model.EvaluationSupList = supList;
 
-            var expert = SQLServerHelper.ExecuteDataTable(@"
+            var expertTable = SQLServerHelper.ExecuteDataTable(@"
 
               select expert_name, expert_mobile,case when EXPERT_ADD_TYPE=0 then '手工添加' when EXPERT_ADD_TYPE=1 then '选择添加' when EXPERT_ADD_TYPE=2 then '随机抽取'  end EXPERT_ADD_TYPE  ,score_coefficient from Buz_Evaluation_Expert
              where evaluation_id=@EvaluationId", SQLServerHelper.EPSConnString, new SqlParameter("@EvaluationId", evaluationId));
-            var expertList = expert.AsEnumerable().Select(o1 => new
+            var expertList = expertTable.AsEnumerable().Select(o1 => new
             {
                 ExpertName = o1.GetString("expert_name"),
                 ExpertMobile = o1.GetString("expert_mobile"),

@@ -10,7 +10,7 @@ namespace Eps.WebService.Dao.SqlDao
         protected override object GetEvaluationResultAuditObj(int evaluationId, ref string oaUserName)
         {
             dynamic result = new DynamicModel();
-            var checkSql = @"
+            var evaluationSql = @"
            select o2.oa_user_name,o3.employee_name as create_by,o1.adjust_name,o1.adjust_code,o1.EVALUATION_MONTH,o1.EVALUATION_END_MONTH,o1.ADJUST_DESC,
             case when o1.EVALUATION_TYPE=0 then '打分式' else '投票式' end  EVALUATION_TYPE  , 
             case when o1.SCORE_SUM_TYPE=0 then '加权平均' else '去掉最高分最低分后加权平均' end SCORE_SUM_TYPE ,
@@ -33,10 +33,10 @@ namespace Eps.WebService.Dao.SqlDao
             o1.IS_EXPERT_SIGN,o1.ADJUST_DESC,o1.evaluation_plan_id,o1.EVALUATION_MONTH,o1.EVALUATION_END_MONTH,o1.RESPOND_END_TIME,o1.EVA_START_TIME,o1.EVA_END_TIME
 
                ";
-            var model = SQLServerHelper.ExecuteDataTable(checkSql, SQLServerHelper.EPSConnString, new SqlParameter("@EvaluationId", evaluationId));
-            if (model.Rows.Count > 0)
+            var evaluationTable = SQLServerHelper.ExecuteDataTable(evaluationSql, SQLServerHelper.EPSConnString, new SqlParameter("@EvaluationId", evaluationId));
+            if (evaluationTable.Rows.Count > 0)
             {
-                DataRow dataRow = model.Rows[0];
+                DataRow dataRow = evaluationTable.Rows[0];
                 result.CreateBy = dataRow.GetString("create_by");
                 result.AdjustName = dataRow.GetString("adjust_name");
                 result.AdjustCode = dataRow.GetString("adjust_code");
@@ -70,8 +70,8 @@ namespace Eps.WebService.Dao.SqlDao
            left join Buz_Eva_Result_Set o4 on o1.evaluation_id = o4.evaluation_id
            left join Buz_Eva_Result_Score_Set o5 on o3.eva_level = o5.rate_id
            where o1.evaluation_id=@EvaluationId  and o5.eva_result_set_id = o4.eva_result_set_id ";
-            var dataTable = SQLServerHelper.ExecuteDataTable(listSql, SQLServerHelper.EPSConnString, new SqlParameter("@EvaluationId", evaluationId));
-            var evaluationResultList = dataTable.AsEnumerable().Select(o1 => new
+            var resultTable = SQLServerHelper.ExecuteDataTable(listSql, SQLServerHelper.EPSConnString, new SqlParameter("@EvaluationId", evaluationId));
+            var evaluationResultList = resultTable.AsEnumerable().Select(o1 => new
             {
                 SupplierName = o1.GetString("supplier_name"),
                 Score = o1.GetString("score"),

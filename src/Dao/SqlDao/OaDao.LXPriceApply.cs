@@ -77,7 +77,7 @@ namespace Eps.WebService.Dao.SqlDao
              left join base_units o3 on o3.units_id = o1.material_units_id
              left join base_tax_rate o4 on o4.tax_id = o1.tax_rate
              where o1.price_apply_id=@PriceApplyId order by o1.price_apply_detail_id ", SQLServerHelper.EPSConnString, new SqlParameter("@PriceApplyId", LXPriceApplyAuditId));
-            var dyObj = dtDetails.AsEnumerable().Select(o1 => new
+            var detailList = dtDetails.AsEnumerable().Select(o1 => new
             {
                 MaterialCode = o1.GetString("material_code"),
                 MaterialName = o1.GetString("material_name"),
@@ -96,7 +96,7 @@ namespace Eps.WebService.Dao.SqlDao
                 ApplyPrice = o1.GetString("APPLY_PRICE"),
                 TaxShowValue = o1.GetString("tax_show_value")
             });
-            dynObj.ProjectBidList = dyObj;
+            dynObj.ProjectBidList = detailList;
             return dynObj;
 
         }

@@ -17,7 +17,7 @@ namespace Eps.WebService.Dao.SqlDao
         {
             dynamic result = new DynamicModel();
             //NB基本信息
-            DataTable dt1 = SQLServerHelper.ExecuteDataTable(@"
+            DataTable applyTable = SQLServerHelper.ExecuteDataTable(@"
             select adjust_code,adjust_name,o2.employee_name as create_by,o3.organization_name,o1.create_date,o4.material_category_name,o5.supplier_name,
             case when ADJUST_CUSTOM_TYPE=0 then '采购结果' when ADJUST_CUSTOM_TYPE=1  then '市场询价' end adjust_custom_type ,o6.currency_name,
 			case when QUOTE_TYPE = 0 then '出厂价' when QUOTE_TYPE=1 then '到厂价' end QUOTE_TYPE,
@@ -30,9 +30,9 @@ namespace Eps.WebService.Dao.SqlDao
             left join base_currency o6 on o6.currency_id = o1.DEFAULT_CURRENCY_ID
             left join base_user o7 on o7.user_id = o1.create_by
             where price_apply_id=@PriceApplyId", SQLServerHelper.EPSConnString, new SqlParameter("@PriceApplyId", NBPriceApplyAuditId));
-            if (dt1.Rows.Count > 0)
+            if (applyTable.Rows.Count > 0)
             {
-                var dr = dt1.Rows[0];
+                var dr = applyTable.Rows[0];
                 result.AdjustCode = dr.GetString("adjust_code");
                 result.AdjustName = dr.GetString("adjust_name");
                 result.CreateBy = dr.GetString("create_by");
@@ -50,7 +50,7 @@ namespace Eps.WebService.Dao.SqlDao
             }
 
             //NB明细
-            DataTable dt = SQLServerHelper.ExecuteDataTable(@" 
+            DataTable detailTable = SQLServerHelper.ExecuteDataTable(@" 
              select o1.material_code,o1.material_name,o1.MATERIAL_SPECIFICATION,o2.units_name as SUB_MATERIAL_UNITS_NAME,o1.SUB_MATERIAL_COUNT,o3.units_name as MATERIAL_UNITS_NAME,o1.MATERIAL_COUNT,o1.DELIVERY_DATE, 
              case when o1.BUDGET_SOURCE=0 then'合同价格库'  when o1.BUDGET_SOURCE=1 then'授标价格库' when o1.BUDGET_SOURCE=2 then'手工录入' end budget_source,
              case 
@@ -70,7 +70,7 @@ namespace Eps.WebService.Dao.SqlDao
            
           
             //将查询出来的datatable进行转化
-            var entitys = dt.AsEnumerable().Select(o1=>new {
+            var detailList = detailTable.AsEnumerable().Select(o1=>new {
                 material_code = o1.GetString("material_code"),
                 material_name = o1.GetString("material_name"),
                 material_model = o1.GetString("MATERIAL_SPECIFICATION"),
@@ -88,7 +88,7 @@ namespace Eps.WebService.Dao.SqlDao
                 apply_price = o1.GetString("APPLY_PRICE"),
                 tax_value = o1.GetString("tax_show_value")
             });
-            result.ProjectBidList = entitys;
+            result.ProjectBidList = detailList;
 
             return result;
         }

@@ -52,7 +52,7 @@ where a.online_evaluation_id=@OnlineEvaluationId");
                 oaUserName = row.GetString("oa_user_name");
 
             }
-            DataTable dt1 = SQLServerHelper.ExecuteDataTable(@"select a.expert_name, b.user_name,organization_name,expert_mobile,expert_email,
+            DataTable expertTable = SQLServerHelper.ExecuteDataTable(@"select a.expert_name, b.user_name,organization_name,expert_mobile,expert_email,
 case when is_purchase=0 then '否' when is_purchase=1 then '是' end is_purchase,
 case when expert_role=0 then '评标组员' when expert_role=1 then '评标组长' end expert_role,
 case when a.expert_type=0 then '技术评估' when a.expert_type=1 then '商务评估' when a.expert_type=2 then '全部' end expert_type,
@@ -63,7 +63,7 @@ left join base_user b on a.employee_id= b.user_id
 left join base_expert c on c.employee_id=a.employee_id
 where a.online_evaluation_id=@OnlineEvaluationId order by a.online_evaluation_expert_id", SQLServerHelper.EPSConnString, new SqlParameter[] { new SqlParameter("@OnlineEvaluationId", onlineEvaluationId) });
 
-            var evaluationExpertList = dt1.AsEnumerable().Select(o1 => new {
+            var evaluationExpertList = expertTable.AsEnumerable().Select(o1 => new {
                 expert_name = o1.GetString("expert_name"),
                 user_name = o1.GetString("user_name"),
                 organization_name = o1.GetString("organization_name"),
@@ -78,7 +78,7 @@ where a.online_evaluation_id=@OnlineEvaluationId order by a.online_evaluation_ex
             });
             result.EvaluationExpertList = evaluationExpertList;
 
-            DataTable dt2 = SQLServerHelper.ExecuteDataTable(@"select 
+            DataTable proEmployeeTable = SQLServerHelper.ExecuteDataTable(@"select 
 case when role_type=0 then '监督人员' when role_type=1 then '评委角色' when role_type=2 then '其它人员' when role_type=3 then '评标组长' end role_type,
 employee_name,user_name,expert_major,expert_post,department_name,employee_contact,
 case when employee_source=0 then '手工添加' when employee_source=1 then '选择添加' when employee_source=2 then '随机抽取' end employee_source
@@ -87,7 +87,7 @@ left join buz_online_evaluation b on a.online_pricing_project_id=b.online_pricin
 left join base_expert c on c.employee_id=a.employee_id
 where b.online_evaluation_id=@OnlineEvaluationId order by a.online_pro_employee_id", SQLServerHelper.EPSConnString, new SqlParameter[] { new SqlParameter("@OnlineEvaluationId", onlineEvaluationId) });
 
-            var proEmployeeList = dt2.AsEnumerable().Select(o1 => new {
+            var proEmployeeList = proEmployeeTable.AsEnumerable().Select(o1 => new {
                 role_type = o1.GetString("role_type"),
                 employee_name = o1.GetString("employee_name"),
                 user_name = o1.GetString("user_name"),
@@ -100,7 +100,7 @@ where b.online_evaluation_id=@OnlineEvaluationId order by a.online_pro_employee_
             result.ProEmployeeList = proEmployeeList;
 
 
-            DataTable dt3 = SQLServerHelper.ExecuteDataTable(@"select d.project_role_name,a.employee_name,e.user_name,g.organization_name,h.employee_mobile
+            DataTable proTeamMembersTable = SQLServerHelper.ExecuteDataTable(@"select d.project_role_name,a.employee_name,e.user_name,g.organization_name,h.employee_mobile
  from buz_online_pro_team_mem_sel a
 left join buz_online_evaluation b on a.online_pricing_project_id = b.online_pricing_project_id
 left join buz_online_pro_team_members c on a.online_pro_team_members_id=c.online_pro_team_members_id
@@ -111,7 +111,7 @@ left join base_organization g on g.organization_id=f.organization_id
 left join base_employee h on h.employee_id=a.employee_id
 where b.online_evaluation_id=@OnlineEvaluationId order by a.online_pro_team_mem_sel_id", SQLServerHelper.EPSConnString, new SqlParameter[] { new SqlParameter("@OnlineEvaluationId", onlineEvaluationId) });
 
-            var proTeamMembersList = dt3.AsEnumerable().Select(o1 => new {
+            var proTeamMembersList = proTeamMembersTable.AsEnumerable().Select(o1 => new {
                 project_role_name = o1.GetString("project_role_name"),
                 employee_name = o1.GetString("employee_name"),
                 user_name = o1.GetString("user_name"),

@@ -32,23 +32,23 @@ namespace Eps.WebService.Dao.SqlDao
                     new SqlParameter("@PaymentReqOrderId", paymentreqorderId));
             if (orderDataTable.Rows.Count > 0)
             {
-                var o1 = orderDataTable.Rows[0];
-                result.CreateBy = o1.GetString("create_by");
-                result.OrderCode = o1.GetString("order_code");
-                result.OrderDate = o1.GetString("order_date");
-                result.OrderType = o1.GetString("ORDER_TYPE");
-                result.SupplierName = o1.GetString("supplier_name");
-                result.OrganizationName = o1.GetString("organization_name");
-                result.CurrencyName = o1.GetString("currency_name");
-                result.PaymentMode = o1.GetString("PAYMENT_MODE");
-                result.PayDate = o1.GetString("pay_date");
-                result.PayRule = o1.GetString("PAY_RULE");
-                result.PayTotal = o1.GetString("pay_total");
-                result.DelTotal = o1.GetString("del_total");
-                result.RealPayTotal = o1.GetString("real_pay_total");
-                result.PayContent = o1.GetString("pay_content");
-                result.PaymentDesc = o1.GetString("payment_desc");
-                oaUserName = o1.GetString("oa_user_name");
+                var row = orderDataTable.Rows[0];
+                result.CreateBy = row.GetString("create_by");
+                result.OrderCode = row.GetString("order_code");
+                result.OrderDate = row.GetString("order_date");
+                result.OrderType = row.GetString("ORDER_TYPE");
+                result.SupplierName = row.GetString("supplier_name");
+                result.OrganizationName = row.GetString("organization_name");
+                result.CurrencyName = row.GetString("currency_name");
+                result.PaymentMode = row.GetString("PAYMENT_MODE");
+                result.PayDate = row.GetString("pay_date");
+                result.PayRule = row.GetString("PAY_RULE");
+                result.PayTotal = row.GetString("pay_total");
+                result.DelTotal = row.GetString("del_total");
+                result.RealPayTotal = row.GetString("real_pay_total");
+                result.PayContent = row.GetString("pay_content");
+                result.PaymentDesc = row.GetString("payment_desc");
+                oaUserName = row.GetString("oa_user_name");
             }
 
             var invoiceDataTable = SQLServerHelper.ExecuteDataTable(@"

@@ -12,7 +12,7 @@ namespace Eps.WebService.Dao.SqlDao
         protected override object GetPriceApplyAuditObj(int projectId, ref string oaUserName)
         {
             dynamic obj = new WonderFramework.Common.DynamicModel();
-            var data = SQLServerHelper.ExecuteDataTable(@"
+            var applyTable = SQLServerHelper.ExecuteDataTable(@"
             select adjust_code,adjust_name,o2.employee_name as create_by,o3.organization_name,o1.create_date,o4.material_category_name,o5.supplier_name,
             case when ADJUST_CUSTOM_TYPE=0 then '采购结果' when ADJUST_CUSTOM_TYPE=1  then '市场询价' end adjust_custom_type ,o6.currency_name,
 			case when QUOTE_TYPE = 0 then '出厂价' when QUOTE_TYPE=1 then '到厂价' end QUOTE_TYPE,
@@ -28,9 +28,9 @@ namespace Eps.WebService.Dao.SqlDao
             {
                 new SqlParameter("@PriceApplyId",projectId)
             });
-            if (data.Rows.Count > 0)
+            if (applyTable.Rows.Count > 0)
             {
-                DataRow dr = data.Rows[0];
+                DataRow dr = applyTable.Rows[0];
                 obj.AdjustCode = dr.GetString("adjust_code");
                 obj.AdjustName = dr.GetString("adjust_name");
                 obj.CreateBy = dr.GetString("create_by");
@@ -46,7 +46,7 @@ namespace Eps.WebService.Dao.SqlDao
                 oaUserName = dr.GetString("oa_user_name");
             }
 
-            var data2 = SQLServerHelper.ExecuteDataTable(@" 
+            var detailTable = SQLServerHelper.ExecuteDataTable(@" 
              select o1.material_code,o1.material_name,o1.MATERIAL_SPECIFICATION,o2.units_name as SUB_MATERIAL_UNITS_NAME,o1.SUB_MATERIAL_COUNT,o3.units_name as MATERIAL_UNITS_NAME,o1.MATERIAL_COUNT,o1.DELIVERY_DATE, 
              case when o1.BUDGET_SOURCE=0 then'合同价格库'  when o1.BUDGET_SOURCE=1 then'授标价格库' when o1.BUDGET_SOURCE=2 then'手工录入' end budget_source,
              case 
@@ -66,7 +66,7 @@ namespace Eps.WebService.Dao.SqlDao
                 new SqlParameter("@PriceApplyId",projectId)
              });
 
-            var materiaList = from o1 in data2.AsEnumerable()
+            var materialList = from o1 in detailTable.AsEnumerable()
                               select new
                               {
                                   MaterialCode = o1.GetString("material_code"),
@@ -87,7 +87,7 @@ namespace Eps.WebService.Dao.SqlDao
                                   TaxRate = o1.GetString("tax_show_value"),
                               };
 
-            obj.ProjectBidList = materiaList;
+            obj.ProjectBidList = materialList;
 
             return obj;
         }
