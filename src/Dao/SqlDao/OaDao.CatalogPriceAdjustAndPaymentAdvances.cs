@@ -21,12 +21,12 @@ where a.valid_price_adjust_id=@ValidPriceAdjustId", SQLServerHelper.EPSConnStrin
                 new SqlParameter("@ValidPriceAdjustId", validPriceAdjustId));
             if (priceAdjustHead.Rows.Count > 0)
             {
-                var row1 = priceAdjustHead.Rows[0];
-                obj.AdjustCode = row1.GetString("adjust_code");
-                obj.AdjustDesc = row1.GetString("adjust_desc");
-                obj.CreateDate = row1.GetDateTime("create_date");
-                obj.EmployeeName = row1.GetString("employee_name");
-                oaUserName = row1.GetString("oa_user_name");
+                var row = priceAdjustHead.Rows[0];
+                obj.AdjustCode = row.GetString("adjust_code");
+                obj.AdjustDesc = row.GetString("adjust_desc");
+                obj.CreateDate = row.GetDateTime("create_date");
+                obj.EmployeeName = row.GetString("employee_name");
+                oaUserName = row.GetString("oa_user_name");
             }
             DataTable priceAdjustDetail = SQLServerHelper.ExecuteDataTable(@"select new_contract_price,new_invalid_date,
 case when new_valid_price_type=0 then '价格定价' when new_valid_price_type=1 then '折扣定价' end new_valid_price_type,
@@ -84,21 +84,21 @@ where payment_advances_req_id=@PaymentAdvancesReqId", SQLServerHelper.EPSConnStr
                 new SqlParameter("@PaymentAdvancesReqId", paymentAdvancesReqId));
             if (advancesReq.Rows.Count > 0)
             {
-                var row1 = advancesReq.Rows[0];
-                obj.EmployeeName = row1.GetString("employee_name");
-                obj.AdvancesReqCode = row1.GetString("advances_req_code");
-                obj.ReqDate = row1.GetDateTime("req_date");
-                obj.ReqType = row1.GetString("req_type");
-                obj.CreateByOrganizationName = row1.GetString("create_by_organization_name");
-                obj.SupplierName = row1.GetString("supplier_name");
-                obj.PaymentMode = row1.GetString("payment_mode");
-                obj.PayDate = row1.GetDateTime("pay_date");
-                obj.CurrencyName = row1.GetString("currency_name");
-                obj.PayAmount = row1.GetDouble("pay_amount");
-                obj.ContractSource = row1.GetString("contract_source");
-                obj.PayContent = row1.GetString("pay_content");
-                obj.PaymentDesc = row1.GetString("payment_desc");
-                oaUserName = row1.GetString("oa_user_name");
+                var row = advancesReq.Rows[0];
+                obj.EmployeeName = row.GetString("employee_name");
+                obj.AdvancesReqCode = row.GetString("advances_req_code");
+                obj.ReqDate = row.GetDateTime("req_date");
+                obj.ReqType = row.GetString("req_type");
+                obj.CreateByOrganizationName = row.GetString("create_by_organization_name");
+                obj.SupplierName = row.GetString("supplier_name");
+                obj.PaymentMode = row.GetString("payment_mode");
+                obj.PayDate = row.GetDateTime("pay_date");
+                obj.CurrencyName = row.GetString("currency_name");
+                obj.PayAmount = row.GetDouble("pay_amount");
+                obj.ContractSource = row.GetString("contract_source");
+                obj.PayContent = row.GetString("pay_content");
+                obj.PaymentDesc = row.GetString("payment_desc");
+                oaUserName = row.GetString("oa_user_name");
             }
             DataTable advancesReqContract = SQLServerHelper.ExecuteDataTable(@"select contract_code,contract_name,contract_amount,payment_amount,
 case when contract_class=1 then '框架合同' when contract_class=2 then '批次合同' end contract_class,

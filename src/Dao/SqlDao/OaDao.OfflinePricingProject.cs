@@ -125,7 +125,7 @@ namespace Eps.WebService.Dao.SqlDao
 
 
 
-            var supplierTable = SQLServerHelper.ExecuteDataTable(@"
+            var supplierList = SQLServerHelper.ExecuteDataTable(@"
                   select o2.supplier_name,o1.QUOTE_PRICE_SUM,o1.TOTAL_SORT,o1.QUOTE_STATE_DESC,o1.AWARD_STATE_DESC ,o1.AWARD_PRICE_SUM,sum(o3.AWARD_AMOUNT * o3.EXCHANGE_NOTAX_UNIT_PRICE) Award_Notax_Price_Sum,o1.SAVING_PRICE_SUM,
              case when o1.SAVING_PRICE_SUM>0 then o1.SAVING_PRICE_SUM/(o1.SAVING_PRICE_SUM+ o1.AWARD_PRICE_SUM)*100 else 0 end as Saving_Rate,round( AWARD_PRICE_PER*100,2) as AWARD_PRICE_PE
              from Buz_Offline_Pro_A_Pgm_S_Qut o1 
@@ -149,7 +149,7 @@ namespace Eps.WebService.Dao.SqlDao
 
                
             
-            projectModel.ProjectSupList = supplierTable;
+            projectModel.ProjectSupList = supplierList;
             return projectModel;
         }
        

@@ -34,7 +34,7 @@ where online_pro_review_result_id=@OnlineProReviewResultId", SQLServerHelper.EPS
                 data.ReviewDesc = dr.GetString("review_desc");
                   oaUserName = dr.GetString("oa_user_name");
             }
-            var dt2 = SQLServerHelper.ExecuteDataTable(@"select b.supplier_code,b.supplier_name,b.primary_contacter,b.contacter_mobile,
+            var supTable = SQLServerHelper.ExecuteDataTable(@"select b.supplier_code,b.supplier_name,b.primary_contacter,b.contacter_mobile,
 case when a.Qualify_Audit_Result=0 then '不同意' when a.Qualify_Audit_Result=1 then '同意' end Qualify_Audit_Result,
   a.Qualify_Audit_Desc
  from buz_online_pri_pro_sup_attend a
@@ -42,7 +42,7 @@ left join buz_online_pri_pro_sup b on a.online_pri_pro_sup_id=b.online_pri_pro_s
 left join buz_online_pro_review_result c on c.online_pricing_project_id=a.online_pricing_project_id
 where c.online_pro_review_result_id=@OnlineProReviewResultId
 and  a.attend_status>=2", SQLServerHelper.EPSConnString, new SqlParameter("@OnlineProReviewResultId", onlineProReviewResultId));
-            var items = dt2.AsEnumerable().Select(o1 => new 
+            var reviewSupList = supTable.AsEnumerable().Select(o1 => new 
             {
                 SupplierCode=o1.GetString("supplier_code"),
                 SupplierName = o1.GetString("supplier_name"),
@@ -52,7 +52,7 @@ and  a.attend_status>=2", SQLServerHelper.EPSConnString, new SqlParameter("@Onli
                 QualifyAuditDesc = o1.GetString("qualify_audit_desc"),
             
             });
-            data.ReviewSupDetailList = items;
+            data.ReviewSupDetailList = reviewSupList;
             return data;
         }
 
@@ -78,7 +78,7 @@ adjust_cause
                 data.AdjustCause = dr.GetString("adjust_cause"); 
                 oaUserName = dr.GetString("oa_user_name");
             }
-            var dt2 = SQLServerHelper.ExecuteDataTable(@" select employee_name,user_name,department_name,b.EXPERT_MAJOR,b.EXPERT_POST,employee_contact,expert_email,
+            var expertTable = SQLServerHelper.ExecuteDataTable(@" select employee_name,user_name,department_name,b.EXPERT_MAJOR,b.EXPERT_POST,employee_contact,expert_email,
  case when is_purchase=1 then '是' else '否' end as is_purchase,
    case when role_type=0 then '监督人员' when role_type=1 then '评委角色' when role_type=2 then '其他人员' when role_type=3 then '评标组长' end as role_type,
      case when a.expert_type=0 then '技术专家' when a.expert_type=1 then '商务专家' when a.expert_type=2 then '全部' end as expert_type,
@@ -89,7 +89,7 @@ adjust_cause
   where online_evaluation_adjust_id=@OnlineEvaAdjustId
   and employee_type=1 order by a.online_pro_adjustEmployee_id"
   , SQLServerHelper.EPSConnString, new SqlParameter("@OnlineEvaAdjustId", onlineEvaAdjustId));
-            var items = dt2.AsEnumerable().Select(o1 => new
+            var expertList = expertTable.AsEnumerable().Select(o1 => new
             {
                 EmployeeName = o1.GetString("employee_name"),
                 UserName = o1.GetString("user_name"),
@@ -105,8 +105,8 @@ adjust_cause
                 AjustType = o1.GetString("ajust_type"),
 
             });
-            data.EvaluationExpertList = items;
-            var dt3 = SQLServerHelper.ExecuteDataTable(@" select    case when role_type=0 then '监督人员' when role_type=1 then '评委角色' when role_type=2 then '其他人员' when role_type=3 then '评标组长' end as role_type,
+            data.EvaluationExpertList = expertList;
+            var proEmployeeTable = SQLServerHelper.ExecuteDataTable(@" select    case when role_type=0 then '监督人员' when role_type=1 then '评委角色' when role_type=2 then '其他人员' when role_type=3 then '评标组长' end as role_type,
  employee_name,user_name,department_name,b.EXPERT_MAJOR,b.EXPERT_POST,employee_contact,
  case when EMPLOYEE_SOURCE=0 then '手工添加' when employee_source=1 then '选择添加' when employee_source=2 then '随机抽取' end as employee_source,
 case when a.AJUST_TYPE =0 then '未变更' when a.AJUST_TYPE=1 then '添加' when a.AJUST_TYPE=2 then '修改' when a.AJUST_TYPE=3 then '删除' end as AJUST_TYPE
@@ -115,7 +115,7 @@ case when a.AJUST_TYPE =0 then '未变更' when a.AJUST_TYPE=1 then '添加' whe
   where online_evaluation_adjust_id=@OnlineEvaAdjustId
   and employee_type=0 order by a.online_pro_adjustEmployee_id"
   , SQLServerHelper.EPSConnString, new SqlParameter("@OnlineEvaAdjustId", onlineEvaAdjustId));
-            var items2 = dt3.AsEnumerable().Select(o1 => new
+            var proEmployeeList = proEmployeeTable.AsEnumerable().Select(o1 => new
             {
                 RoleType = o1.GetString("role_type"),
                 EmployeeName = o1.GetString("employee_name"),
@@ -128,8 +128,8 @@ case when a.AJUST_TYPE =0 then '未变更' when a.AJUST_TYPE=1 then '添加' whe
                 AjustType = o1.GetString("ajust_type"),
 
             });
-            data.ProEmployeeList = items2;
-            var dt4 = SQLServerHelper.ExecuteDataTable(@"select c.project_role_name,old_employee_name,d.user_name old_user_name,a.employee_name,e.user_name,g.organization_name,h.employee_mobile
+            data.ProEmployeeList = proEmployeeList;
+            var proTeamMembersTable = SQLServerHelper.ExecuteDataTable(@"select c.project_role_name,old_employee_name,d.user_name old_user_name,a.employee_name,e.user_name,g.organization_name,h.employee_mobile
 from buz_Online_Pro_Team_Mem_Sel a
 left join buz_online_pro_team_members b on a.online_pro_team_members_id=b.online_pro_team_members_id
 left join base_project_role c on b.project_role_id=c.project_role_id
@@ -140,7 +140,7 @@ left join base_organization g on g.organization_id=f.organization_id
 left join base_employee h on h.employee_id=a.employee_id
 where online_evaluation_adjust_id=@OnlineEvaAdjustId order by a.online_pro_team_mem_sel_id"
   , SQLServerHelper.EPSConnString, new SqlParameter("@OnlineEvaAdjustId", onlineEvaAdjustId));
-            var items3 = dt4.AsEnumerable().Select(o1 => new
+            var proTeamMembersList = proTeamMembersTable.AsEnumerable().Select(o1 => new
             {
                 ProjectRoleName = o1.GetString("project_role_name"),
                 OldEmployeeName = o1.GetString("old_employee_name"),
@@ -151,7 +151,7 @@ where online_evaluation_adjust_id=@OnlineEvaAdjustId order by a.online_pro_team_
                 EmployeeMobile = o1.GetString("employee_mobile"),
 
             });
-            data.ProTeamMembersList = items3;
+            data.ProTeamMembersList = proTeamMembersList;
 
             return data;
         }

@@ -35,8 +35,8 @@ where online_project_change_id=@OnlineProjectChangeId",
                 res.CreateBy = dr.GetString("employee_name");
                 res.CreateDate = dr.GetDateTime("create_date");
                 res.ChangeTypeDesc = dr.GetString("change_type_desc");
-                int change_type = dr.GetInt32("change_type");
-                if (change_type == 0)//日期变更
+                int changeType = dr.GetInt32("change_type");
+                if (changeType == 0)//日期变更
                 {
                     res.PreAppEndDate = dr.GetDateTime("pre_app_end_date");
                     res.ChangeAppEndDate = dr.GetDateTime("change_app_end_date");
@@ -47,27 +47,27 @@ where online_project_change_id=@OnlineProjectChangeId",
                     res.PreClarifyEndDate = dr.GetDateTime("pre_clarify_end_date");
                     res.ClarifyEndDate = dr.GetDateTime("clarify_end_date");
                 }
-                else if (change_type == 1)
+                else if (changeType == 1)
                 {
                     res.QualificationDesc = dr.GetString("qualification_desc");
                     res.QualificationDateDesc = dr.GetString("qualification_date_desc"); ;
                 }
                 res.ChangeDesc = dr.GetString("change_desc");
-                string addsupids = dr.GetString("addsupids");
-                string addempids = dr.GetString("addempids");
+                string addSupIds = dr.GetString("addsupids");
+                string addEmpIds = dr.GetString("addempids");
                 //供应商变更
-                if (!string.IsNullOrEmpty(addsupids) && change_type == 5)
+                if (!string.IsNullOrEmpty(addSupIds) && changeType == 5)
                 {
                     List<SqlParameter> inParams = new List<SqlParameter>();
                     List<string> supNames = new List<string>();
-                    string[] supIds = addsupids.Split(',');
+                    string[] supIds = addSupIds.Split(',');
                     for (int i = 0; i < supIds.Length; i++)
                     {
                         supNames.Add("@SupId" + i);
                         inParams.Add(new SqlParameter("@SupId" + i, supIds[i].Trim()));
                     }
                     List<string> empNames = new List<string>();
-                    string[] empIds = (addempids ?? string.Empty).Split(',');
+                    string[] empIds = (addEmpIds ?? string.Empty).Split(',');
                     for (int i = 0; i < empIds.Length; i++)
                     {
                         empNames.Add("@EmpId" + i);
@@ -81,7 +81,7 @@ where a.supplier_id in(" + string.Join(",", supNames) + ") and c.user_id in(" + 
                         SQLServerHelper.EPSConnString,
                         inParams.ToArray());
 
-                    var AddSupList = dtAddSup.AsEnumerable()
+                    var addSupList = dtAddSup.AsEnumerable()
                         .Select(o1 => new
                         {
                             SupplierCode = o1.GetString("supplier_code"),
@@ -89,7 +89,7 @@ where a.supplier_id in(" + string.Join(",", supNames) + ") and c.user_id in(" + 
                             EmployeeName = o1.GetString("employee_name"),
                             EmployeeMobile = o1.GetString("employee_mobile")
                         });
-                    res.AddSupList = AddSupList;
+                    res.AddSupList = addSupList;
                 }
 
                 oaUserName = dr.GetString("oa_user_name");

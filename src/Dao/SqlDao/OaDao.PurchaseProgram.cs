@@ -42,29 +42,29 @@ where purchase_program_id=@PurchaseProgramId", SQLServerHelper.EPSConnString,
 
             if (dtPurchaseProgram.Rows.Count > 0)
             {
-                DataRow r1 = dtPurchaseProgram.Rows[0];
+                DataRow row = dtPurchaseProgram.Rows[0];
 
-                result.EmployeeName = r1.GetString("employee_name");
-                result.CreateByDeptName = r1.GetString("create_by_dept_name");
+                result.EmployeeName = row.GetString("employee_name");
+                result.CreateByDeptName = row.GetString("create_by_dept_name");
 
-                result.CreateDate = r1.GetDateTime("create_date");
-                result.ProgramCode = r1.GetString("program_code");
+                result.CreateDate = row.GetDateTime("create_date");
+                result.ProgramCode = row.GetString("program_code");
 
-                result.ProgramName = r1.GetString("program_name");
-                result.OrganizationName = r1.GetString("organization_name");
+                result.ProgramName = row.GetString("program_name");
+                result.OrganizationName = row.GetString("organization_name");
 
-                result.MaterialCategoryName = r1.GetString("material_category_name");
-                result.PricingType = r1.GetString("pricing_type");
+                result.MaterialCategoryName = row.GetString("material_category_name");
+                result.PricingType = row.GetString("pricing_type");
 
-                result.BudgetAmount = r1.GetDouble("budget_amount");
-                result.CurrencyName = r1.GetString("currency_name");
+                result.BudgetAmount = row.GetDouble("budget_amount");
+                result.CurrencyName = row.GetString("currency_name");
 
-                result.SupplierSelectType = r1.GetString("supplier_select_type");
-                result.IsGroupPurchasing = r1.GetString("is_group_purchasing");
+                result.SupplierSelectType = row.GetString("supplier_select_type");
+                result.IsGroupPurchasing = row.GetString("is_group_purchasing");
 
-                result.ProgramDesc = r1.GetString("program_desc");
+                result.ProgramDesc = row.GetString("program_desc");
 
-                oaUserName = r1.GetString("oa_user_name");
+                oaUserName = row.GetString("oa_user_name");
             }
 
             var dtMatList = SQLServerHelper.ExecuteDataTable(
@@ -78,7 +78,7 @@ left join base_organization d on d.organization_id=a.need_organization_id
 left join base_tax_rate e on e.tax_id=a.tax_rate
 where purchase_program_id=@PurchaseProgramId order by a.DISPLAY_ORDER", SQLServerHelper.EPSConnString,
                 new SqlParameter("@PurchaseProgramId", programId));
-            var dtMatListEnumrable = from o1 in dtMatList.AsEnumerable()
+            var materialList = from o1 in dtMatList.AsEnumerable()
                                      select new
                                      {
                                          DisplayOrder = o1.GetInt32("display_order"),
@@ -97,7 +97,7 @@ where purchase_program_id=@PurchaseProgramId order by a.DISPLAY_ORDER", SQLServe
                                          MaterialSource = o1.GetString("material_source"),
                                      };
 
-            result.PurchaseProgramMaterialList = dtMatListEnumrable;
+            result.PurchaseProgramMaterialList = materialList;
 
 
             var dtSupList = SQLServerHelper.ExecuteDataTable(
@@ -108,7 +108,7 @@ from buz_purchase_program_supplier a
 where purchase_program_id=@PurchaseProgramId order by purchase_program_supplier_id", SQLServerHelper.EPSConnString,
                 new SqlParameter("@PurchaseProgramId", programId));
 
-            var dtSupListEnumrable = from o1 in dtSupList.AsEnumerable()
+            var supplierList = from o1 in dtSupList.AsEnumerable()
                                      select new
                                      {
                                          SupplierCode = o1.GetString("supplier_code"),
@@ -118,7 +118,7 @@ where purchase_program_id=@PurchaseProgramId order by purchase_program_supplier_
                                          SupplierSource = o1.GetString("supplier_source"),
                                      };
 
-            result.PurchaseProgramSupplierList = dtSupListEnumrable;
+            result.PurchaseProgramSupplierList = supplierList;
             return result;
         }
     }

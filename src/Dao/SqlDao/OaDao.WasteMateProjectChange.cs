@@ -70,7 +70,7 @@ namespace Eps.WebService.Dao.SqlDao
                     var parameters = new List<SqlParameter>();
                     var supParams = BuildChangeInParameters(addSupIds, "@AddSupId", parameters);
                     var empParams = BuildChangeInParameters(addEmpIds, "@AddEmpId", parameters);
-                    var dt2 = SQLServerHelper.ExecuteDataTable($@"
+                    var supTable = SQLServerHelper.ExecuteDataTable($@"
                         SELECT so.supplier_id,so.supplier_code, so.supplier_name,eo.employee_id, eo.employee_name, eo.employee_mobile
                         FROM base_supplier so
                         LEFT JOIN base_r_business_role rbro
@@ -80,8 +80,8 @@ namespace Eps.WebService.Dao.SqlDao
                         LEFT JOIN base_employee eo
                         ON eo.employee_id = rubro.user_id
                         WHERE so.supplier_id IN ({supParams}) AND rubro.user_id IN ({empParams})", SQLServerHelper.EPSConnString, parameters.ToArray());
-                    var result =
-                    from o1 in dt2.AsEnumerable()
+                    var changeSupList =
+                    from o1 in supTable.AsEnumerable()
                     select new
                     {
                         SupplierCode = o1.GetString("supplier_code"),
@@ -89,7 +89,7 @@ namespace Eps.WebService.Dao.SqlDao
                         EmployeeName = o1.GetString("employee_name"),
                         EmployeeMobile = o1.GetString("employee_mobile")
                     };
-                    obj.ChangeSupList = result;
+                    obj.ChangeSupList = changeSupList;
                 }
                 oaUserName = dr.GetString("oa_user_name");
             }
