@@ -50,7 +50,7 @@ where online_project_change_id=@OnlineProjectChangeId",
                 else if (changeType == 1)
                 {
                     res.QualificationDesc = dr.GetString("qualification_desc");
-                    res.QualificationDateDesc = dr.GetString("qualification_date_desc"); ;
+                    res.QualificationDateDesc = dr.GetString("qualification_date_desc");
                 }
                 res.ChangeDesc = dr.GetString("change_desc");
                 string addSupIds = dr.GetString("addsupids");

@@ -15,7 +15,7 @@ namespace Eps.WebService.Dao.SqlDao
         {
             dynamic result = new DynamicModel();
 
-            DataTable dtPurchaseProgram = SQLServerHelper.ExecuteDataTable($@"select c.employee_name,b.oa_user_name, e.organization_name create_by_dept_name,a.create_date,a.program_code,a.program_name,
+            DataTable dtPurchaseProgram = SQLServerHelper.ExecuteDataTable(@"select c.employee_name,b.oa_user_name, e.organization_name create_by_dept_name,a.create_date,a.program_code,a.program_name,
   ( STUFF(( SELECT    ',' + organization_name
                           FROM       base_organization o where (','+a.organization_id+',') like ('%,'+cast(o.organization_id as nvarchar)+',%')
                          

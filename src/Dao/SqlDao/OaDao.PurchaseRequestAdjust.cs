@@ -41,7 +41,7 @@ where a.purchase_request_adjust_id=@PurchaseRequestAdjustId", SQLServerHelper.EP
                 obj.AdjustDesc = row.GetString("adjust_desc");
                 obj.CreateDate = row.GetDateTime("create_date");
                 oaUserName = row.GetString("oa_user_name");
-            };
+            }
             var dtPurchaseReq = SQLServerHelper.ExecuteDataTable(@"select a.material_code,a.material_name,a.material_specification,a.material_budget_price,a.delivery_date,a.material_count,
 case when a.material_source=0 then '物料库' when a.material_source=19 then '导入' when a.material_source=18 then '手工添加'
   when a.material_source=3 then '退回的申请单' when a.material_source=22 then '拒绝申请明细' end material_source,
