@@ -10,7 +10,7 @@ namespace Eps.WebService.Dao.SqlDao
 {
     public partial class OaDao: IOaDao
     {
-        protected override dynamic GetContractAdjustAuditObj(int contractadjustId, ref string oaUserName)
+        protected override dynamic GetContractAdjustAuditObj(int contractAdjustId, ref string oaUserName)
         {
 
             dynamic model = new DynamicModel();
@@ -20,7 +20,7 @@ namespace Eps.WebService.Dao.SqlDao
              left join buz_contract o2 on o1.contract_id = o2.contract_id
              left join base_organization o3 on o2.CONTRACTING_PARTY = o3.organization_id
              left join base_user o4 on o1.create_by = o4.user_id
-             where o1.contract_adjust_id=@ContractAdjustId ", SQLServerHelper.EPSConnString, new SqlParameter("@ContractAdjustId", contractadjustId));
+             where o1.contract_adjust_id=@ContractAdjustId ", SQLServerHelper.EPSConnString, new SqlParameter("@ContractAdjustId", contractAdjustId));
             if (adjustTable.Rows.Count > 0)
             {
                 var row = adjustTable.Rows[0];
@@ -36,12 +36,12 @@ namespace Eps.WebService.Dao.SqlDao
                 oaUserName = row.GetString("oa_user_name");
 
             }
-            model.ContractAdjustDetailAdd = GetContractAdjustDetailList(contractadjustId, (int)BizCommon.ContractAdjustDetailType.Add);
-            model.ContractAdjustDetailDel = GetContractAdjustDetailList(contractadjustId, (int)BizCommon.ContractAdjustDetailType.Del);
+            model.ContractAdjustDetailAdd = GetContractAdjustDetailList(contractAdjustId, (int)BizCommon.ContractAdjustDetailType.Add);
+            model.ContractAdjustDetailDel = GetContractAdjustDetailList(contractAdjustId, (int)BizCommon.ContractAdjustDetailType.Del);
           
             return model;
         }
-        protected dynamic GetContractAdjustDetailList(int contractadjustId, int adjustType)
+        protected dynamic GetContractAdjustDetailList(int contractAdjustId, int adjustType)
         {
 
             var detailTable = SQLServerHelper.ExecuteDataTable(@"
@@ -53,7 +53,7 @@ namespace Eps.WebService.Dao.SqlDao
             left join base_units o3 on o1.material_units_id = o3.units_id
             left join base_currency o4 on o1.CURRENCY_ID = o4.currency_id
             left join base_tax_rate o5 on o1.tax_rate = o5.tax_id
-            where o1.contract_adjust_id=@ContractAdjustId  and o1.adjust_type=@AdjustType", SQLServerHelper.EPSConnString, new SqlParameter("@ContractAdjustId", contractadjustId), new SqlParameter("@AdjustType", adjustType));
+            where o1.contract_adjust_id=@ContractAdjustId  and o1.adjust_type=@AdjustType", SQLServerHelper.EPSConnString, new SqlParameter("@ContractAdjustId", contractAdjustId), new SqlParameter("@AdjustType", adjustType));
             var detailList = detailTable.AsEnumerable().Select(o1 =>
             new
             {

@@ -11,7 +11,7 @@ namespace Eps.WebService.Dao.SqlDao
 {
     public partial class OaDao : IOaDao
     {
-        protected override object GetEvaluationPlanAuditObj(int evaluationplanId, ref string oaUserName)
+        protected override object GetEvaluationPlanAuditObj(int evaluationPlanId, ref string oaUserName)
         {
             dynamic obj = new DynamicModel();
 
@@ -35,7 +35,7 @@ namespace Eps.WebService.Dao.SqlDao
 			group by o2.oa_user_name,o3.employee_name,o1.adjust_name,o1.adjust_code,o1.EVALUATION_TYPE,o1.SCORE_SUM_TYPE,o1.IS_SOME_SCORE,o7.set_name,o8.employee_name,
             o1.EVALUATION_CYCLE,o1.CYCLE_BEGIN_MONTH,o1.IS_EXPERT_SIGN,o1.ADJUST_DESC,o1.evaluation_plan_id ",
                SQLServerHelper.EPSConnString,
-             new SqlParameter("@EvaluationPlanId", evaluationplanId));
+             new SqlParameter("@EvaluationPlanId", evaluationPlanId));
             if (dt_Audit.Rows.Count > 0)
             {
                 var row = dt_Audit.Rows[0];
@@ -60,7 +60,7 @@ namespace Eps.WebService.Dao.SqlDao
             left join base_supplier o2 on o1.supplier_id = o2.supplier_id
             where o1.evaluation_plan_id=@EvaluationPlanId  ",
                SQLServerHelper.EPSConnString,
-             new SqlParameter("@EvaluationPlanId", evaluationplanId));
+             new SqlParameter("@EvaluationPlanId", evaluationPlanId));
             var evaluationSupList = dt_EvaluationSup.AsEnumerable().Select(o1 => new
             {
                 SupplierCode = o1.GetString("supplier_code"),
@@ -73,7 +73,7 @@ namespace Eps.WebService.Dao.SqlDao
              select expert_name, expert_mobile,case when EXPERT_ADD_TYPE=0 then '手工添加' when EXPERT_ADD_TYPE=1 then '选择添加' when EXPERT_ADD_TYPE=2 then '随机抽取'  end EXPERT_ADD_TYPE  ,score_coefficient from Buz_Evaluation_Plan_Expert
              where evaluation_plan_id=@EvaluationPlanId ",
                SQLServerHelper.EPSConnString,
-             new SqlParameter("@EvaluationPlanId", evaluationplanId));
+             new SqlParameter("@EvaluationPlanId", evaluationPlanId));
             var evaluationExpertList = dt_EvaluationExpert.AsEnumerable().Select(o1 => new
             {
                 ExpertName = o1.GetString("expert_name"),

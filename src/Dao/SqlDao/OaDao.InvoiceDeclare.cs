@@ -8,7 +8,7 @@ namespace Eps.WebService.Dao.SqlDao
 {
     public partial class OaDao : IOaDao
     {
-        protected override object GetInvoiceDeclareAuditObj(int InvoicedeclareId, ref string oaUserName)
+        protected override object GetInvoiceDeclareAuditObj(int invoiceDeclareId, ref string oaUserName)
         {
             dynamic auditObj = new DynamicModel();
 
@@ -38,7 +38,7 @@ namespace Eps.WebService.Dao.SqlDao
              left join base_organization o5 on o1.organization_id = o5.organization_id
              left join base_currency o6 on o1.currency_id = o6.currency_id
              where o1.invoice_declare_id = @InvoiceDeclareId ",
-                SQLServerHelper.EPSConnString, new SqlParameter("@InvoiceDeclareId", InvoicedeclareId));
+                SQLServerHelper.EPSConnString, new SqlParameter("@InvoiceDeclareId", invoiceDeclareId));
 
             if (declareTable.Rows.Count > 0)
             {
@@ -70,7 +70,7 @@ namespace Eps.WebService.Dao.SqlDao
              from Buz_Invoice_Declare_Material o1 
              left join base_tax_rate o2 on o1.tax_rate = o2.tax_id
              where invoice_declare_id=@InvoiceDeclareId",
-                SQLServerHelper.EPSConnString, new SqlParameter("@InvoiceDeclareId", InvoicedeclareId));
+                SQLServerHelper.EPSConnString, new SqlParameter("@InvoiceDeclareId", invoiceDeclareId));
 
             var materialList = materialTable.AsEnumerable().Select(o1 => new
             {
@@ -104,7 +104,7 @@ namespace Eps.WebService.Dao.SqlDao
 	        when o1.DEDUCTION_TYPE=1 then '质量扣款'
 			when o1.DEDUCTION_TYPE=2 then '其它扣款' end DEDUCTION_TYPE
             from Buz_Invoice_Deduction_Detail o1 where  INVOICE_ID=@InvoiceDeclareId "
-           , SQLServerHelper.EPSConnString, new SqlParameter("@InvoiceDeclareId", InvoicedeclareId));
+           , SQLServerHelper.EPSConnString, new SqlParameter("@InvoiceDeclareId", invoiceDeclareId));
 
 
             var deductionList = deductionTable.AsEnumerable().Select(o1 => new
@@ -124,7 +124,7 @@ namespace Eps.WebService.Dao.SqlDao
               select  o1.invoice_no,o1.invoice_money,o2.tax_show_value,o1.invoice_tax_amount,o1.invoice_total,o1.invoice_date,o1.invoice_memo from Buz_Invoice_Detail o1
               left join base_tax_rate o2 on o1.tax_rate= o2.tax_id
               where o1.invoice_declare_id=@InvoiceDeclareId ",
-                SQLServerHelper.EPSConnString, new SqlParameter("@InvoiceDeclareId", InvoicedeclareId));
+                SQLServerHelper.EPSConnString, new SqlParameter("@InvoiceDeclareId", invoiceDeclareId));
 
             var invoiceDetailList = invoiceDetailTable.AsEnumerable().Select(o1 => new
             {

@@ -8,7 +8,7 @@ namespace Eps.WebService.Dao.SqlDao
 {
     public partial class OaDao
     {
-        protected override object GetPaymentReqOrderAuditObj(int paymentreqorderId, ref string oaUserName)
+        protected override object GetPaymentReqOrderAuditObj(int paymentReqOrderId, ref string oaUserName)
         {
             dynamic result = new DynamicModel();
 
@@ -29,7 +29,7 @@ namespace Eps.WebService.Dao.SqlDao
             left join base_currency o6 on o1.currency_id = o6.currency_id
             where payment_req_order_id=@PaymentReqOrderId",
                     SQLServerHelper.EPSConnString,
-                    new SqlParameter("@PaymentReqOrderId", paymentreqorderId));
+                    new SqlParameter("@PaymentReqOrderId", paymentReqOrderId));
             if (orderDataTable.Rows.Count > 0)
             {
                 var row = orderDataTable.Rows[0];
@@ -61,7 +61,7 @@ namespace Eps.WebService.Dao.SqlDao
              o1.invoice_pay_date,o1.invoice_total,o1.payed_total,o1.PAY_TOTAL_INVOICE,o1.adjust_desc from Buz_Payment_Invoice o1
              where payment_req_order_id=@PaymentReqOrderId",
                     SQLServerHelper.EPSConnString,
-                    new SqlParameter("@PaymentReqOrderId", paymentreqorderId));
+                    new SqlParameter("@PaymentReqOrderId", paymentReqOrderId));
             result.PaymentInvoiceList = invoiceDataTable.AsEnumerable()
                 .Select(o1 => new
                 {
@@ -81,7 +81,7 @@ namespace Eps.WebService.Dao.SqlDao
              select case when o1.ADVANCES_TYPE=2 then '预付付款申请' end  ADVANCES_TYPE,o1.advances_req_code,o1.pay_amount,o1.cancellarion_amount,o1.adjust_desc from Buz_Payment_Advance o1
              where payment_req_order_id=@PaymentReqOrderId",
                     SQLServerHelper.EPSConnString,
-                    new SqlParameter("@PaymentReqOrderId", paymentreqorderId));
+                    new SqlParameter("@PaymentReqOrderId", paymentReqOrderId));
             result.PaymentAdvanceList = advanceDataTable.AsEnumerable()
                 .Select(o1 => new
                 {
@@ -98,7 +98,7 @@ namespace Eps.WebService.Dao.SqlDao
              left join base_material_category o2 on o1.material_category_id = o2.material_category_id
              where payment_req_order_id=@PaymentReqOrderId ",
                     SQLServerHelper.EPSConnString,
-                    new SqlParameter("@PaymentReqOrderId", paymentreqorderId));
+                    new SqlParameter("@PaymentReqOrderId", paymentReqOrderId));
             result.PaymentContractList = contractDataTable.AsEnumerable()
                 .Select(o1 => new
                 {
