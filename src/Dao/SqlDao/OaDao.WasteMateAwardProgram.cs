@@ -114,7 +114,7 @@ SQLServerHelper.EPSConnString,
 new SqlParameter("@WasteMateAwardProgramId", wasteMateAwardProgramId)
 );
             dynamic bidQuoteList = new List<dynamic>();
-            var wasteMateAPgmSBidList = SQLServerHelper.ExecuteDataTable(
+            var supBidTable = SQLServerHelper.ExecuteDataTable(
 @"select a.waste_mate_pro_bid_id, b.supplier_name,a.EXCHANGE_QUOTE_PRICE,a.EXCHANGE_QUOTE_PRICE*a.quote_count exchange_price_sum
  from buz_waste_mate_a_pgm_s_bid a
 left join buz_waste_mate_pro_sup b on a.waste_mate_pro_sup_id=b.waste_mate_pro_sup_id
@@ -124,7 +124,7 @@ new SqlParameter("@WasteMateAwardProgramId", wasteMateAwardProgramId));
             bidTable.AsEnumerable().ToList().ForEach(x =>
             {
                 var wasteMateProBidId = x.GetInt32("waste_mate_pro_bid_id");
-                var supList = wasteMateAPgmSBidList.Select("waste_mate_pro_bid_id=" + wasteMateProBidId).AsEnumerable()
+                var supList = supBidTable.Select("waste_mate_pro_bid_id=" + wasteMateProBidId).AsEnumerable()
                         .Select(o1 => new
                         {
                             SupplierName = o1.GetString("supplier_name"),
