@@ -21,7 +21,7 @@ namespace Eps.WebService.SchemaTaskService
                 try
                 {
                     List<string> sqlList = new List<string>();
-                    IList<SchemaTaskProcess> taskProcessList = schemaTaskDao.GetSchemaTaskProcessListByStatus(3);
+                    IList<SchemaTaskProcess> taskProcessList = schemaTaskDao.GetSchemaTaskProcessListByStatus((int)SchemaTaskProcess.EnumRunStatus.Block);
                     if (taskProcessList != null && taskProcessList.Count > 0)
                     {
                         foreach (SchemaTaskProcess taskProcess in taskProcessList)
@@ -32,7 +32,7 @@ namespace Eps.WebService.SchemaTaskService
                             string sql = schemaTaskDao.GetAddSchemaTaskHistorySql(taskHistory);
                             sqlList.Add(sql);
                             SchemaTask task = schemaTaskDao.GetSchemaTaskById(taskProcess.SchemaTaskId);
-                            task.RunStatus = 2;
+                            task.RunStatus = (int)SchemaTask.EnumRunStatus.WaitForNext;
                             task.RunResult = taskProcess.RunResult;
                             task.RunErrorRemark = taskProcess.RunErrorRemark;
                             task.TaskLastTime = DateTime.Now;
@@ -60,31 +60,31 @@ namespace Eps.WebService.SchemaTaskService
         public static DateTime GetTaskWishTime(DateTime lastTime, int recycle, int recycleType)
         {
             DateTime dt = lastTime;
-            if (recycleType==2)//按天
+            if (recycleType==(int)SchemaTaskProcess.EnumRecycleType.Day)//按天
             {
                 dt = lastTime.AddDays(recycle);
             }
-            else if (recycleType == 4)//按小时
+            else if (recycleType == (int)SchemaTaskProcess.EnumRecycleType.Hour)//按小时
             {
                 dt = lastTime.AddHours(recycle);
             }
-            else if (recycleType == 5)//按分钟
+            else if (recycleType == (int)SchemaTaskProcess.EnumRecycleType.Minute)//按分钟
             {
                 dt = lastTime.AddMinutes(recycle);
             }
-            else if (recycleType == 1)//按月
+            else if (recycleType == (int)SchemaTaskProcess.EnumRecycleType.Month)//按月
             {
                 dt = lastTime.AddMonths(recycle);
             }
-            else if (recycleType == 6)//按秒
+            else if (recycleType == (int)SchemaTaskProcess.EnumRecycleType.Second)//按秒
             {
                 dt = lastTime.AddSeconds(recycle);
             }
-            else if (recycleType == 3)//按周
+            else if (recycleType == (int)SchemaTaskProcess.EnumRecycleType.Week)//按周
             {
                 dt = lastTime.AddDays(recycle*7);
             }
-            else if (recycleType == 0)//按年
+            else if (recycleType == (int)SchemaTaskProcess.EnumRecycleType.Year)//按年
             {
                 dt = lastTime.AddYears(recycle);
             }

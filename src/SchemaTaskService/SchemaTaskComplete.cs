@@ -19,7 +19,7 @@ namespace Eps.WebService.SchemaTaskService
             await Task.Run(()=> {
                 try
                 {
-                    IList<SchemaTaskProcess> taskProcessList= schemaTaskDao.GetSchemaTaskProcessListByStatus(4);
+                    IList<SchemaTaskProcess> taskProcessList= schemaTaskDao.GetSchemaTaskProcessListByStatus((int)SchemaTaskProcess.EnumRunStatus.Complete);
                     if (taskProcessList.Count > 0)
                     {
                         List<string> sqlList = new List<string>();
@@ -32,7 +32,7 @@ namespace Eps.WebService.SchemaTaskService
                             sql = schemaTaskDao.GetAddSchemaTaskHistorySql(taskHistory);
                             sqlList.Add(sql);
                             SchemaTask task = schemaTaskDao.GetSchemaTaskById(taskProcess.SchemaTaskId);
-                            task.RunStatus = 2;
+                            task.RunStatus = (int)SchemaTask.EnumRunStatus.WaitForNext;
                             task.RunResult = taskProcess.RunResult;
                             task.RunErrorRemark = taskProcess.RunErrorRemark;
                             task.TaskLastTime = DateTime.Now;

@@ -28,7 +28,7 @@ namespace Eps.WebService.SchemaTaskService
                         {
                             SchemaTaskProcess sp = new SchemaTaskProcess();
                             UtilityHelper.GetObjectValueByObject(sp, st);
-                            sp.RunStatus = 0;
+                            sp.RunStatus = (int)SchemaTaskProcess.EnumRunStatus.Draft;
                             spList.Add(sp);
                         }
                         schemaTaskDao.AddSchemaTaskProcess(spList);

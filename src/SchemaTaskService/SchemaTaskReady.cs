@@ -24,11 +24,11 @@ namespace Eps.WebService.SchemaTaskService
                     List<string> sqlList = new List<string>();
                     string sql = "";
                     //获取待处理环
-                    IList<SchemaTaskProcess> readyList = schemaTaskDao.GetSchemaTaskProcessListByStatus(0);
+                    IList<SchemaTaskProcess> readyList = schemaTaskDao.GetSchemaTaskProcessListByStatus((int)SchemaTaskProcess.EnumRunStatus.Draft);
                     if (readyList.Count > 0)
                     {
                         //读取执行中的任务
-                        IList<SchemaTaskProcess> runningList = schemaTaskDao.GetSchemaTaskProcessListByStatus(2);
+                        IList<SchemaTaskProcess> runningList = schemaTaskDao.GetSchemaTaskProcessListByStatus((int)SchemaTaskProcess.EnumRunStatus.Running);
                         foreach (SchemaTaskProcess ready in readyList)
                         {
                             if (runningList.Count < 20)
@@ -36,12 +36,12 @@ namespace Eps.WebService.SchemaTaskService
                                 //修改环状态
                                 ready.TaskLastTime = DateTime.Now;
                                 ready.TaskWishTime = SchemaTaskBlock.GetTaskWishTime(ready.TaskLastTime, ready.Recycle, ready.RecycleType);
-                                ready.RunStatus = 1;
+                                ready.RunStatus = (int)SchemaTaskProcess.EnumRunStatus.Ready;
                                 sql = schemaTaskDao.GetUpdateSchemeTaskProcessSql(ready);
                                 sqlList.Add(sql);
                                 //修改任务状态
                                 SchemaTask task = schemaTaskDao.GetSchemaTaskById(ready.SchemaTaskId);
-                                task.RunStatus = 1;
+                                task.RunStatus = (int)SchemaTask.EnumRunStatus.Running;
                                 task.RunResult = 0;
                                 task.RunErrorRemark = string.Empty;
                                 sql = schemaTaskDao.GetUpdateSchemaTaskSql(task);

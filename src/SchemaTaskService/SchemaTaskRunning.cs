@@ -29,7 +29,7 @@ namespace Eps.WebService.SchemaTaskService
                     string sql = "";
 
                     //读取调度中的环
-                    IList<SchemaTaskProcess> runningList = schemaTaskDao.GetSchemaTaskProcessListByStatus(1);
+                    IList<SchemaTaskProcess> runningList = schemaTaskDao.GetSchemaTaskProcessListByStatus((int)SchemaTaskProcess.EnumRunStatus.Ready);
                     if (runningList.Count > 0)
                     {
                         //更新调度中任务-为执行中
@@ -43,7 +43,7 @@ namespace Eps.WebService.SchemaTaskService
                             {
                                 break;
                             }
-                            running.RunStatus = 2;
+                            running.RunStatus = (int)SchemaTaskProcess.EnumRunStatus.Running;
                             sql = schemaTaskDao.GetUpdateSchemeTaskProcessSql(running);
                             sqlList.Add(sql);
                             excuteList.Add(running);
@@ -62,12 +62,12 @@ namespace Eps.WebService.SchemaTaskService
 
                             if (execResult)
                             {
-                                thisObj.RunStatus = 4;
+                                thisObj.RunStatus = (int)SchemaTaskProcess.EnumRunStatus.Complete;
                                 thisObj.RunResult = 1;
                                 thisObj.RunErrorRemark = msg;
                             }
                             else {
-                                thisObj.RunStatus = 3;
+                                thisObj.RunStatus = (int)SchemaTaskProcess.EnumRunStatus.Block;
                                 thisObj.RunResult = -1;
                                 thisObj.RunErrorRemark = msg.Replace("'","\"");
 
