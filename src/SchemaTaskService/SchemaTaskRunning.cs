@@ -35,7 +35,7 @@ namespace Eps.WebService.SchemaTaskService
                         //更新调度中任务-为执行中
                         int maxTaskNum = 5;//最大执行数
                         int taskNum = 0;//记录数
-                        IList<SchemaTaskProcess> excuteList = new List<SchemaTaskProcess>();
+                        IList<SchemaTaskProcess> executeList = new List<SchemaTaskProcess>();
                         foreach (SchemaTaskProcess running in runningList)
                         {
                             taskNum++;
@@ -46,7 +46,7 @@ namespace Eps.WebService.SchemaTaskService
                             running.RunStatus = (int)SchemaTaskProcess.EnumRunStatus.Running;
                             sql = schemaTaskDao.GetUpdateSchemeTaskProcessSql(running);
                             sqlList.Add(sql);
-                            excuteList.Add(running);
+                            executeList.Add(running);
                         }
                         if (sqlList.Count > 0)
                         {
@@ -54,26 +54,26 @@ namespace Eps.WebService.SchemaTaskService
                             sqlList.Clear();
                         }
 
-                        foreach (SchemaTaskProcess thisObj in excuteList)
+                        foreach (SchemaTaskProcess taskProcess in executeList)
                         {
                             //执行任务
                             string msg = "";
-                            bool execResult = InvokeTask(thisObj.InvokeType, thisObj.TaskSpringId, thisObj.TaskMethodName, thisObj.SourceId, out msg);
+                            bool execResult = InvokeTask(taskProcess.InvokeType, taskProcess.TaskSpringId, taskProcess.TaskMethodName, taskProcess.SourceId, out msg);
 
                             if (execResult)
                             {
-                                thisObj.RunStatus = (int)SchemaTaskProcess.EnumRunStatus.Complete;
-                                thisObj.RunResult = 1;
-                                thisObj.RunErrorRemark = msg;
+                                taskProcess.RunStatus = (int)SchemaTaskProcess.EnumRunStatus.Complete;
+                                taskProcess.RunResult = 1;
+                                taskProcess.RunErrorRemark = msg;
                             }
                             else {
-                                thisObj.RunStatus = (int)SchemaTaskProcess.EnumRunStatus.Block;
-                                thisObj.RunResult = -1;
-                                thisObj.RunErrorRemark = msg.Replace("'","\"");
+                                taskProcess.RunStatus = (int)SchemaTaskProcess.EnumRunStatus.Block;
+                                taskProcess.RunResult = -1;
+                                taskProcess.RunErrorRemark = msg.Replace("'","\"");
 
                                 Task task = new Task(()=> {
                                     //发送报错邮件
-                                    thisObj.RunErrorRemark = msg;
+                                    taskProcess.RunErrorRemark = msg;
                                     string EpsWebUrl = ConfigurationManager.AppSettings["EpsWebUrl"];//ERP系统地址
                                     string WebServiceExceptionMailbox = schemaTaskDao.GetSysConfigValue("WebServiceExceptionMailbox");
                                     string Purchase_Platform_Name = schemaTaskDao.GetSysConfigValue("Purchase_Platform_Name");
@@ -87,8 +87,8 @@ namespace Eps.WebService.SchemaTaskService
 
                             }
                             //更新任务为完成，或者报错
-                            thisObj.UpdateDate = DateTime.Now;
-                            sql = schemaTaskDao.GetUpdateSchemeTaskProcessSql(thisObj);
+                            taskProcess.UpdateDate = DateTime.Now;
+                            sql = schemaTaskDao.GetUpdateSchemeTaskProcessSql(taskProcess);
                             sqlList.Add(sql);
                         }
 
