@@ -74,7 +74,7 @@ namespace Eps.WebService.SchemaTaskService
                                 Task task = new Task(()=> {
                                     //发送报错邮件
                                     taskProcess.RunErrorRemark = msg;
-                                    string EpsWebUrl = ConfigurationManager.AppSettings["EpsWebUrl"];//ERP系统地址
+                                    string EpsWebUrl = ConfigurationManager.AppSettings["EpsWebUrl"];//EPS系统地址
                                     string WebServiceExceptionMailbox = schemaTaskDao.GetSysConfigValue("WebServiceExceptionMailbox");
                                     string Purchase_Platform_Name = schemaTaskDao.GetSysConfigValue("Purchase_Platform_Name");
                                     if (!string.IsNullOrEmpty(WebServiceExceptionMailbox))
@@ -118,7 +118,7 @@ namespace Eps.WebService.SchemaTaskService
             {
                 try
                 {
-                    string EpsWebUrl = ConfigurationManager.AppSettings["EpsWebUrl"];//ERP系统地址
+                    string EpsWebUrl = ConfigurationManager.AppSettings["EpsWebUrl"];//EPS系统地址
                     string GUID = "YOUR_INVOKE_GUID";
                     string url = EpsWebUrl + "/Office/EpsSpringInvoke";
                     WebClientEx webClientEx = new WebClientEx();
