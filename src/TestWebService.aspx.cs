@@ -8,7 +8,6 @@ using WonderFramework.Common.Utility;
 using WonderFramework.Common.Utility;
 using System.Reflection;
 using WonderFramework.Domain.DTO;
-using WonderFramework.Common.Cache;
 
 namespace Eps.WebService
 {

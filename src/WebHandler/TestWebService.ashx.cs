@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
-using WonderFramework.Common.Cache;
 
 namespace Eps.WebService.WebHandler
 {
@@ -29,8 +28,6 @@ namespace Eps.WebService.WebHandler
             string returnStr = "";
 
             int EmpId = UtilityHelper.GetEmployeeId();
-
-            SpecialCache rdisHelper =new SpecialCache();
 
             switch (method)
             {

@@ -1,4 +1,4 @@
-// 替身：WonderFramework（开发商的框架，这里没有）的 Formatter、WebServiceResult<T>、DynamicModel、SpecialCache
+// 替身：WonderFramework（开发商的框架，这里没有）的 Formatter、WebServiceResult<T>、DynamicModel
 // 和 BaseEntity，按调用方编写；JSON 由 Newtonsoft.Json 处理
 using System.Collections.Generic;
 using System.Dynamic;
@@ -58,16 +58,6 @@ namespace WonderFramework.Common
         {
             return members.Keys;
         }
-    }
-}
-
-namespace WonderFramework.Common.Cache
-{
-    /// <summary>
-    /// 调用方只创建实例（TestWebService.ashx.cs），不调用任何成员
-    /// </summary>
-    public class SpecialCache
-    {
     }
 }
 
