@@ -5,7 +5,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using WonderFramework.Common.Utility;
-using WonderFramework.Common.Utility;
 using System.Reflection;
 using WonderFramework.Domain.DTO;
 
