@@ -27,29 +27,29 @@ namespace Eps.WebService.WebHandler
             string method = Request.QueryString["method"];
             string returnStr = "";
 
-            int EmpId = UtilityHelper.GetEmployeeId();
+            int employeeId = UtilityHelper.GetEmployeeId();
 
             switch (method)
             {
                 case "SyncSapMaterial":
-                    var data = RedisHelper.Get<List<Interface.Domain.SapDTO.SapMaterialDTO>>("SapMaterial." + EmpId);
-                    returnStr = string.Format("当前缓存【{0}】条SAP物料数据", data == null ? 0 : data.Count);
+                    var materials = RedisHelper.Get<List<Interface.Domain.SapDTO.SapMaterialDTO>>("SapMaterial." + employeeId);
+                    returnStr = string.Format("当前缓存【{0}】条SAP物料数据", materials == null ? 0 : materials.Count);
                     break;
                 case "SAP2EPS_ReadPurchasePlan":
-                    var datap = RedisHelper.Get<List<Interface.Domain.SapDTO.SapPlan>>("SapPurchase." + EmpId);
-                    returnStr = string.Format("当前缓存【{0}】条SAP申请信息", datap == null ? 0 : datap.Count);
+                    var plans = RedisHelper.Get<List<Interface.Domain.SapDTO.SapPlan>>("SapPurchase." + employeeId);
+                    returnStr = string.Format("当前缓存【{0}】条SAP申请信息", plans == null ? 0 : plans.Count);
                     break;
                 case "SyncSapOrderInfo":
-                    var datao = RedisHelper.Get<List<Interface.Domain.SapDTO.GetSapOrderDTO>>("SapOrder." + EmpId);
-                    returnStr = string.Format("当前缓存【{0}】条SAP订单信息", datao == null ? 0 : datao.Count);
+                    var orders = RedisHelper.Get<List<Interface.Domain.SapDTO.GetSapOrderDTO>>("SapOrder." + employeeId);
+                    returnStr = string.Format("当前缓存【{0}】条SAP订单信息", orders == null ? 0 : orders.Count);
                     break;
                 case "SAP2EPS_ReadInStorage":
-                    var dataso = RedisHelper.Get<List<Interface.Domain.SapDTO.InStorage>>("SapInstorage." + EmpId);
-                    returnStr = string.Format("当前缓存【{0}】条SAP物料凭证数据", dataso == null ? 0 : dataso.Count);
+                    var inStorages = RedisHelper.Get<List<Interface.Domain.SapDTO.InStorage>>("SapInstorage." + employeeId);
+                    returnStr = string.Format("当前缓存【{0}】条SAP物料凭证数据", inStorages == null ? 0 : inStorages.Count);
                     break;
                 case "SyncSapPaymentRecord":
-                    var datas = RedisHelper.Get<List<Interface.Domain.SapDTO.SapPaymentRecordDTO>>("SapPayment." + EmpId);
-                    returnStr = string.Format("当前缓存【{0}】条SAP付款信息", datas == null ? 0 : datas.Count);
+                    var payments = RedisHelper.Get<List<Interface.Domain.SapDTO.SapPaymentRecordDTO>>("SapPayment." + employeeId);
+                    returnStr = string.Format("当前缓存【{0}】条SAP付款信息", payments == null ? 0 : payments.Count);
                     break;
             }
            
