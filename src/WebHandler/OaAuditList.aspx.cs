@@ -76,10 +76,10 @@ namespace Eps.WebService.WebHandler
 
             if (fieldNode.SelectNodes("mapping").Count > 0)
             {
-                var childNodList = fieldNode.SelectNodes("mapping");
-                for (int i = 0; i < childNodList.Count; i++)
+                var childNodeList = fieldNode.SelectNodes("mapping");
+                for (int i = 0; i < childNodeList.Count; i++)
                 {
-                    sb.Append(GetFieldStr(childNodList[i]));
+                    sb.Append(GetFieldStr(childNodeList[i]));
                 }
             }
             return sb.ToString();
