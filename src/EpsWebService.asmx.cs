@@ -158,7 +158,7 @@ namespace Eps.WebService
         {
 
             WebServiceResult<List<data>> webServiceResult = new WebServiceResult<List<data>>();
-            string SynceResult = "执行成功";
+            string syncResult = "执行成功";
             string jsonstr = "";
             string faileData = "";
             string strFromYear = DateTime.Now.ToString("yyyyMM01");
@@ -178,7 +178,7 @@ namespace Eps.WebService
                 webServiceResult.code = "500";
                 webServiceResult.message = ex.Message;
                 webServiceResult.result = new List<data>();
-                SynceResult = "执行失败";
+                syncResult = "执行失败";
                 throw ex;
 
             }
@@ -186,7 +186,7 @@ namespace Eps.WebService
             {
                 jsonstr = Formatter.ObjectToJson(webServiceResult);
                 //增加服务调用记录
-                serviceRecordDao.AddServiceSyncRecord("SyncCurrencyRateInfo", "EPS", "SAP", SynceResult, "", faileData, webServiceResult.message);
+                serviceRecordDao.AddServiceSyncRecord("SyncCurrencyRateInfo", "EPS", "SAP", syncResult, "", faileData, webServiceResult.message);
             }
             return jsonstr;
         }
@@ -199,7 +199,7 @@ namespace Eps.WebService
         public string SyncDictionaryInfo(int pkId = 0)
         {
             WebServiceResult<List<data>> webServiceResult = new WebServiceResult<List<data>>();
-            string SynceResult = "执行成功";
+            string syncResult = "执行成功";
             string jsonstr = "";
 
             IList<Entity.SapDictionary> entityList = new List<Entity.SapDictionary>();
@@ -214,7 +214,7 @@ namespace Eps.WebService
                 webServiceResult.code = "500";
                 webServiceResult.message = ex.Message;
                 webServiceResult.result = new List<data>();
-                SynceResult = "执行失败：失败原因：" + ex.StackTrace;
+                syncResult = "执行失败：失败原因：" + ex.StackTrace;
                 throw ex;
 
             }
@@ -222,7 +222,7 @@ namespace Eps.WebService
             {
                 jsonstr = Formatter.ObjectToJson(webServiceResult);
                 //增加服务调用记录
-                serviceRecordDao.AddServiceSyncRecord("SyncDictionaryInfo", "EPS", "SAP", SynceResult, "", Formatter.ObjectToJson(entityList), "");
+                serviceRecordDao.AddServiceSyncRecord("SyncDictionaryInfo", "EPS", "SAP", syncResult, "", Formatter.ObjectToJson(entityList), "");
             }
             return jsonstr;
         }
@@ -236,7 +236,7 @@ namespace Eps.WebService
         public string EpsToSAP_SupExtend(string json)
         {
             WebServiceResult<string> webServiceResult = new WonderFramework.Domain.DTO.WebServiceResult<string>();
-            string SynceResult = "执行成功";
+            string syncResult = "执行成功";
             string outJson = "";
             try
             {
@@ -258,14 +258,14 @@ namespace Eps.WebService
                 webServiceResult.code = "500";
                 webServiceResult.message = ex.Message;
                 webServiceResult.result = "";
-                SynceResult = "执行失败";
+                syncResult = "执行失败";
 
             }
             finally
             {
                 outJson = Formatter.ObjectToJson(webServiceResult);
                 //增加服务调用记录
-                serviceRecordDao.AddServiceSyncRecord("EpsToSAP_SupExtend", "EPS", "SAP", SynceResult, json, Formatter.ObjectToJson(webServiceResult), webServiceResult.message);
+                serviceRecordDao.AddServiceSyncRecord("EpsToSAP_SupExtend", "EPS", "SAP", syncResult, json, Formatter.ObjectToJson(webServiceResult), webServiceResult.message);
             }
             return outJson;
         }
@@ -275,7 +275,7 @@ namespace Eps.WebService
         public string SyncSAPSupplier(string json)
         {
             WebServiceResult<string> webServiceResult = new WonderFramework.Domain.DTO.WebServiceResult<string>();
-            string SynceResult = "执行成功";
+            string syncResult = "执行成功";
             string outJson = "";
             try
             {
@@ -297,14 +297,14 @@ namespace Eps.WebService
                 webServiceResult.code = "500";
                 webServiceResult.message = ex.Message;
                 webServiceResult.result = "";
-                SynceResult = "执行失败";
+                syncResult = "执行失败";
 
             }
             finally
             {
                 outJson = Formatter.ObjectToJson(webServiceResult);
                 //增加服务调用记录
-                serviceRecordDao.AddServiceSyncRecord("SyncSAPSupplier", "EPS", "SAP", SynceResult, json, Formatter.ObjectToJson(webServiceResult), webServiceResult.message);
+                serviceRecordDao.AddServiceSyncRecord("SyncSAPSupplier", "EPS", "SAP", syncResult, json, Formatter.ObjectToJson(webServiceResult), webServiceResult.message);
             }
             return outJson;
 
@@ -319,7 +319,7 @@ namespace Eps.WebService
         public string EpsSupplierStatusToSap(string json)
         {
             WebServiceResult<IList<int>> webServiceResult = new WonderFramework.Domain.DTO.WebServiceResult<IList<int>>();
-            string SynceResult = "执行成功";
+            string syncResult = "执行成功";
             string outJson = "";
             bool isFull = true;
             List<int> result = new List<int>();
@@ -365,14 +365,14 @@ namespace Eps.WebService
                 webServiceResult.code = "500";
                 webServiceResult.message = ex.Message;
                 webServiceResult.result = result;
-                SynceResult = "执行失败";
+                syncResult = "执行失败";
 
             }
             finally
             {
                 outJson = Formatter.ObjectToJson(webServiceResult);
                 //增加服务调用记录
-                serviceRecordDao.AddServiceSyncRecord("EpsSupplierStatusToSap", "EPS", "SAP", SynceResult, json, Formatter.ObjectToJson(webServiceResult), webServiceResult.message);
+                serviceRecordDao.AddServiceSyncRecord("EpsSupplierStatusToSap", "EPS", "SAP", syncResult, json, Formatter.ObjectToJson(webServiceResult), webServiceResult.message);
             }
             return outJson;
         }
@@ -387,7 +387,7 @@ namespace Eps.WebService
         {
             List<int> listOk = new List<int>();
             WebServiceResult<IList<int>> webServiceResult = new WonderFramework.Domain.DTO.WebServiceResult<IList<int>>();
-            string SynceResult = "执行成功";
+            string syncResult = "执行成功";
             string outJson = "";
             bool isFull = true;
             try
@@ -432,14 +432,14 @@ namespace Eps.WebService
                 webServiceResult.code = "500";
                 webServiceResult.message = ex.Message;
                 webServiceResult.result = listOk;
-                SynceResult = "执行失败";
+                syncResult = "执行失败";
 
             }
             finally
             {
                 outJson = Formatter.ObjectToJson(webServiceResult);
                 //增加服务调用记录
-                serviceRecordDao.AddServiceSyncRecord("EpsAwardPriceToSap", "EPS", "SAP", SynceResult, json, Formatter.ObjectToJson(webServiceResult), webServiceResult.message);
+                serviceRecordDao.AddServiceSyncRecord("EpsAwardPriceToSap", "EPS", "SAP", syncResult, json, Formatter.ObjectToJson(webServiceResult), webServiceResult.message);
             }
             return outJson;
         }
@@ -453,7 +453,7 @@ namespace Eps.WebService
         public string SyncSapOrderInfo(string json)
         {
             WebServiceResult<List<data>> webServiceResult = new WonderFramework.Domain.DTO.WebServiceResult<List<data>>();
-            string SynceResult = "执行成功";
+            string syncResult = "执行成功";
             string outJson = "";
             try
             {
@@ -477,14 +477,14 @@ namespace Eps.WebService
                 webServiceResult.code = "500";
                 webServiceResult.message = ex.Message;
                 webServiceResult.result = new List<data>();
-                SynceResult = "执行失败";
+                syncResult = "执行失败";
 
             }
             finally
             {
                 outJson = Formatter.ObjectToJson(webServiceResult);
                 //增加服务调用记录
-                serviceRecordDao.AddServiceSyncRecord("SyncSapOrderInfo", "外部系统", "EPS", SynceResult, json, outJson, webServiceResult.message);
+                serviceRecordDao.AddServiceSyncRecord("SyncSapOrderInfo", "外部系统", "EPS", syncResult, json, outJson, webServiceResult.message);
             }
             return outJson;
         }
@@ -499,7 +499,7 @@ namespace Eps.WebService
         {
 
             WebServiceResult<string> webServiceResult = new WonderFramework.Domain.DTO.WebServiceResult<string>();
-            string SynceResult = "执行成功";
+            string syncResult = "执行成功";
             string outJson = "";
             try
             {
@@ -508,7 +508,7 @@ namespace Eps.WebService
                 {
                     SapOrderLock entity = WonderFramework.Common.Utility.Formatter.JsonToObject<SapOrderLock>(json);
                     string result = sapService.SyncPurchaseOrderLockForSap(entity);
-                    webServiceResult.message = SynceResult;
+                    webServiceResult.message = syncResult;
                     webServiceResult.result = result;
                 }
                 else
@@ -522,14 +522,14 @@ namespace Eps.WebService
                 webServiceResult.code = "500";
                 webServiceResult.message = ex.Message;
                 webServiceResult.result = "";
-                SynceResult = "执行失败：失败原因：" + ex.StackTrace;
-                webServiceResult.message += SynceResult;
+                syncResult = "执行失败：失败原因：" + ex.StackTrace;
+                webServiceResult.message += syncResult;
             }
             finally
             {
                 outJson = Formatter.ObjectToJson(webServiceResult);
                 //增加服务调用记录
-                serviceRecordDao.AddServiceSyncRecord("EPS2SAP_AcceptOrRefusePurchaseOrder", "EPS", "SAP", SynceResult, json, Formatter.ObjectToJson(webServiceResult), "");
+                serviceRecordDao.AddServiceSyncRecord("EPS2SAP_AcceptOrRefusePurchaseOrder", "EPS", "SAP", syncResult, json, Formatter.ObjectToJson(webServiceResult), "");
             }
             return outJson;
         }
@@ -543,7 +543,7 @@ namespace Eps.WebService
         public string EpsToSAP_PO(string json)
         {
             WebServiceResult<string> webServiceResult = new WonderFramework.Domain.DTO.WebServiceResult<string>();
-            string SynceResult = "执行成功";
+            string syncResult = "执行成功";
             string outJson = "";
             try
             {
@@ -566,14 +566,14 @@ namespace Eps.WebService
                 webServiceResult.code = "500";
                 webServiceResult.message = ex.Message;
                 webServiceResult.result = "";
-                SynceResult = "执行失败：失败原因：" + ex.StackTrace;
+                syncResult = "执行失败：失败原因：" + ex.StackTrace;
 
             }
             finally
             {
                 outJson = Formatter.ObjectToJson(webServiceResult);
                 //增加服务调用记录
-                serviceRecordDao.AddServiceSyncRecord("EpsToSAP_PO", "EPS", "SAP", SynceResult, json, Formatter.ObjectToJson(webServiceResult), "");
+                serviceRecordDao.AddServiceSyncRecord("EpsToSAP_PO", "EPS", "SAP", syncResult, json, Formatter.ObjectToJson(webServiceResult), "");
             }
             return outJson;
 
@@ -589,7 +589,7 @@ namespace Eps.WebService
         public string SAP2EPS_OrderDetailReceive(string json)
         {
             WebServiceResult<List<data>> webServiceResult = new WonderFramework.Domain.DTO.WebServiceResult<List<data>>();
-            string SynceResult = "执行成功";
+            string syncResult = "执行成功";
             string outJson = "";
             try
             {
@@ -615,14 +615,14 @@ namespace Eps.WebService
                 webServiceResult.code = "500";
                 webServiceResult.message = ex.Message;
                 webServiceResult.result = new List<data>();
-                SynceResult = "执行失败";
+                syncResult = "执行失败";
 
             }
             finally
             {
                 outJson = Formatter.ObjectToJson(webServiceResult);
                 //增加服务调用记录
-                serviceRecordDao.AddServiceSyncRecord("SAP2EPS_OrderDetailReceive", "外部系统", "EPS", SynceResult, json, outJson, webServiceResult.message);
+                serviceRecordDao.AddServiceSyncRecord("SAP2EPS_OrderDetailReceive", "外部系统", "EPS", syncResult, json, outJson, webServiceResult.message);
             }
             return outJson;
         }
@@ -637,7 +637,7 @@ namespace Eps.WebService
         public string EPS2SAP_OrderDetailReceive(string json)
         {
             WebServiceResult<string> webServiceResult = new WonderFramework.Domain.DTO.WebServiceResult<string>();
-            string SynceResult = "执行成功";
+            string syncResult = "执行成功";
             string outJson = "";
             try
             {
@@ -659,7 +659,7 @@ namespace Eps.WebService
                 webServiceResult.code = "500";
                 webServiceResult.message = ex.Message;
                 webServiceResult.result = "";
-                SynceResult = "执行失败：失败原因：" + ex.StackTrace;
+                syncResult = "执行失败：失败原因：" + ex.StackTrace;
                 throw ex;
 
             }
@@ -667,7 +667,7 @@ namespace Eps.WebService
             {
                 outJson = Formatter.ObjectToJson(webServiceResult);
                 //增加服务调用记录
-                serviceRecordDao.AddServiceSyncRecord("EPS2SAP_OrderDetailReceive", "EPS", "SAP", SynceResult, json, outJson, "");
+                serviceRecordDao.AddServiceSyncRecord("EPS2SAP_OrderDetailReceive", "EPS", "SAP", syncResult, json, outJson, "");
             }
             return outJson;
         }
@@ -681,7 +681,7 @@ namespace Eps.WebService
         public string SAP2EPS_ReadInStorage(string json)
         {
             WebServiceResult<List<data>> webServiceResult = new WonderFramework.Domain.DTO.WebServiceResult<List<data>>();
-            string SynceResult = "执行成功";
+            string syncResult = "执行成功";
             string outJson = "";
             try
             {
@@ -708,14 +708,14 @@ namespace Eps.WebService
                 webServiceResult.code = "500";
                 webServiceResult.message = ex.Message;
                 webServiceResult.result = new List<data>();
-                SynceResult = "执行失败";
+                syncResult = "执行失败";
 
             }
             finally
             {
                 outJson = Formatter.ObjectToJson(webServiceResult);
                 //增加服务调用记录
-                serviceRecordDao.AddServiceSyncRecord("SAP2EPS_ReadInStorage", "外部系统", "EPS", SynceResult, json, outJson, webServiceResult.message);
+                serviceRecordDao.AddServiceSyncRecord("SAP2EPS_ReadInStorage", "外部系统", "EPS", syncResult, json, outJson, webServiceResult.message);
             }
             return outJson;
         }
@@ -729,7 +729,7 @@ namespace Eps.WebService
         public string EPS2SAP_Invoice(string json)
         {
             WebServiceResult<IList<InvoiceResMessage>> webServiceResult = new WonderFramework.Domain.DTO.WebServiceResult<IList<InvoiceResMessage>>();
-            string SynceResult = "执行成功";
+            string syncResult = "执行成功";
             string outJson = "";
             try
             {
@@ -762,14 +762,14 @@ namespace Eps.WebService
             {
                 webServiceResult.code = "500";
                 webServiceResult.message = ex.Message;
-                SynceResult = "执行失败：失败原因：" + ex.StackTrace;
+                syncResult = "执行失败：失败原因：" + ex.StackTrace;
 
             }
             finally
             {
                 outJson = Formatter.ObjectToJson(webServiceResult);
                 //增加服务调用记录
-                serviceRecordDao.AddServiceSyncRecord("EPS2SAP_Invoice", "EPS", "SAP", SynceResult, json, Formatter.ObjectToJson(webServiceResult), "");
+                serviceRecordDao.AddServiceSyncRecord("EPS2SAP_Invoice", "EPS", "SAP", syncResult, json, Formatter.ObjectToJson(webServiceResult), "");
             }
             return outJson;
         }
@@ -784,7 +784,7 @@ namespace Eps.WebService
         public string EpsReadPurchasePlanAPI(string json)
         {
             WebServiceResult<List<data>> webServiceResult = new WonderFramework.Domain.DTO.WebServiceResult<List<data>>();
-            string SynceResult = "执行成功";
+            string syncResult = "执行成功";
             string outJson = "";
             try
             {
@@ -811,14 +811,14 @@ namespace Eps.WebService
                 webServiceResult.code = "500";
                 webServiceResult.message = ex.Message;
                 webServiceResult.result = new List<data>();
-                SynceResult = "执行失败";
+                syncResult = "执行失败";
 
             }
             finally
             {
                 outJson = Formatter.ObjectToJson(webServiceResult);
                 //增加服务调用记录
-                serviceRecordDao.AddServiceSyncRecord("EpsReadPurchasePlanAPI", "外部系统", "EPS", SynceResult, json, outJson, webServiceResult.message);
+                serviceRecordDao.AddServiceSyncRecord("EpsReadPurchasePlanAPI", "外部系统", "EPS", syncResult, json, outJson, webServiceResult.message);
             }
             return outJson;
         }
@@ -831,7 +831,7 @@ namespace Eps.WebService
                 code = "200",
                 message = "执行成功"
             };
-            string SynceResult = "执行成功";
+            string syncResult = "执行成功";
             string outJson = "";
             List<SapPlan> result = new List<SapPlan>();
             try
@@ -862,13 +862,13 @@ namespace Eps.WebService
                 webServiceResult.code = "500";
                 webServiceResult.message = ex.Message;
                 webServiceResult.result = "";
-                SynceResult = "执行失败";
+                syncResult = "执行失败";
             }
             finally
             {
                 outJson = Formatter.ObjectToJson(webServiceResult);
                 //增加服务调用记录
-                serviceRecordDao.AddServiceSyncRecord("SAP2EPS_ReadPurchasePlan", "EPS", "SAP", SynceResult, "", Formatter.ObjectToJson(result), webServiceResult.message);
+                serviceRecordDao.AddServiceSyncRecord("SAP2EPS_ReadPurchasePlan", "EPS", "SAP", syncResult, "", Formatter.ObjectToJson(result), webServiceResult.message);
             }
             return outJson;
         }
@@ -882,7 +882,7 @@ namespace Eps.WebService
         public string SAP2EPS_RevokePurchasePlan(string json)
         {
             WebServiceResult<IList<PRMessage>> webServiceResult = new WonderFramework.Domain.DTO.WebServiceResult<IList<PRMessage>>();
-            string SynceResult = "执行成功";
+            string syncResult = "执行成功";
             string outJson = "";
             try
             {
@@ -908,14 +908,14 @@ namespace Eps.WebService
                 webServiceResult.code = "500";
                 webServiceResult.message = ex.Message;
                 webServiceResult.result = new List<PRMessage>();
-                SynceResult = "执行失败";
+                syncResult = "执行失败";
 
             }
             finally
             {
                 outJson = Formatter.ObjectToJson(webServiceResult);
                 //增加服务调用记录
-                serviceRecordDao.AddServiceSyncRecord("SAP2EPS_RevokePurchasePlan", "外部系统", "EPS", SynceResult, json, outJson, webServiceResult.message);
+                serviceRecordDao.AddServiceSyncRecord("SAP2EPS_RevokePurchasePlan", "外部系统", "EPS", syncResult, json, outJson, webServiceResult.message);
             }
             return outJson;
         }
@@ -1220,7 +1220,7 @@ namespace Eps.WebService
         public string SyncSapPaymentRecord(string json)
         {
             WebServiceResult<List<data>> webServiceResult = new WonderFramework.Domain.DTO.WebServiceResult<List<data>>();
-            string SynceResult = "执行成功";
+            string syncResult = "执行成功";
             string outJson = "";
             try
             {
@@ -1234,7 +1234,7 @@ namespace Eps.WebService
                 {
                     List<SapPaymentRecordDTO> entity = WonderFramework.Common.Utility.Formatter.JsonToObject<List<SapPaymentRecordDTO>>(json);
                     sapServiceDao.WriteSapPaymentRecordList(entity);
-                    webServiceResult.message = SynceResult;
+                    webServiceResult.message = syncResult;
                     webServiceResult.code = "200";
                 }
             }
@@ -1243,13 +1243,13 @@ namespace Eps.WebService
                 webServiceResult.code = "500";
                 webServiceResult.message = ex.Message;
                 webServiceResult.result = new List<data>();
-                SynceResult = "执行失败";
+                syncResult = "执行失败";
             }
             finally
             {
                 outJson = Formatter.ObjectToJson(webServiceResult);
                 //增加服务调用记录
-                serviceRecordDao.AddServiceSyncRecord("SyncSapPaymentRecord", "外部系统", "EPS", SynceResult, json, outJson, webServiceResult.message);
+                serviceRecordDao.AddServiceSyncRecord("SyncSapPaymentRecord", "外部系统", "EPS", syncResult, json, outJson, webServiceResult.message);
             }
             return outJson;
         }
@@ -1302,7 +1302,7 @@ namespace Eps.WebService
         public string CreateInquiryToCydedor(string json) {
 
             WebServiceResult<Eps.Interface.Domain.Cydedor.ReMsg> webServiceResult = new WonderFramework.Domain.DTO.WebServiceResult<Eps.Interface.Domain.Cydedor.ReMsg>();
-            string SynceResult = "执行成功";
+            string syncResult = "执行成功";
             string outJson = "";
             try
             {
@@ -1323,14 +1323,14 @@ namespace Eps.WebService
                 webServiceResult.code = "500";
                 webServiceResult.message = ex.Message;
                 webServiceResult.result = null ;
-                SynceResult = "执行失败";
+                syncResult = "执行失败";
 
             }
             finally
             {
                 outJson = Formatter.ObjectToJson(webServiceResult);
                 //增加服务调用记录
-                serviceRecordDao.AddServiceSyncRecord("CreateInquiryToCydedor", "EPS", "Cydedor", SynceResult, json, Formatter.ObjectToJson(webServiceResult), webServiceResult.message);
+                serviceRecordDao.AddServiceSyncRecord("CreateInquiryToCydedor", "EPS", "Cydedor", syncResult, json, Formatter.ObjectToJson(webServiceResult), webServiceResult.message);
             }
             return outJson;
         }
@@ -1346,7 +1346,7 @@ namespace Eps.WebService
             List<Eps.Interface.Domain.Cydedor.ResultBidMsg> relist = new List<Eps.Interface.Domain.Cydedor.ResultBidMsg>();
             Eps.Interface.Domain.Cydedor.ResultData retu = new Eps.Interface.Domain.Cydedor.ResultData();
             retu.success = false;
-            string SynceResult = "执行失败";
+            string syncResult = "执行失败";
             string outJson = "";
             try
             {
@@ -1364,7 +1364,7 @@ namespace Eps.WebService
                         retu.success = true;
                         relist = cydedorService.InsertCydedorBidData(listData);
                         retu.resultBidMsg = relist;
-                        SynceResult = "执行成功！";
+                        syncResult = "执行成功！";
                        
                     }
                     else
@@ -1383,7 +1383,7 @@ namespace Eps.WebService
             {
                 outJson = Formatter.ObjectToJson(retu);
                 //增加服务调用记录
-                serviceRecordDao.AddServiceSyncRecord("SupplierBidDataToEPS", "Cydedor", "EPS", SynceResult, strJsonData, Formatter.ObjectToJson(retu), "");
+                serviceRecordDao.AddServiceSyncRecord("SupplierBidDataToEPS", "Cydedor", "EPS", syncResult, strJsonData, Formatter.ObjectToJson(retu), "");
             }
             return outJson;
         }
@@ -1397,7 +1397,7 @@ namespace Eps.WebService
         public string PricingCalibrationToCydedor(string json) {
 
             WebServiceResult<string> webServiceResult = new WonderFramework.Domain.DTO.WebServiceResult<string>();
-            string SynceResult = "执行成功";
+            string syncResult = "执行成功";
             string outJson = "";
             try
             {
@@ -1425,14 +1425,14 @@ namespace Eps.WebService
                 webServiceResult.code = "500";
                 webServiceResult.message = ex.Message;
                 webServiceResult.result = null;
-                SynceResult = "执行失败";
+                syncResult = "执行失败";
 
             }
             finally
             {
                 outJson = Formatter.ObjectToJson(webServiceResult);
                 //增加服务调用记录
-                serviceRecordDao.AddServiceSyncRecord("PricingCalibrationToCydedor", "EPS", "Cydedor", SynceResult, json, Formatter.ObjectToJson(webServiceResult), webServiceResult.message);
+                serviceRecordDao.AddServiceSyncRecord("PricingCalibrationToCydedor", "EPS", "Cydedor", syncResult, json, Formatter.ObjectToJson(webServiceResult), webServiceResult.message);
             }
             return outJson;
         }
@@ -1442,7 +1442,7 @@ namespace Eps.WebService
         public string SubmitOrderToCydedor(string json)
         {
             WebServiceResult<string> webServiceResult = new WonderFramework.Domain.DTO.WebServiceResult<string>();
-            string SynceResult = "执行成功";
+            string syncResult = "执行成功";
             string outJson = "";
             try
             {
@@ -1471,14 +1471,14 @@ namespace Eps.WebService
                 webServiceResult.code = "500";
                 webServiceResult.message = ex.Message;
                 webServiceResult.result = null;
-                SynceResult = "执行失败";
+                syncResult = "执行失败";
 
             }
             finally
             {
                 outJson = Formatter.ObjectToJson(webServiceResult);
                 //增加服务调用记录
-                serviceRecordDao.AddServiceSyncRecord("SubmitOrderToCydedor", "EPS", "Cydedor", SynceResult, json, Formatter.ObjectToJson(webServiceResult), webServiceResult.message);
+                serviceRecordDao.AddServiceSyncRecord("SubmitOrderToCydedor", "EPS", "Cydedor", syncResult, json, Formatter.ObjectToJson(webServiceResult), webServiceResult.message);
             }
             return outJson;
         }
@@ -1503,7 +1503,7 @@ namespace Eps.WebService
         {
 
             WebServiceResult<string> webServiceResult = new WonderFramework.Domain.DTO.WebServiceResult<string>();
-            string SynceResult = "执行成功";
+            string syncResult = "执行成功";
             string outJson = "";
             try
             {
@@ -1532,14 +1532,14 @@ namespace Eps.WebService
                 webServiceResult.code = "500";
                 webServiceResult.message = ex.Message;
                 webServiceResult.result = null;
-                SynceResult = "执行失败";
+                syncResult = "执行失败";
 
             }
             finally
             {
                 outJson = Formatter.ObjectToJson(webServiceResult);
                 //增加服务调用记录
-                serviceRecordDao.AddServiceSyncRecord("EarlyStopInquiryToCydedor", "EPS", "Cydedor", SynceResult, json, Formatter.ObjectToJson(webServiceResult), webServiceResult.message);
+                serviceRecordDao.AddServiceSyncRecord("EarlyStopInquiryToCydedor", "EPS", "Cydedor", syncResult, json, Formatter.ObjectToJson(webServiceResult), webServiceResult.message);
             }
             return outJson;
         }
@@ -1554,7 +1554,7 @@ namespace Eps.WebService
         {
 
             WebServiceResult<string> webServiceResult = new WonderFramework.Domain.DTO.WebServiceResult<string>();
-            string SynceResult = "执行成功";
+            string syncResult = "执行成功";
             string outJson = "";
             try
             {
@@ -1582,14 +1582,14 @@ namespace Eps.WebService
             {
                 webServiceResult.code = "500";
                 webServiceResult.message = ex.Message;
-                SynceResult = "执行失败";
+                syncResult = "执行失败";
 
             }
             finally
             {
                 outJson = Formatter.ObjectToJson(webServiceResult);
                 //增加服务调用记录
-                serviceRecordDao.AddServiceSyncRecord("CancelOrderToCydedor", "EPS", "Cydedor", SynceResult, json, Formatter.ObjectToJson(webServiceResult), webServiceResult.message);
+                serviceRecordDao.AddServiceSyncRecord("CancelOrderToCydedor", "EPS", "Cydedor", syncResult, json, Formatter.ObjectToJson(webServiceResult), webServiceResult.message);
             }
             return outJson;
         }
@@ -1603,7 +1603,7 @@ namespace Eps.WebService
         public string CydedorToAgreeCancelOrder(string token,string orderDetailId)
         {
             Eps.Interface.Domain.Cydedor.resultResult webServiceResult = new Eps.Interface.Domain.Cydedor.resultResult();
-            string SynceResult = "执行成功";
+            string syncResult = "执行成功";
             string outJson = "";
             try
             {
@@ -1628,13 +1628,13 @@ namespace Eps.WebService
             {
                 webServiceResult.resultCode = "500";
                 webServiceResult.resultMessage = ex.Message;
-                SynceResult = "执行失败";
+                syncResult = "执行失败";
             }
             finally
             {
                 outJson = Formatter.ObjectToJson(webServiceResult);
                 //增加服务调用记录
-                serviceRecordDao.AddServiceSyncRecord("CydedorToAgreeCancelOrder", "EPS", "Cydedor", SynceResult, "orderDetailId:" + orderDetailId, Formatter.ObjectToJson(webServiceResult), webServiceResult.resultMessage);
+                serviceRecordDao.AddServiceSyncRecord("CydedorToAgreeCancelOrder", "EPS", "Cydedor", syncResult, "orderDetailId:" + orderDetailId, Formatter.ObjectToJson(webServiceResult), webServiceResult.resultMessage);
             }
             return outJson;
         }
@@ -1650,7 +1650,7 @@ namespace Eps.WebService
         {
             WebServiceResult<int> webServiceResult = new WonderFramework.Domain.DTO.WebServiceResult<int>();
             webServiceResult.code = "200";
-            string SynceResult = "执行成功";
+            string syncResult = "执行成功";
             string outJson = "";
             try
             {
@@ -1684,13 +1684,13 @@ namespace Eps.WebService
                 webServiceResult.code = "500";
                 webServiceResult.message = ex.Message;
                 webServiceResult.result = 0;
-                SynceResult = "执行失败";
+                syncResult = "执行失败";
             }
             finally
             {
                 outJson = Formatter.ObjectToJson(webServiceResult);
                 //增加服务调用记录
-                serviceRecordDao.AddServiceSyncRecord("SendToOaAudit", "EPS", "OA", SynceResult, workflowId.ToString(), Formatter.ObjectToJson(webServiceResult), webServiceResult.message);
+                serviceRecordDao.AddServiceSyncRecord("SendToOaAudit", "EPS", "OA", syncResult, workflowId.ToString(), Formatter.ObjectToJson(webServiceResult), webServiceResult.message);
             }
             return outJson;
         }
@@ -1773,7 +1773,7 @@ namespace Eps.WebService
         {
             WebServiceResult<Eps.Interface.Domain.TenderingDTO.UserDTO> webServiceResult = new WonderFramework.Domain.DTO.WebServiceResult<Eps.Interface.Domain.TenderingDTO.UserDTO>();
             webServiceResult.code = "200";
-            string SynceResult = "执行成功";
+            string syncResult = "执行成功";
             string outJson = "";
             try
             {
@@ -1795,14 +1795,14 @@ namespace Eps.WebService
                         webServiceResult.code = "103";
                         webServiceResult.message = "用户名或密码错误";
                         webServiceResult.result = null;
-                        SynceResult = "执行成功";
+                        syncResult = "执行成功";
                     }
                     else
                     {
                         webServiceResult.code = "200";
                         webServiceResult.message = "成功";
                         webServiceResult.result = userModel;
-                        SynceResult = "执行成功";
+                        syncResult = "执行成功";
                     }
 
                 }
@@ -1812,14 +1812,14 @@ namespace Eps.WebService
                 webServiceResult.code = "500";
                 webServiceResult.message = ex.Message;
                 webServiceResult.result = null;
-                SynceResult = "执行失败";
+                syncResult = "执行失败";
 
             }
             finally
             {
                 outJson = Formatter.ObjectToJson(webServiceResult);
                 //增加服务调用记录
-                serviceRecordDao.AddServiceSyncRecord("GetUserLogin", "招标工具", "EPS", SynceResult, "", Formatter.ObjectToJson(webServiceResult), webServiceResult.message);
+                serviceRecordDao.AddServiceSyncRecord("GetUserLogin", "招标工具", "EPS", syncResult, "", Formatter.ObjectToJson(webServiceResult), webServiceResult.message);
             }
             return outJson;
         }
@@ -1837,7 +1837,7 @@ namespace Eps.WebService
         public string GetTenderProjectList(string Id, string projectCode = "", string projectName = "") {
             WebServiceResult<IList<Eps.Interface.Domain.TenderingDTO.TlProjectTenderDTO>> webServiceResult = new WonderFramework.Domain.DTO.WebServiceResult<IList<Eps.Interface.Domain.TenderingDTO.TlProjectTenderDTO>>();
             webServiceResult.code = "200";
-            string SynceResult = "执行成功";
+            string syncResult = "执行成功";
             string outJson = "";
             try
             {
@@ -1860,14 +1860,14 @@ namespace Eps.WebService
                         webServiceResult.code = "103";
                         webServiceResult.message = "未查询出任何数据";
                         webServiceResult.result = null;
-                        SynceResult = "执行成功";
+                        syncResult = "执行成功";
                     }
                     else
                     {
                         webServiceResult.code = "200";
                         webServiceResult.message = "成功";
                         webServiceResult.result = list;
-                        SynceResult = "执行成功";
+                        syncResult = "执行成功";
                     }
 
                 }
@@ -1877,14 +1877,14 @@ namespace Eps.WebService
                 webServiceResult.code = "500";
                 webServiceResult.message = ex.Message;
                 webServiceResult.result = null;
-                SynceResult = "执行失败";
+                syncResult = "执行失败";
 
             }
             finally
             {
                 outJson = Formatter.ObjectToJson(webServiceResult);
                 //增加服务调用记录
-                serviceRecordDao.AddServiceSyncRecord("GetTenderProjectList", "招标工具", "EPS", SynceResult, "", Formatter.ObjectToJson(webServiceResult), webServiceResult.message);
+                serviceRecordDao.AddServiceSyncRecord("GetTenderProjectList", "招标工具", "EPS", syncResult, "", Formatter.ObjectToJson(webServiceResult), webServiceResult.message);
             }
             return outJson;
         }
@@ -1901,7 +1901,7 @@ namespace Eps.WebService
         {
             WebServiceResult<string> webServiceResult = new WonderFramework.Domain.DTO.WebServiceResult<string>();
             webServiceResult.code = "200";
-            string SynceResult = "执行成功";
+            string syncResult = "执行成功";
             string outJson = "";
             try
             {
@@ -1923,20 +1923,20 @@ namespace Eps.WebService
                 }
                 else
                 {
-                    SynceResult = tenderingDao.UpdateSupplierAttendCaText(supplierId, projectCode,text);
-                    if (!string.IsNullOrEmpty(SynceResult))
+                    syncResult = tenderingDao.UpdateSupplierAttendCaText(supplierId, projectCode,text);
+                    if (!string.IsNullOrEmpty(syncResult))
                     {
                         webServiceResult.code = "103";
                         webServiceResult.message = "更新失败";
                         webServiceResult.result = null;
-                        SynceResult = "更新失败";
+                        syncResult = "更新失败";
                     }
                     else
                     {
                         webServiceResult.code = "200";
                         webServiceResult.message = "成功";
                         webServiceResult.result = "";
-                        SynceResult = "执行成功";
+                        syncResult = "执行成功";
                     }
 
                 }
@@ -1946,14 +1946,14 @@ namespace Eps.WebService
                 webServiceResult.code = "500";
                 webServiceResult.message = ex.Message;
                 webServiceResult.result = null;
-                SynceResult = "执行失败";
+                syncResult = "执行失败";
 
             }
             finally
             {
                 outJson = Formatter.ObjectToJson(webServiceResult);
                 //增加服务调用记录
-                serviceRecordDao.AddServiceSyncRecord("UpdateSupplierAttendCaText", "招标工具", "EPS", SynceResult, "", Formatter.ObjectToJson(webServiceResult), webServiceResult.message);
+                serviceRecordDao.AddServiceSyncRecord("UpdateSupplierAttendCaText", "招标工具", "EPS", syncResult, "", Formatter.ObjectToJson(webServiceResult), webServiceResult.message);
             }
             return outJson;
         }
@@ -1963,7 +1963,7 @@ namespace Eps.WebService
         {
             WebServiceResult<Eps.Interface.Domain.TenderingDTO.TlPricingProjectDTO> webServiceResult = new WonderFramework.Domain.DTO.WebServiceResult<Eps.Interface.Domain.TenderingDTO.TlPricingProjectDTO>();
             webServiceResult.code = "200";
-            string SynceResult = "执行成功";
+            string syncResult = "执行成功";
             string outJson = "";
             try
             {
@@ -1986,7 +1986,7 @@ namespace Eps.WebService
                         webServiceResult.code = "103";
                         webServiceResult.message = "未查询出任何数据";
                         webServiceResult.result = null;
-                        SynceResult = "执行成功";
+                        syncResult = "执行成功";
                     }
                     else
                     {
@@ -1999,7 +1999,7 @@ namespace Eps.WebService
                         webServiceResult.code = "200";
                         webServiceResult.message = "成功";
                         webServiceResult.result = t;
-                        SynceResult = "执行成功";
+                        syncResult = "执行成功";
                     }
 
                 }
@@ -2009,14 +2009,14 @@ namespace Eps.WebService
                 webServiceResult.code = "500";
                 webServiceResult.message = ex.Message;
                 webServiceResult.result = null;
-                SynceResult = "执行失败";
+                syncResult = "执行失败";
 
             }
             finally
             {
                 outJson = Formatter.ObjectToJson(webServiceResult);
                 //增加服务调用记录
-                serviceRecordDao.AddServiceSyncRecord("GetTenderProjectInfo", "招标工具", "EPS", SynceResult, "", Formatter.ObjectToJson(webServiceResult), webServiceResult.message);
+                serviceRecordDao.AddServiceSyncRecord("GetTenderProjectInfo", "招标工具", "EPS", syncResult, "", Formatter.ObjectToJson(webServiceResult), webServiceResult.message);
             }
             return outJson;
         }
@@ -2026,7 +2026,7 @@ namespace Eps.WebService
         {
             WebServiceResult<IList<Eps.Interface.Domain.TenderingDTO.TemplateDTO>> webServiceResult = new WonderFramework.Domain.DTO.WebServiceResult<IList<Eps.Interface.Domain.TenderingDTO.TemplateDTO>>();
             webServiceResult.code = "200";
-            string SynceResult = "执行成功";
+            string syncResult = "执行成功";
             string outJson = "";
             try
             {
@@ -2044,14 +2044,14 @@ namespace Eps.WebService
                         webServiceResult.code = "103";
                         webServiceResult.message = "未查询出任何数据";
                         webServiceResult.result = null;
-                        SynceResult = "执行成功";
+                        syncResult = "执行成功";
                     }
                     else
                     {
                         webServiceResult.code = "200";
                         webServiceResult.message = "成功";
                         webServiceResult.result = list;
-                        SynceResult = "执行成功";
+                        syncResult = "执行成功";
                     }
 
                 }
@@ -2061,14 +2061,14 @@ namespace Eps.WebService
                 webServiceResult.code = "500";
                 webServiceResult.message = ex.Message;
                 webServiceResult.result = null;
-                SynceResult = "执行失败";
+                syncResult = "执行失败";
 
             }
             finally
             {
                 outJson = Formatter.ObjectToJson(webServiceResult);
                 //增加服务调用记录
-                serviceRecordDao.AddServiceSyncRecord("GetTenderTemplateList", "招标工具", "EPS", SynceResult, "", Formatter.ObjectToJson(webServiceResult), webServiceResult.message);
+                serviceRecordDao.AddServiceSyncRecord("GetTenderTemplateList", "招标工具", "EPS", syncResult, "", Formatter.ObjectToJson(webServiceResult), webServiceResult.message);
             }
             return outJson;
         }
@@ -2123,7 +2123,7 @@ namespace Eps.WebService
         {
             WebServiceResult<IList<Eps.Interface.Domain.EchartsDTO.EchartDTO>> webServiceResult = new WebServiceResult<IList<Eps.Interface.Domain.EchartsDTO.EchartDTO>>();
             webServiceResult.code = "200";
-            string SynceResult = "执行成功";
+            string syncResult = "执行成功";
             string outJson = "";
             try
             {
@@ -2146,7 +2146,7 @@ namespace Eps.WebService
                     webServiceResult.code = "200";
                     webServiceResult.message = " "+ yValue2 + " ,"+ yValue + " ";
                     webServiceResult.result = list;
-                    SynceResult = "执行成功";
+                    syncResult = "执行成功";
 
                 }
             }
@@ -2155,7 +2155,7 @@ namespace Eps.WebService
                 webServiceResult.code = "500";
                 webServiceResult.message = ex.Message;
                 webServiceResult.result = null;
-                SynceResult = "执行失败";
+                syncResult = "执行失败";
 
             }
             finally
@@ -2174,7 +2174,7 @@ namespace Eps.WebService
         {
             WebServiceResult<IList<Eps.Interface.Domain.EchartsDTO.EchartDTO>> webServiceResult = new WebServiceResult<IList<Eps.Interface.Domain.EchartsDTO.EchartDTO>>();
             webServiceResult.code = "200";
-            string SynceResult = "执行成功";
+            string syncResult = "执行成功";
             string outJson = "";
             try
             {
@@ -2194,7 +2194,7 @@ namespace Eps.WebService
                     webServiceResult.code = "200";
                     webServiceResult.message = string.Format("{0} , {1} ", (int)yValue, (int)yValue2);
                     webServiceResult.result = list;
-                    SynceResult = "执行成功";
+                    syncResult = "执行成功";
 
                 }
             }
@@ -2203,7 +2203,7 @@ namespace Eps.WebService
                 webServiceResult.code = "500";
                 webServiceResult.message = ex.Message;
                 webServiceResult.result = null;
-                SynceResult = "执行失败";
+                syncResult = "执行失败";
 
             }
             finally
@@ -2222,7 +2222,7 @@ namespace Eps.WebService
         {
             WebServiceResult< IList<Eps.Interface.Domain.EchartsDTO.EchartDTO>> webServiceResult = new WebServiceResult<IList<Eps.Interface.Domain.EchartsDTO.EchartDTO>>();
             webServiceResult.code = "200";
-            string SynceResult = "执行成功";
+            string syncResult = "执行成功";
             string outJson = "";
             try
             {
@@ -2242,7 +2242,7 @@ namespace Eps.WebService
                     webServiceResult.code = "200";
                     webServiceResult.message = string.Format(" {0} , {1} ", (int)yValue, (int)yValue2);
                     webServiceResult.result = list;
-                    SynceResult = "执行成功";
+                    syncResult = "执行成功";
 
                 }
             }
@@ -2251,7 +2251,7 @@ namespace Eps.WebService
                 webServiceResult.code = "500";
                 webServiceResult.message = ex.Message;
                 webServiceResult.result = null;
-                SynceResult = "执行失败";
+                syncResult = "执行失败";
 
             }
             finally
@@ -2270,7 +2270,7 @@ namespace Eps.WebService
         {
             WebServiceResult<IList<Eps.Interface.Domain.EchartsDTO.EchartDTO>> webServiceResult = new WebServiceResult<IList<Eps.Interface.Domain.EchartsDTO.EchartDTO>>();
             webServiceResult.code = "200";
-            string SynceResult = "执行成功";
+            string syncResult = "执行成功";
             string outJson = "";
             try
             {
@@ -2289,7 +2289,7 @@ namespace Eps.WebService
                     webServiceResult.code = "200";
                     webServiceResult.message = string.Format(" {0} , {1} ", (int)yValue, (int)yValue2);
                     webServiceResult.result = list;
-                    SynceResult = "执行成功";
+                    syncResult = "执行成功";
 
                 }
             }
@@ -2298,7 +2298,7 @@ namespace Eps.WebService
                 webServiceResult.code = "500";
                 webServiceResult.message = ex.Message;
                 webServiceResult.result = null;
-                SynceResult = "执行失败";
+                syncResult = "执行失败";
 
             }
             finally
@@ -2369,7 +2369,7 @@ namespace Eps.WebService
                 code = "200",
                 message = "执行成功"
             };
-            string SynceResult = "执行成功";
+            string syncResult = "执行成功";
             string outJson = "";
             string syncData = "";
             try
@@ -2388,7 +2388,7 @@ namespace Eps.WebService
                 webServiceResult.code = "500";
                 webServiceResult.message = ex.Message;
                 webServiceResult.result = new List<data>();
-                SynceResult = "执行失败";
+                syncResult = "执行失败";
                 throw ex;
 
             }
@@ -2396,7 +2396,7 @@ namespace Eps.WebService
             {
                 outJson = Formatter.ObjectToJson(webServiceResult);
                 //增加服务调用记录
-                serviceRecordDao.AddServiceSyncRecord("SyncAZTSealCode", "EPS", "AZT", SynceResult, "", syncData, webServiceResult.message);
+                serviceRecordDao.AddServiceSyncRecord("SyncAZTSealCode", "EPS", "AZT", syncResult, "", syncData, webServiceResult.message);
             }
 
             return outJson;
@@ -2412,7 +2412,7 @@ namespace Eps.WebService
         public string HelloWorld(string json)
         {
             WebServiceResult<List<data>> webServiceResult = new WonderFramework.Domain.DTO.WebServiceResult<List<data>>();
-            string SynceResult = "执行成功";
+            string syncResult = "执行成功";
             string outJson = "";
             try
             {
@@ -2436,14 +2436,14 @@ namespace Eps.WebService
                 webServiceResult.code = "500";
                 webServiceResult.message = ex.Message;
                 webServiceResult.result = new List<data>();
-                SynceResult = "执行失败";
+                syncResult = "执行失败";
 
             }
             finally
             {
                 outJson = Formatter.ObjectToJson(webServiceResult);
                 //增加服务调用记录
-                serviceRecordDao.AddServiceSyncRecord("HelloWorld", "EPS", "SAP", SynceResult, json, outJson, "");
+                serviceRecordDao.AddServiceSyncRecord("HelloWorld", "EPS", "SAP", syncResult, json, outJson, "");
             }
             return outJson;
 
