@@ -160,7 +160,7 @@ namespace Eps.WebService
             WebServiceResult<List<data>> webServiceResult = new WebServiceResult<List<data>>();
             string syncResult = "执行成功";
             string jsonstr = "";
-            string faileData = "";
+            string syncData = "";
             string strFromYear = DateTime.Now.ToString("yyyyMM01");
             List<SapCurrencyRate> listSyncInfo = new List<SapCurrencyRate>();
             try
@@ -169,7 +169,7 @@ namespace Eps.WebService
                 if (listSyncInfo.Count > 0)
                 {
                     sapServiceDao.WriteSapCurrencyRateInfo(listSyncInfo);   //将SAP汇率数据写入EPS汇率表
-                    faileData = Formatter.ObjectToJson(listSyncInfo);
+                    syncData = Formatter.ObjectToJson(listSyncInfo);
                 }
             }
             catch (Exception ex)
@@ -186,7 +186,7 @@ namespace Eps.WebService
             {
                 jsonstr = Formatter.ObjectToJson(webServiceResult);
                 //增加服务调用记录
-                serviceRecordDao.AddServiceSyncRecord("SyncCurrencyRateInfo", "EPS", "SAP", syncResult, "", faileData, webServiceResult.message);
+                serviceRecordDao.AddServiceSyncRecord("SyncCurrencyRateInfo", "EPS", "SAP", syncResult, "", syncData, webServiceResult.message);
             }
             return jsonstr;
         }
@@ -744,9 +744,9 @@ namespace Eps.WebService
                         webServiceResult.code = "500";
                         if (webServiceResult.result != null && webServiceResult.result.Count > 0)
                         {
-                            foreach (InvoiceResMessage dr in webServiceResult.result)
+                            foreach (InvoiceResMessage resMessage in webServiceResult.result)
                             {
-                                webServiceResult.message += dr.Message + ";";
+                                webServiceResult.message += resMessage.Message + ";";
                             }
                         }
 
@@ -1263,14 +1263,14 @@ namespace Eps.WebService
         {
             #region  下载文件
             string strPath = ConfigurationManager.AppSettings["LogPath"];
-            string strFilePath1 = strPath + strFilePath;//服务器路径
+            string fullPath = strPath + strFilePath;//服务器路径
             FileStream pFileStream = null;
             //文件须在LogPath目录内
-            if (File.Exists(strFilePath1) && Path.GetFullPath(strFilePath1).StartsWith(Path.GetFullPath(strPath + Path.DirectorySeparatorChar)))
+            if (File.Exists(fullPath) && Path.GetFullPath(fullPath).StartsWith(Path.GetFullPath(strPath + Path.DirectorySeparatorChar)))
             {
                 try
                 {
-                    pFileStream = File.OpenRead(strFilePath1);
+                    pFileStream = File.OpenRead(fullPath);
                     int ibyte;
                     System.IO.MemoryStream ms = new System.IO.MemoryStream();
                     while ((ibyte = pFileStream.ReadByte()) != -1)
@@ -1343,9 +1343,9 @@ namespace Eps.WebService
         [WebMethod(Description = "获取固买报价数据")]
         public string SupplierBidDataToEPS(string token,string strJsonData)
         {
-            List<Eps.Interface.Domain.Cydedor.ResultBidMsg> relist = new List<Eps.Interface.Domain.Cydedor.ResultBidMsg>();
-            Eps.Interface.Domain.Cydedor.ResultData retu = new Eps.Interface.Domain.Cydedor.ResultData();
-            retu.success = false;
+            List<Eps.Interface.Domain.Cydedor.ResultBidMsg> bidMessages = new List<Eps.Interface.Domain.Cydedor.ResultBidMsg>();
+            Eps.Interface.Domain.Cydedor.ResultData resultData = new Eps.Interface.Domain.Cydedor.ResultData();
+            resultData.success = false;
             string syncResult = "执行失败";
             string outJson = "";
             try
@@ -1354,22 +1354,22 @@ namespace Eps.WebService
                 List<Eps.Interface.Domain.Cydedor.CydedorSupplierBidData> listData = WonderFramework.Common.Utility.Formatter.JsonToObject<List<Eps.Interface.Domain.Cydedor.CydedorSupplierBidData>>(strJsonData);
                 if (token != cydedorService.GetKey("SupplierBidDataToEPS"))
                 {
-                    retu.resultMessage = "秘钥错误";
+                    resultData.resultMessage = "秘钥错误";
                 }
                 else
                 {
                     if(listData != null && listData.Count() > 0)
                     {
                         //成功验证。接收对应数据
-                        retu.success = true;
-                        relist = cydedorService.InsertCydedorBidData(listData);
-                        retu.resultBidMsg = relist;
+                        resultData.success = true;
+                        bidMessages = cydedorService.InsertCydedorBidData(listData);
+                        resultData.resultBidMsg = bidMessages;
                         syncResult = "执行成功！";
                        
                     }
                     else
                     {
-                        retu.resultMessage = "报价数据不能为空";
+                        resultData.resultMessage = "报价数据不能为空";
                       
                     }
                 }
@@ -1377,13 +1377,13 @@ namespace Eps.WebService
             }
             catch (Exception ex)
             {
-                retu.resultMessage = "服务器异常" + ex.Message;               
+                resultData.resultMessage = "服务器异常" + ex.Message;               
             }
             finally
             {
-                outJson = Formatter.ObjectToJson(retu);
+                outJson = Formatter.ObjectToJson(resultData);
                 //增加服务调用记录
-                serviceRecordDao.AddServiceSyncRecord("SupplierBidDataToEPS", "Cydedor", "EPS", syncResult, strJsonData, Formatter.ObjectToJson(retu), "");
+                serviceRecordDao.AddServiceSyncRecord("SupplierBidDataToEPS", "Cydedor", "EPS", syncResult, strJsonData, Formatter.ObjectToJson(resultData), "");
             }
             return outJson;
         }
@@ -1718,20 +1718,20 @@ namespace Eps.WebService
                         #region 通过接口来请求远程业务服务器（EPS）。访问工作流动作结束时（OA->EPS）
                         string epsWebURL = ConfigurationManager.AppSettings["EpsWebUrl"];
                         string guid = "YOUR_INVOKE_GUID";
-                        string Posturl = epsWebURL + "" + "/Office/EpsSpringInvoke";
+                        string postUrl = epsWebURL + "" + "/Office/EpsSpringInvoke";
 
-                        var webCLinet = new WebClientEx();
-                        webCLinet.Timeout = 60000;
+                        var webClient = new WebClientEx();
+                        webClient.Timeout = 60000;
                         string postData = "guid=" + guid + "&springId=WorkFlowServiceBLO_Tran&methodName=OaWorkflowAuditFinish_Tran&sourceId=" + oaSendBackEntity.OaWorkflowId.ToString() + "&resultType=string&args2=" + System.Web.HttpUtility.UrlEncode(json);
                         byte[] byteArray = System.Text.Encoding.UTF8.GetBytes(postData);
-                        webCLinet.Encoding = System.Text.Encoding.UTF8;
-                        webCLinet.UseDefaultCredentials = true;
-                        webCLinet.Headers.Add("Content-Type", "application/x-www-form-urlencoded");
+                        webClient.Encoding = System.Text.Encoding.UTF8;
+                        webClient.UseDefaultCredentials = true;
+                        webClient.Headers.Add("Content-Type", "application/x-www-form-urlencoded");
 
-                        byte[] responseData = webCLinet.UploadData(Posturl, "POST", byteArray); //得到返回字符流
-                        string str = System.Text.Encoding.UTF8.GetString(responseData);//解码 
+                        byte[] responseData = webClient.UploadData(postUrl, "POST", byteArray); //得到返回字符流
+                        string response = System.Text.Encoding.UTF8.GetString(responseData);//解码 
 
-                        webServiceResult = Formatter.JsonToObject<WebServiceResult<string>>(str);
+                        webServiceResult = Formatter.JsonToObject<WebServiceResult<string>>(response);
                         #endregion
                     }
                 }
@@ -1980,8 +1980,8 @@ namespace Eps.WebService
                 }
                 else
                 {
-                    var t = tenderingDao.GetTenderProjectInfo(int.Parse(Id));
-                    if (t == null)
+                    var project = tenderingDao.GetTenderProjectInfo(int.Parse(Id));
+                    if (project == null)
                     {
                         webServiceResult.code = "103";
                         webServiceResult.message = "未查询出任何数据";
@@ -1990,15 +1990,15 @@ namespace Eps.WebService
                     }
                     else
                     {
-                        var eModel= tenderingDao.GetTlEvaluationDTO(int.Parse(t.ProjectId));
+                        var eModel= tenderingDao.GetTlEvaluationDTO(int.Parse(project.ProjectId));
                         string key = "";
                         if (eModel != null)
                             key = SecurityUtils.EncryptString(eModel.EvaluationTemplateId.ToString(), "YOUR_ENCRYPT_KEY");
                         string epsWebURL = ConfigurationManager.AppSettings["EpsWebUrl"];
-                        t.ImgUrl = epsWebURL + "/Tendering/TlEvaluation/EvaluationTemplateView?key=" + key;
+                        project.ImgUrl = epsWebURL + "/Tendering/TlEvaluation/EvaluationTemplateView?key=" + key;
                         webServiceResult.code = "200";
                         webServiceResult.message = "成功";
-                        webServiceResult.result = t;
+                        webServiceResult.result = project;
                         syncResult = "执行成功";
                     }
 
@@ -2078,14 +2078,14 @@ namespace Eps.WebService
         {
             #region  下载文件
             string strPath = ConfigurationManager.AppSettings["LogPath"];
-            string strFilePath1 = strPath + path;//服务器路径
+            string fullPath = strPath + path;//服务器路径
             FileStream fs = null;
             //判断是否签名验证成功，且文件须在LogPath目录内
-            if (SecurityUtils.CheckTokenHeader(MyHeader) && File.Exists(strFilePath1) && Path.GetFullPath(strFilePath1).StartsWith(Path.GetFullPath(strPath + Path.DirectorySeparatorChar)))
+            if (SecurityUtils.CheckTokenHeader(MyHeader) && File.Exists(fullPath) && Path.GetFullPath(fullPath).StartsWith(Path.GetFullPath(strPath + Path.DirectorySeparatorChar)))
             {
                 try
                 {
-                    fs = new FileStream(strFilePath1, FileMode.Open, FileAccess.Read);
+                    fs = new FileStream(fullPath, FileMode.Open, FileAccess.Read);
                     BinaryReader br = new BinaryReader(fs);
                     byte[] buffer = br.ReadBytes((int)fs.Length);
                     fs.Close();
