@@ -1489,8 +1489,7 @@ namespace Eps.WebService
         /// <returns></returns>
         public string OrderGoodsReceiveToCydedor(string json)
         {
-            string strRetu = "";
-            return strRetu;
+            return "";
         }
         /// <summary>
         /// 取消报价
@@ -1718,7 +1717,7 @@ namespace Eps.WebService
                         #region 通过接口来请求远程业务服务器（EPS）。访问工作流动作结束时（OA->EPS）
                         string epsWebURL = ConfigurationManager.AppSettings["EpsWebUrl"];
                         string guid = "YOUR_INVOKE_GUID";
-                        string postUrl = epsWebURL + "" + "/Office/EpsSpringInvoke";
+                        string postUrl = epsWebURL + "/Office/EpsSpringInvoke";
 
                         var webClient = new WebClientEx();
                         webClient.Timeout = 60000;
@@ -2421,8 +2420,6 @@ namespace Eps.WebService
                 {
                     webServiceResult.result = new List<data>();
                     webServiceResult.result.Add(new data() { name = "Helloworld ! baby!" });
-                    Eps.Interface.Domain.SapDTO.SapMaterialDTO entity=new Eps.Interface.Domain.SapDTO.SapMaterialDTO();
-                    entity.MaterialCode = "001";
 
                 }
                 else
