@@ -372,7 +372,7 @@ namespace Eps.WebService
         public string DeleteInvite(string inviteNo, string memo)
         {
             string sql = @"update inviteawardresult set isdelete=1,deletememo=:memo where inviteno=:inviteno";
-            OracleParameter[] parameters = new OracleParameter[] { new OracleParameter(":memo", (object)memo), new OracleParameter(":inviteno", (object)inviteNo) };
+            OracleParameter[] parameters = new OracleParameter[] { new OracleParameter(":memo", memo), new OracleParameter(":inviteno", inviteNo) };
             OraHelper.ExecuteNonQuery(OraHelper.StatConnString, CommandType.Text, sql, parameters);
             return "Hello World";
         }
