@@ -304,8 +304,8 @@ namespace Eps.WebService
                 DataTable supplier_dt = dbHelper.ExecuteDataTable(priceSQL, dbHelper.EpsConnstr);
                 for (int j = 0; j < supplier_dt.Rows.Count; j++)
                 {
-                    DataRow sProductRow = supplier_dt.Rows[j];
-                    int supplierId = int.Parse(sProductRow["supplierId"]?.ToString() ?? "");
+                    DataRow supplierRow = supplier_dt.Rows[j];
+                    int supplierId = int.Parse(supplierRow["supplierId"]?.ToString() ?? "");
                     string inviteProduct = "";//获取供应商中标最多的两个产品
                     int productId = 0;
                     string inviteProductUnit = "";
@@ -317,11 +317,11 @@ namespace Eps.WebService
                         invitetype,invitetypename,inviteproduct,inviteproductunit,buycount,awardcount,
                         budgetprice,awardprice,bidcount,inviteid,companyorder,companyshortname,buygroupcode,
                         openerid,openerdeptid,topgroupname,inviteproductid,invitetypeid,topgroupcode,isdelete,CREATEMAN,CREATEBY
-                    )values(" + companyId.ToString() + ",'" + EscapeSql(regDeptName) + "'," + supplierId.ToString() + ",'" + EscapeSql(sProductRow["supplierName"]?.ToString()) + @"'
-                    ,'" + EscapeSql(sProductRow["legalperson"]?.ToString()) + "','" + EscapeSql(row["project_name"]?.ToString()) + "','" + EscapeSql(row["project_code"]?.ToString()) + @"'
+                    )values(" + companyId.ToString() + ",'" + EscapeSql(regDeptName) + "'," + supplierId.ToString() + ",'" + EscapeSql(supplierRow["supplierName"]?.ToString()) + @"'
+                    ,'" + EscapeSql(supplierRow["legalperson"]?.ToString()) + "','" + EscapeSql(row["project_name"]?.ToString()) + "','" + EscapeSql(row["project_code"]?.ToString()) + @"'
                     ,'" + EscapeSql(openerName) + "',to_date('" + string.Format(CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss}", row["bid_open_date"]) + "','YYYY-MM-DD HH24:MI:SS'),to_date('" + string.Format(CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss}", row["PROJECT_COMPLETE_DATE"]) + "','YYYY-MM-DD HH24:MI:SS')," + buyGroupId.ToString() + @"
                     ,'" + EscapeSql(buyGroupName) + "','" + inviteType + "','" + inviteTypeName + "','" + EscapeSql(inviteProduct) + "','" + EscapeSql(inviteProductUnit) + @"'
-                    ," + sProductRow["buycount"]?.ToString() + "," + sProductRow["awardcount"]?.ToString() + "," + sProductRow["budgetprice"]?.ToString() + "," + sProductRow["awardprice"]?.ToString() + @"
+                    ," + supplierRow["buycount"]?.ToString() + "," + supplierRow["awardcount"]?.ToString() + "," + supplierRow["budgetprice"]?.ToString() + "," + supplierRow["awardprice"]?.ToString() + @"
                     ," + bidCount.ToString() + "," + inviteid.ToString() + "," + companyOrder.ToString() + ",'" + EscapeSql(companyShortName) + "','" + EscapeSql(buyGroupCode) + "'," + openerId.ToString() + "," + openerDeptId.ToString() + @"
                     ,'" + EscapeSql(topGroupName) + "'," + productId.ToString() + "," + inviteTypeId.ToString() + ",'" + EscapeSql(topGroupCode) + "',0,'" + EscapeSql(row["EMPLOYEE_NAME"]?.ToString()) + "'," + row["CREATE_BY"]?.ToString() + ")";
                     if (dbHelper.DBType == "1")
@@ -332,11 +332,11 @@ namespace Eps.WebService
                         invitetype,invitetypename,inviteproduct,inviteproductunit,buycount,awardcount,
                         budgetprice,awardprice,bidcount,inviteid,companyorder,companyshortname,buygroupcode,
                         openerid,openerdeptid,topgroupname,inviteproductid,invitetypeid,topgroupcode,isdelete,CREATEMAN,CREATEBY
-                    )values(" + companyId.ToString() + ",'" + EscapeSql(regDeptName) + "'," + supplierId.ToString() + ",'" + EscapeSql(sProductRow["supplierName"]?.ToString()) + @"'
-                    ,'" + EscapeSql(sProductRow["legalperson"]?.ToString()) + "','" + EscapeSql(row["project_name"]?.ToString()) + "','" + EscapeSql(row["project_code"]?.ToString()) + @"'
+                    )values(" + companyId.ToString() + ",'" + EscapeSql(regDeptName) + "'," + supplierId.ToString() + ",'" + EscapeSql(supplierRow["supplierName"]?.ToString()) + @"'
+                    ,'" + EscapeSql(supplierRow["legalperson"]?.ToString()) + "','" + EscapeSql(row["project_name"]?.ToString()) + "','" + EscapeSql(row["project_code"]?.ToString()) + @"'
                     ,'" + EscapeSql(openerName) + "',convert(datetime,'" + string.Format("{0:s}", row["bid_open_date"]) + "'),convert(datetime,'" + string.Format("{0:s}", row["PROJECT_COMPLETE_DATE"]) + "')," + buyGroupId.ToString() + @"
                     ,'" + EscapeSql(buyGroupName) + "','" + inviteType + "','" + inviteTypeName + "','" + EscapeSql(inviteProduct) + "','" + EscapeSql(inviteProductUnit) + @"'
-                    ," + sProductRow["buycount"]?.ToString() + "," + sProductRow["awardcount"]?.ToString() + "," + sProductRow["budgetprice"]?.ToString() + "," + sProductRow["awardprice"]?.ToString() + @"
+                    ," + supplierRow["buycount"]?.ToString() + "," + supplierRow["awardcount"]?.ToString() + "," + supplierRow["budgetprice"]?.ToString() + "," + supplierRow["awardprice"]?.ToString() + @"
                     ," + bidCount.ToString() + "," + inviteid.ToString() + "," + companyOrder.ToString() + ",'" + EscapeSql(companyShortName) + "','" + EscapeSql(buyGroupCode) + "'," + openerId.ToString() + "," + openerDeptId.ToString() + @"
                     ,'" + EscapeSql(topGroupName) + "'," + productId.ToString() + "," + inviteTypeId.ToString() + ",'" + EscapeSql(topGroupCode) + "',0,'" + EscapeSql(row["EMPLOYEE_NAME"]?.ToString()) + "'," + row["CREATE_BY"]?.ToString() + ")";
                     }
