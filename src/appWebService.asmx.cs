@@ -36,8 +36,8 @@ namespace Eps.WebService
         {
             try
             {
-                bool flag = AutherUser(servicecode, time, sign);
-                if (!flag)
+                bool authorized = AutherUser(servicecode, time, sign);
+                if (!authorized)
                 {
                     return this.ErrorAuth((int)ErrorEnum.AutherError);
                 }
@@ -62,8 +62,8 @@ namespace Eps.WebService
         {
             try
             {
-                bool flag = AutherUser(servicecode, time, sign);
-                if (!flag)
+                bool authorized = AutherUser(servicecode, time, sign);
+                if (!authorized)
                 {
                     return this.ErrorAuth((int)ErrorEnum.AutherError);
                 }
@@ -131,8 +131,8 @@ namespace Eps.WebService
         {
             try
             {
-                bool flag = AutherUser(servicecode, time, sign);
-                if (!flag)
+                bool authorized = AutherUser(servicecode, time, sign);
+                if (!authorized)
                 {
                     return this.ErrorAuth((int)ErrorEnum.AutherError);
                 }
@@ -183,8 +183,8 @@ namespace Eps.WebService
         {
             try
             {
-                bool flag = AutherUser(servicecode, time, sign);
-                if (!flag)
+                bool authorized = AutherUser(servicecode, time, sign);
+                if (!authorized)
                 {
                     return this.ErrorAuth((int)ErrorEnum.AutherError);
                 }
@@ -215,8 +215,8 @@ namespace Eps.WebService
         {
             try
             {
-                bool flag = AutherUser(servicecode, time, sign);
-                if (!flag)
+                bool authorized = AutherUser(servicecode, time, sign);
+                if (!authorized)
                 {
                     return this.ErrorAuth((int)ErrorEnum.AutherError);
                 }
