@@ -47,9 +47,7 @@ namespace Eps.WebService
                 {
                     return this.ErrorAuth((int)ErrorEnum.LoginError, "用户名或密码错误");
                 }
-                var sb = GetUserXml(user);
-
-                return sb;
+                return GetUserXml(user);
 
             }
             catch (Exception ex)
@@ -73,9 +71,7 @@ namespace Eps.WebService
                 {
                     return this.ErrorAuth((int)ErrorEnum.LoginError, "用户信息不存在");
                 }
-                var sb = GetUserXml(user);
-
-                return sb;
+                return GetUserXml(user);
             }
             catch (Exception ex)
             {
