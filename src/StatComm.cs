@@ -12,8 +12,8 @@ namespace Eps.WebService
         static int GetSyncId()
         {
             string strSql = "select case when max(sync_time_id) is null then 0 else max(sync_time_id) end from buz_sync_time where sync_time_id<100";
-            object obj = dbHelper.GetSingle(strSql, dbHelper.EpsConnstr);
-            return int.Parse(obj.ToString()) + 1;
+            object maxId = dbHelper.GetSingle(strSql, dbHelper.EpsConnstr);
+            return int.Parse(maxId.ToString()) + 1;
         }
         /// <summary>
         /// 转义SQL字符串中的单引号
@@ -30,10 +30,10 @@ namespace Eps.WebService
             string strSql = "select Last_Sync_Time from buz_sync_time where table_name='" + SqlValue(tableName) + "'";
             string syncTime = "2014-11-1";
 
-            object obj = dbHelper.GetSingle(strSql, dbHelper.EpsConnstr);
-            if ((obj?.ToString() ?? "") != "")
+            object lastSyncTime = dbHelper.GetSingle(strSql, dbHelper.EpsConnstr);
+            if ((lastSyncTime?.ToString() ?? "") != "")
             {
-                syncTime = obj.ToString();
+                syncTime = lastSyncTime.ToString();
             }
             return DateTime.Parse(syncTime);
         }
@@ -44,8 +44,8 @@ namespace Eps.WebService
         {
             string strSql = "select count(*) from buz_sync_time where table_name='" + SqlValue(tableName) + "'";
 
-            object obj = dbHelper.GetSingle(strSql, dbHelper.EpsConnstr);
-            if ((obj?.ToString() ?? "") == "0")
+            object count = dbHelper.GetSingle(strSql, dbHelper.EpsConnstr);
+            if ((count?.ToString() ?? "") == "0")
             {
                 strSql = "insert into buz_sync_time values(SQ_SYNC_TIME.NEXTVAL,'" + SqlValue(tableName) + "',to_date('" + syncTime.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) + "','YYYY-MM-DD'))";
                 if (dbHelper.DBType == "1")//Sql Server
