@@ -38,7 +38,7 @@ namespace Eps.WebService
             return DateTime.Parse(syncTime);
         }
         /// <summary>
-        /// 用名明表对应的同步时间
+        /// 设置指定表的同步时间
         /// </summary>
         public static void SetSyncTime(string tableName, DateTime syncTime)
         {
