@@ -18,8 +18,7 @@ namespace Eps.WebService
         private static string GetLogDirectory()
         {
             //文件存放路径
-            string directory = path;
-            return directory;
+            return path;
         }
         /// <summary>
         /// 日志文件存放根路径
