@@ -35,8 +35,8 @@ namespace Eps.WebService
 
                 var jobj = (JObject)JsonConvert.DeserializeObject(result);
 
-                var re = jobj["result"]?.ToString() ?? "";
-                if (re.ToLower() == "ok")
+                var pushResult = jobj["result"]?.ToString() ?? "";
+                if (pushResult.ToLower() == "ok")
                     return "ok";
                 else
                     return "error";
@@ -66,8 +66,8 @@ namespace Eps.WebService
 
                 var jobj = (JObject)JsonConvert.DeserializeObject(result);
 
-                var re = jobj["result"]?.ToString() ?? "";
-                if (re.ToLower() == "ok")
+                var pushResult = jobj["result"]?.ToString() ?? "";
+                if (pushResult.ToLower() == "ok")
                     return "ok";
                 else
                     return "error";
