@@ -36,8 +36,8 @@ namespace Eps.WebService
         {
             try
             {
-                bool flag = AutherUser(servicecode, time, sign);
-                if (!flag)
+                bool authorized = AutherUser(servicecode, time, sign);
+                if (!authorized)
                 {
                     return this.ErrorAuth((int)ErrorEnum.AutherError);
                 }
@@ -47,9 +47,7 @@ namespace Eps.WebService
                 {
                     return this.ErrorAuth((int)ErrorEnum.LoginError, "用户名或密码错误");
                 }
-                var sb = GetUserXml(user);
-
-                return sb;
+                return GetUserXml(user);
 
             }
             catch (Exception ex)
@@ -62,8 +60,8 @@ namespace Eps.WebService
         {
             try
             {
-                bool flag = AutherUser(servicecode, time, sign);
-                if (!flag)
+                bool authorized = AutherUser(servicecode, time, sign);
+                if (!authorized)
                 {
                     return this.ErrorAuth((int)ErrorEnum.AutherError);
                 }
@@ -73,9 +71,7 @@ namespace Eps.WebService
                 {
                     return this.ErrorAuth((int)ErrorEnum.LoginError, "用户信息不存在");
                 }
-                var sb = GetUserXml(user);
-
-                return sb;
+                return GetUserXml(user);
             }
             catch (Exception ex)
             {
@@ -131,8 +127,8 @@ namespace Eps.WebService
         {
             try
             {
-                bool flag = AutherUser(servicecode, time, sign);
-                if (!flag)
+                bool authorized = AutherUser(servicecode, time, sign);
+                if (!authorized)
                 {
                     return this.ErrorAuth((int)ErrorEnum.AutherError);
                 }
@@ -183,8 +179,8 @@ namespace Eps.WebService
         {
             try
             {
-                bool flag = AutherUser(servicecode, time, sign);
-                if (!flag)
+                bool authorized = AutherUser(servicecode, time, sign);
+                if (!authorized)
                 {
                     return this.ErrorAuth((int)ErrorEnum.AutherError);
                 }
@@ -215,8 +211,8 @@ namespace Eps.WebService
         {
             try
             {
-                bool flag = AutherUser(servicecode, time, sign);
-                if (!flag)
+                bool authorized = AutherUser(servicecode, time, sign);
+                if (!authorized)
                 {
                     return this.ErrorAuth((int)ErrorEnum.AutherError);
                 }
