@@ -331,14 +331,14 @@ namespace Eps.WebService
                     IList<SapSupplierStatusDTO> entityList = WonderFramework.Common.Utility.Formatter.JsonToObject<IList<SapSupplierStatusDTO>>(json);
                     foreach (SapSupplierStatusDTO entity in entityList)
                     {
-                        string result1 = sapService.SyncSupplierStatusForSap(entity);
-                        if (result1 == "S")
+                        string sapResult = sapService.SyncSupplierStatusForSap(entity);
+                        if (sapResult == "S")
                         {
                             result.Add(entity.DetailId);
                         }
                         else
                         {
-                            webServiceResult.message += result1;
+                            webServiceResult.message += sapResult;
                             isFull = false;
                         }
                     }

@@ -27,8 +27,8 @@ namespace Eps.WebService
         {
             try
             {
-                var verfiy = ServiceHelper.VerifySoapHeader(myHeader.UserName, myHeader.Password);
-                if (!string.IsNullOrEmpty(verfiy)) return verfiy;
+                var verifyMessage = ServiceHelper.VerifySoapHeader(myHeader.UserName, myHeader.Password);
+                if (!string.IsNullOrEmpty(verifyMessage)) return verifyMessage;
                 var result = pgtPushMessage.PushMessageToListByLinkTemplate(clientids, title, content, "", "", url);
 
                 LogHelper.WriteLog(result);
@@ -53,8 +53,8 @@ namespace Eps.WebService
         {
             try
             {
-                var verfiy=ServiceHelper.VerifySoapHeader(myHeader.UserName, myHeader.Password);
-                if (!string.IsNullOrEmpty(verfiy)) return verfiy;
+                var verifyMessage=ServiceHelper.VerifySoapHeader(myHeader.UserName, myHeader.Password);
+                if (!string.IsNullOrEmpty(verifyMessage)) return verifyMessage;
                 string pushContent = GetTransContent(OpenType, url, pushId, title, content);
 
                 string payload = GetPayload(OpenType, url, pushId);
