@@ -2377,7 +2377,7 @@ namespace Eps.WebService
                 DateTime currentTime = DateTime.Now;
                 for (; syncTime <= currentTime; syncTime = DateTime.Parse(syncTime.ToString()).AddDays(1))
                 {
-                    aZTSealCodeDao.SynceAZTSealCode(syncTime, currentTime);
+                    aZTSealCodeDao.SyncAZTSealCode(syncTime, currentTime);
                     sapServiceDao.SetSyncTime(funcid, DateTime.Parse(syncTime.ToString()), false);
                 }
             }

@@ -12,6 +12,6 @@ namespace Eps.WebService.Dao
         /// </summary>
         /// <param name="beginDate"></param>
         /// <param name="endDate"></param>
-        void SynceAZTSealCode(DateTime beginDate, DateTime endDate);
+        void SyncAZTSealCode(DateTime beginDate, DateTime endDate);
     }
 }

@@ -17,7 +17,7 @@ namespace Eps.WebService.Dao.OraDao
         /// </summary>
         /// <param name="beginDate">开始时间</param>
         /// <param name="endDate">结束时间</param>
-        public void SynceAZTSealCode(DateTime beginDate, DateTime endDate)
+        public void SyncAZTSealCode(DateTime beginDate, DateTime endDate)
         {//爱知通中的印章只要是生产过就不能修改，故直接删掉本地数据，然后重新添加
             string sql = @"SELECT a.ID,a.SEAL_CODE,a.ASSOCIATER_NAME,a.ASSOCIATER_ID_NUMBER,a.SEAL_TYPE,a.SEAL_STATE from tbl_seal a WHERE     a.SEAL_MAKE_TIME >=:beginDate and a.SEAL_MAKE_TIME <:endDate";
             OracleParameter[] para = new OracleParameter[]{new OracleParameter(":beginDate",beginDate),new OracleParameter(":endDate",endDate)};

@@ -12,7 +12,7 @@ namespace Eps.WebService.Dao.SqlDao
   {
     static readonly string AztConnString = ConfigurationSettings.AppSettings["AZTConnstr"];
 
-    public void SynceAZTSealCode(DateTime beginDate, DateTime endDate)
+    public void SyncAZTSealCode(DateTime beginDate, DateTime endDate)
     {
       string sql = @"SELECT a.ID,a.SEAL_CODE,a.ASSOCIATER_NAME,a.ASSOCIATER_ID_NUMBER,a.SEAL_TYPE,a.SEAL_STATE from tbl_seal a WHERE     a.SEAL_MAKE_TIME >=@beginDate and a.SEAL_MAKE_TIME <@endDate";
       SqlParameter[] parameters = new[]
